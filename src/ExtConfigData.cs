@@ -1,0 +1,9 @@
+public class ExtConfigData
+{
+	/// <summary>
+	/// These defaults stand until SCClientConfig replaces the whole object.
+	/// </summary>
+	public int minLevelShowInter = 5;
+	public int percentShowInter = 20;
+	
+}

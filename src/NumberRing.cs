@@ -1,0 +1,78 @@
+using MoreMountains.Tools;
+using SkyGameKit;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+/// <summary>
+/// Ring counter for the Christmas event, with the same visibility rules as the combat energy
+/// counter.
+/// </summary>
+public class NumberRing : MonoBehaviour
+{
+	[SerializeField]
+	private TextMeshProUGUI txtNumberRing;
+
+	[SerializeField]
+	private Image imgRing;
+
+	private string activeSceneName;
+
+	private void Start()
+	{
+		activeSceneName = SceneManager.GetActiveScene().name;
+		int currentDifficult = (int)Singleton<CampainLevelManager>.Instance.CurrentDifficult;
+		// Visibility follows XmasEventManager, not the isOpenEventNoel flag the result screens
+		// check.
+		if (Singleton<XmasEventManager>.Instance.IsInEvent())
+		{
+			if (activeSceneName.Contains("Level") || activeSceneName.Contains("Protect") || activeSceneName.Contains("Bombarding"))
+			{
+				// Visible past level 3, or on a difficulty above the first.
+				if (Singleton<CampainLevelManager>.Instance.HighestLevel > 3)
+				{
+					((Component)txtNumberRing).gameObject.SetActive(true);
+					((Component)imgRing).gameObject.SetActive(true);
+				}
+				else if (currentDifficult > 0)
+				{
+					((Component)txtNumberRing).gameObject.SetActive(true);
+					((Component)imgRing).gameObject.SetActive(true);
+				}
+				else
+				{
+					((Component)txtNumberRing).gameObject.SetActive(false);
+					((Component)imgRing).gameObject.SetActive(false);
+				}
+			}
+			else
+			{
+				((Component)txtNumberRing).gameObject.SetActive(false);
+				((Component)imgRing).gameObject.SetActive(false);
+			}
+		}
+		else
+		{
+			((Component)imgRing).gameObject.SetActive(false);
+			((Component)txtNumberRing).gameObject.SetActive(false);
+		}
+		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		{
+			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeRing += UpdateNumberRing;
+		}
+	}
+
+	private void OnDestroy()
+	{
+		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		{
+			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeRing -= UpdateNumberRing;
+		}
+	}
+
+	private void UpdateNumberRing()
+	{
+		// Updated only when a ring change event fires, not in Start.
+		txtNumberRing.SetText("{0}", (float)PersistentSingleton<GameStatistic>.Instance.ring);
+	}
+}
