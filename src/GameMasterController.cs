@@ -16,6 +16,7 @@ public class GameMasterController : MonoBehaviour
     private void Start()
     {
         Debug.LogError("Time realtime Loading Data: " + Time.realtimeSinceStartup);
+        Deserializer.Deserialize(Resources.Load<SerializableSet>("SerializableSet"));
         StartCoroutine(CoroutineCreateHandlers());
     }
 

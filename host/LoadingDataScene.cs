@@ -1,0 +1,52 @@
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Does the engine's part for the first scene, "LoadingData": the GameMasterController object
+/// (kept across loads) with one prefab per handler, and the AutoNextSceneLoading object pointing at
+/// it. The prefabs sit under an inactive holder, so they wake only as the copies that the
+/// GameMasterController instantiates.
+/// </summary>
+public static class LoadingDataScene
+{
+    public static readonly Type[] Handlers =
+    {
+        typeof(Clock)
+    };
+
+    public static GameMasterController Build()
+    {
+        SceneManager.LoadScene("LoadingData");
+        EngineLoop.Step();
+
+        var holder = new GameObject("Prefabs");
+        holder.SetActive(false);
+        UnityEngine.Object.DontDestroyOnLoad(holder);
+        var prefabs = new GameObject[Handlers.Length];
+        for (int i = 0; i < Handlers.Length; i++)
+        {
+            prefabs[i] = new GameObject(Handlers[i].Name);
+            prefabs[i].transform.SetParent(holder.transform);
+            prefabs[i].AddComponent(Handlers[i]);
+        }
+
+        var master = new GameObject("GameMasterController");
+        master.SetActive(false);
+        var controller = master.AddComponent<GameMasterController>();
+        SetField(controller, "prefabHandlers", prefabs);
+        master.AddComponent<DonotDestroyOnLoad>();
+        master.SetActive(true);
+
+        var loading = new GameObject("AutoNextSceneLoading");
+        SetField(loading.AddComponent<AutoNextSceneLoading>(), "gameMasterController", controller);
+        return controller;
+    }
+
+    // The scene file's serialized values, set as the engine sets them.
+    private static void SetField(object target, string name, object value)
+    {
+        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+}
