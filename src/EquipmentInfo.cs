@@ -111,7 +111,7 @@ public class EquipmentInfo {
     /// Only a locked item is unlocked, so bought or already unlocked items keep their state.
     /// </summary>
     public void CheckUnlock(int userRank) {
-        if (state == EquipmentState.Locked && GetUserRankToUnlock() <= userRank) {
+        if (state == EquipmentState.Locking && GetUserRankToUnlock() <= userRank) {
             SetState(EquipmentState.Unlocked);
         }
     }

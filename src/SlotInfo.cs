@@ -3,12 +3,12 @@ public class SlotInfo
     public SlotInfo(int id)
     {
         this.id = id;
-        // Slot 0 starts unlocked and holds AttackAircraft_01, while every other slot starts locked
+        // Slot 0 starts unlocked and holds BoeingP26Peashooter, while every other slot starts locked
         // and empty.
         if (id == 0)
         {
             this.isUnlocked = true;
-            _aircraftHoldingByInt = (int) AircraftKind.AttackAircraft_01;
+            _aircraftHoldingByInt = (int) AircraftKind.BoeingP26Peashooter;
         }
     }
 

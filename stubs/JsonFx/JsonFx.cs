@@ -1,0 +1,4 @@
+// Stand-in for the JsonFx JSON package.
+namespace JsonFx.Json
+{
+}
