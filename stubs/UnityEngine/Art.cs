@@ -1,7 +1,7 @@
 // Stand-in for Unity's art assets: blank placeholder objects that nothing draws.
 namespace UnityEngine
 {
-    public class Sprite : Object
+    public partial class Sprite : Object
     {
     }
 }

@@ -5,22 +5,22 @@ using System;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)]
-    public class SerializeField : Attribute
+    public partial class SerializeField : Attribute
     {
     }
 
-    public class HeaderAttribute : Attribute
+    public partial class HeaderAttribute : Attribute
     {
         public HeaderAttribute(string header)
         {
         }
     }
 
-    public class HideInInspector : Attribute
+    public partial class HideInInspector : Attribute
     {
     }
 
-    public class SpaceAttribute : Attribute
+    public partial class SpaceAttribute : Attribute
     {
         public SpaceAttribute()
         {
@@ -31,21 +31,21 @@ namespace UnityEngine
         }
     }
 
-    public class TooltipAttribute : Attribute
+    public partial class TooltipAttribute : Attribute
     {
         public TooltipAttribute(string tooltip)
         {
         }
     }
 
-    public class RangeAttribute : Attribute
+    public partial class RangeAttribute : Attribute
     {
         public RangeAttribute(float min, float max)
         {
         }
     }
 
-    public class TextAreaAttribute : Attribute
+    public partial class TextAreaAttribute : Attribute
     {
         public TextAreaAttribute()
         {
@@ -56,39 +56,39 @@ namespace UnityEngine
         }
     }
 
-    public class ContextMenu : Attribute
+    public partial class ContextMenu : Attribute
     {
         public ContextMenu(string itemName)
         {
         }
     }
 
-    public class CreateAssetMenuAttribute : Attribute
+    public partial class CreateAssetMenuAttribute : Attribute
     {
         public string fileName;
         public string menuName;
         public int order;
     }
 
-    public class RequireComponent : Attribute
+    public partial class RequireComponent : Attribute
     {
         public RequireComponent(Type type)
         {
         }
     }
 
-    public class AddComponentMenu : Attribute
+    public partial class AddComponentMenu : Attribute
     {
         public AddComponentMenu(string menuName)
         {
         }
     }
 
-    public class DisallowMultipleComponent : Attribute
+    public partial class DisallowMultipleComponent : Attribute
     {
     }
 
-    public class ExecuteInEditMode : Attribute
+    public partial class ExecuteInEditMode : Attribute
     {
     }
 }

@@ -13,7 +13,7 @@ using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
 {
-    public static class Time
+    public static partial class Time
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
@@ -48,7 +48,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Debug
+    public static partial class Debug
     {
         public static void Log(object message)
         {
@@ -79,7 +79,7 @@ namespace UnityEngine
         IPhonePlayer
     }
 
-    public static class Application
+    public static partial class Application
     {
         public static string persistentDataPath
         {
@@ -113,7 +113,7 @@ namespace UnityEngine
         }
     }
 
-    public static class PlayerPrefs
+    public static partial class PlayerPrefs
     {
         private static string loadedFrom;
         private static Dictionary<string, JToken> values = new Dictionary<string, JToken>();
@@ -163,7 +163,7 @@ namespace UnityEngine
         }
     }
 
-    public static class Resources
+    public static partial class Resources
     {
         public static T Load<T>(string path) where T : Object
         {
@@ -187,7 +187,7 @@ namespace UnityEngine
         }
     }
 
-    public static class JsonUtility
+    public static partial class JsonUtility
     {
         private class FieldResolver : DefaultContractResolver
         {
@@ -236,11 +236,11 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
+    public partial class YieldInstruction
     {
     }
 
-    public sealed class Coroutine : YieldInstruction
+    public sealed partial class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal IEnumerator Routine;
@@ -251,7 +251,7 @@ namespace UnityEngine
         internal bool finished;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed partial class WaitForSeconds : YieldInstruction
     {
         internal readonly float seconds;
 
@@ -261,11 +261,11 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction
+    public sealed partial class WaitForEndOfFrame : YieldInstruction
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract partial class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
         public object Current { get { return null; } }
@@ -273,7 +273,7 @@ namespace UnityEngine
         public void Reset() { }
     }
 
-    public class WaitForSecondsRealtime : CustomYieldInstruction
+    public partial class WaitForSecondsRealtime : CustomYieldInstruction
     {
         internal readonly float seconds;
         private readonly float until;
@@ -290,7 +290,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitUntil : CustomYieldInstruction
+    public sealed partial class WaitUntil : CustomYieldInstruction
     {
         private readonly Func<bool> predicate;
 
@@ -305,7 +305,7 @@ namespace UnityEngine
         }
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
+    public sealed partial class WaitWhile : CustomYieldInstruction
     {
         private readonly Func<bool> predicate;
 
@@ -320,7 +320,7 @@ namespace UnityEngine
         }
     }
 
-    public class AsyncOperation : YieldInstruction
+    public partial class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }

@@ -6,7 +6,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
+    public partial struct Scene
     {
         public string name { get; internal set; }
 
@@ -22,7 +22,7 @@ namespace UnityEngine.SceneManagement
         Additive
     }
 
-    public static class SceneManager
+    public static partial class SceneManager
     {
         private static Scene active;
         private static readonly List<KeyValuePair<string, AsyncOperation>> loading = new List<KeyValuePair<string, AsyncOperation>>();
