@@ -13,6 +13,7 @@ public static class LoadingDataScene
 {
     public static readonly Type[] Handlers =
     {
+        typeof(GameUnitWrapper),
         typeof(Clock)
     };
 

@@ -74,6 +74,7 @@ public class AircraftHandler : Singleton<AircraftHandler>
         {
             aircraftsInfo[i].CheckUnlock(currentRank);
         }
+        SetDataForServer();
     }
 
     void InitData()

@@ -256,7 +256,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     /// </summary>
     public bool CheckCanPlayLevel(int level, DifficultKind difficult)
     {
-        if (totalNormalLevel[level].state == LevelStateData.NotUnlock)
+        if (totalNormalLevel[level].state == LevelStateData.Locking)
         {
             OnPlayGameFailed("NotUnlockLevel");
             return false;

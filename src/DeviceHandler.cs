@@ -53,10 +53,6 @@ public class DeviceHandler : Singleton<DeviceHandler>
             }
         }
     }
-    /// <summary>
-    /// InitData does not call SetDataForServer, so listDeviceInfoServer stays null until something
-    /// else fills it and the update loops throw.
-    /// </summary>
     private void Start()
     {
         if (devicesInfo == null)
@@ -109,6 +105,7 @@ public class DeviceHandler : Singleton<DeviceHandler>
                 devicesInfo[i].SetSubrank(3);
             }
         }
+        SetDataForServer();
     }
 
     public DeviceInfo GetDeviceInfo(DeviceKind kind)

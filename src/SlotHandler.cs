@@ -91,6 +91,7 @@ public class SlotHandler : Singleton<SlotHandler>
             if (!slotsInfo[i].isUnlocked)
             {
                 slotsInfo[i].UnlockSlot();
+                UpdateSlotInfoServer(i);
                 CheckCanUpgrade();
 
                 OnSlotJustUnlocked(i);
@@ -265,8 +266,7 @@ public class SlotHandler : Singleton<SlotHandler>
     }
 
     /// <summary>
-    /// Clears this wingman from the other slots, but only the target slot's server entry is
-    /// refreshed.
+    /// Clears this wingman from the other slots and refreshes their server entries too.
     /// </summary>
     public void EquipWingman(int slot, WingmanKind kind)
     {
@@ -276,6 +276,7 @@ public class SlotHandler : Singleton<SlotHandler>
             if (i != slot)
             {
                 slotsInfo[i].RemoveWingman(kind);
+                UpdateSlotInfoServer(i);
             }
         }
 
@@ -291,6 +292,7 @@ public class SlotHandler : Singleton<SlotHandler>
             if (i != slot)
             {
                 slotsInfo[i].RemoveDevice(kind);
+                UpdateSlotInfoServer(i);
             }
         }
 

@@ -40,7 +40,7 @@ public class UserInfoHandler : Singleton<UserInfoHandler>
     }
 
     /// <summary>
-    /// Honor still held plus honor spent on ranks 0 to rank-1 should equal total stars. If stars
+    /// Honor still held plus honor spent on ranks 1 to rank should equal total stars. If stars
     /// exceed that, rank and honor are rebuilt from stars and pending temp honor is dropped, since
     /// it is already counted.
     /// </summary>
@@ -55,7 +55,7 @@ public class UserInfoHandler : Singleton<UserInfoHandler>
 
         int userPilotRank = UserInfo.pilotRank;
         int honorPointSpend = 0;
-        for (int i = 0; i < userPilotRank; i++)
+        for (int i = 1; i <= userPilotRank; i++)
         {
             honorPointSpend += PilotRankSheet.Get(i).requiredHonor;
         }

@@ -204,9 +204,9 @@ public class XmasEventManager : Singleton<XmasEventManager> {
 
         switch (extraReward.kindOfEnum) {
             case "GameUnit":
-                if (extraReward.kindOfReward == (int)GameUnit.DiamondFree
-                    || extraReward.kindOfReward == (int)GameUnit.CorporateCoinFree
-                    || extraReward.kindOfReward == (int)GameUnit.Euro) {
+                if (extraReward.kindOfReward == (int)GameUnit.ModuleGoldenAircraft
+                    || extraReward.kindOfReward == (int)GameUnit.ModuleGoldenWingman
+                    || extraReward.kindOfReward == (int)GameUnit.ModuleGoldenDevice) {
                     ItemRewardData itemReward = new ItemRewardData((GameUnit)extraReward.kindOfReward, extraReward.number);
                     reward.Add(itemReward);
                 }

@@ -18,20 +18,19 @@ public class StartTests : GameTest
     }
 
     [Fact]
-    public void SaveRoundTripCreatesModelWithoutRunningItsConstructor()
+    public void SaveRoundTripKeepsProtectedSettersWithoutRunningTheConstructor()
     {
-        ShopSupplyOfferInitInfoSheet.GetDictionary().Add(OfferKind.SupplyPack_1.ToString(),
-            new ShopSupplyOfferInitInfoSheet { gem = 30, gold = 500, chestKind = new[] { ChestKind.SteelChest.ToString() }, amountChest = new[] { 2 }, boostKind = new string[0], amountOfBoost = new int[0] });
-        var date = new DateTime(2026, 3, 4, 5, 6, 7, DateTimeKind.Local);
-        SaveLoadHandler.Save("SupplyOffer", new SupplyOfferImp(date, (int)OfferKind.SupplyPack_1, true));
-        ShopSupplyOfferInitInfoSheet.GetDictionary().Clear();
+        Boot();
+        var device = new DeviceInfo((int)DeviceKind.Shield);
+        device.AddModule(7);
+        device.Upgrade();
+        DeviceInfoInitSheet.GetDictionary().Clear();
 
-        SupplyOfferImp loaded = SaveLoadHandler.Load<SupplyOfferImp>("SupplyOffer");
+        DeviceInfo loaded = SaveLoadHandler.Load<DeviceInfo>(DeviceKind.Shield.ToString());
 
-        Assert.Equal(date, loaded.currentDate);
-        Assert.True(loaded.boughtOnCurrentDate);
-        Assert.Equal(30, loaded.gems);
-        Assert.Equal(2, loaded.listChest[ChestKind.SteelChest]);
+        Assert.Equal(7, loaded.moduleNumber);
+        Assert.Equal(1, loaded.GetSubrank());
+        Assert.Equal(DeviceKind.Shield, loaded.id);
     }
 
     [Fact]

@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The player's account on the game server: the code the server gave it and the changes that
+/// wait for the server's answer.
+/// </summary>
+public class AccountManager
+{
+    private static AccountManager _instance = null;
+
+    /// <summary>
+    /// Built on the first read of Instance and reused afterwards.
+    /// </summary>
+    public static AccountManager Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new AccountManager();
+            }
+
+            return _instance;
+        }
+    }
+
+    /// <summary>
+    /// The account code the server assigns; 0 while no account has been received.
+    /// </summary>
+    public int Code { get; private set; }
+
+    /// <summary>
+    /// What changed, keyed by the sequence number of its update; SCUpdateAccountRsp removes an
+    /// entry when the server answers that sequence.
+    /// </summary>
+    public Dictionary<int, string> DictWhatChanged { get; private set; }
+
+    private int sequence;
+
+    private AccountManager()
+    {
+        DictWhatChanged = new Dictionary<int, string>();
+    }
+
+    /// <summary>
+    /// Records the change described by log under the next sequence number. Nothing is sent yet:
+    /// there is no sender for the account update, so the entry waits in DictWhatChanged.
+    /// </summary>
+    public void UpdateToServer(string log)
+    {
+        sequence++;
+        DictWhatChanged[sequence] = log;
+    }
+}

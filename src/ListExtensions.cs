@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+
+public static class ListExtensions
+{
+    /// <summary>
+    /// Shuffles the list in place (Fisher-Yates), drawing from UnityEngine.Random.
+    /// </summary>
+    public static void Shuffle<T>(this List<T> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = UnityEngine.Random.Range(0, i + 1);
+            T temp = list[i];
+            list[i] = list[j];
+            list[j] = temp;
+        }
+    }
+}
