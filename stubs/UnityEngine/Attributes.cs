@@ -45,31 +45,6 @@ namespace UnityEngine
         }
     }
 
-    public partial class TextAreaAttribute : Attribute
-    {
-        public TextAreaAttribute()
-        {
-        }
-
-        public TextAreaAttribute(int minLines, int maxLines)
-        {
-        }
-    }
-
-    public partial class ContextMenu : Attribute
-    {
-        public ContextMenu(string itemName)
-        {
-        }
-    }
-
-    public partial class CreateAssetMenuAttribute : Attribute
-    {
-        public string fileName;
-        public string menuName;
-        public int order;
-    }
-
     public partial class RequireComponent : Attribute
     {
         public RequireComponent(Type type)
@@ -82,10 +57,6 @@ namespace UnityEngine
         public AddComponentMenu(string menuName)
         {
         }
-    }
-
-    public partial class DisallowMultipleComponent : Attribute
-    {
     }
 
     public partial class ExecuteInEditMode : Attribute

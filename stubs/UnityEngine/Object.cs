@@ -116,10 +116,6 @@ namespace UnityEngine
 
     public partial class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            return Activator.CreateInstance<T>();
-        }
     }
 
     public partial class GameObject : Object
@@ -247,15 +243,6 @@ namespace UnityEngine
             foreach (Transform t in EngineLoop.Hierarchy(transform)) EngineLoop.Send(t.gameObject, methodName, value);
         }
 
-        public static GameObject Find(string name)
-        {
-            return EngineLoop.FindObjects(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return EngineLoop.FindObjects(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.tag == tag);
-        }
     }
 
     public enum SendMessageOptions

@@ -275,11 +275,6 @@ namespace UnityEngine
         {
             get { return (float)random.NextDouble(); }
         }
-
-        public static void InitState(int seed)
-        {
-            random = new System.Random(seed);
-        }
     }
 
     [Serializable]
