@@ -1,5 +1,19 @@
-// Stands in for DOTween (Demigiant, namespace DG.Tweening). Only what the build calls is here;
-// src/QuestHandlerRework.cs names the namespace in a using and calls no tween member.
+// Stands in for DOTween (Demigiant, namespace DG.Tweening). Only what the build calls is here.
 namespace DG.Tweening
+{
+    public partial class Tween
+    {
+    }
+
+    public partial class Tweener : Tween
+    {
+    }
+}
+
+namespace DG.Tweening.Plugins.Options
+{
+}
+
+namespace DG
 {
 }

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// The open pop-ups, newest on top; ZUIManager keeps one stack per menu layer (only layer 0 is used).
+/// </summary>
+public class ZUIPopupStack
+{
+    public static ZUIPopupStack Instance;
+
+    public List<Stack<Popup>> mAllStack = new List<Stack<Popup>> { new Stack<Popup>() };
+}

@@ -1,0 +1,4 @@
+// Stand-in for ItchyOwl's GameObjectPooler.
+namespace ItchyOwl.ObjectPooling
+{
+}

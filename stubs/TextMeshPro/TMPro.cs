@@ -1,0 +1,41 @@
+// Stand-in for TextMeshPro (namespace TMPro): a label that keeps its text and colour. SetText fills
+// the {0}, {1}, {2} slots the way TextMeshPro does (numbers, with :N decimals).
+namespace TMPro
+{
+    public partial class TMP_Text : UnityEngine.UI.MaskableGraphic
+    {
+        public string text;
+
+        public void SetText(string sourceText)
+        {
+            text = sourceText;
+        }
+
+        public void SetText(string sourceText, float arg0)
+        {
+            text = string.Format(sourceText, arg0);
+        }
+
+        public void SetText(string sourceText, float arg0, float arg1)
+        {
+            text = string.Format(sourceText, arg0, arg1);
+        }
+
+        public void SetText(string sourceText, float arg0, float arg1, float arg2)
+        {
+            text = string.Format(sourceText, arg0, arg1, arg2);
+        }
+    }
+
+    public partial class TextMeshProUGUI : TMP_Text
+    {
+    }
+
+    public partial class TextMeshPro : TMP_Text
+    {
+    }
+}
+
+namespace TMPro.Examples
+{
+}

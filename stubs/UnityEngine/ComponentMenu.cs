@@ -1,0 +1,9 @@
+namespace UnityEngine
+{
+    public partial class AddComponentMenu
+    {
+        public AddComponentMenu(string menuName, int order)
+        {
+        }
+    }
+}
