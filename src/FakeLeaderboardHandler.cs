@@ -49,6 +49,24 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         return userScore;
     }
 
+    /// <summary>
+    /// The league notice in the menu shows until the leaderboard has been opened this week.
+    /// </summary>
+    public bool IsShowPopupOpenLeaderboard()
+    {
+        return !SaveLoadHandler.Exist("LeaderboardOpenedDate") || !DateTime1945.IsDatesInSameWeek(SaveLoadHandler.Load<DateTime>("LeaderboardOpenedDate"), DateTime1945.Now);
+    }
+
+    /// <summary>
+    /// True on the first opening of the leaderboard in a week; the opening is recorded.
+    /// </summary>
+    public bool IsFirsTimeOpenThisWeek()
+    {
+        bool first = IsShowPopupOpenLeaderboard();
+        SaveLoadHandler.Save("LeaderboardOpenedDate", DateTime1945.Now);
+        return first;
+    }
+
     public class UserLeaderboardScore
     {
         public DateTime weekDate;

@@ -492,7 +492,7 @@ public class ItemAircraftWrap : MonoBehaviour
             uiSelectAircraftManager.sliderBarLevel.value = aircraftInfo.GetSubrank();
             uiSelectAircraftManager.txtValueUpgrade.SetText(ScriptLocalization.key_max_upgrade);
 
-            uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade();
+            uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade(0);
         }
         else
         {
@@ -507,7 +507,7 @@ public class ItemAircraftWrap : MonoBehaviour
             // This reads the value from before the reassignment below, so the effect follows how
             // this upgrade was paid.
             if (upgradeByMoney)
-                uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade();
+                uiSelectAircraftManager.uiSlotUpgrade.PoolEffectUpgrade(0);
 
             if (priceUpgradeAircraft.Item1 == GameUnit.Money)
             {

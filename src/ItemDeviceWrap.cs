@@ -451,7 +451,7 @@ public class ItemDeviceWrap : MonoBehaviour
     /// A stat row is hidden when its value is zero or negative. Both overloads assume txtValueInfos
     /// has at least as many entries as the array.
     /// </summary>
-    private void SetInfoValue(double[] arrayValue)
+    private void SetInfoValue(float[] arrayValue)
     {
         for (int i = 0; i < arrayValue.Length; i++)
         {
@@ -465,7 +465,7 @@ public class ItemDeviceWrap : MonoBehaviour
     /// Shows the current value with a green "+delta" for the next level, for example 120 and 150
     /// give "120+30". Rows are shown or hidden by the current value only.
     /// </summary>
-    private void SetInfoValue(double[] arrayValue1, double[] arrayValue2)
+    private void SetInfoValue(float[] arrayValue1, float[] arrayValue2)
     {
         for (int i = 0; i < arrayValue1.Length; i++)
         {

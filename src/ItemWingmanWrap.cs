@@ -284,7 +284,7 @@ public class ItemWingmanWrap : MonoBehaviour
 				        {
 					        if (WingmanHandler.Instance.Upgrade(wingmanKind))
 					        {
-						        uiSelectWingmanManager.uiSlotUpgrade.SlotNotify();
+						        uiSelectWingmanManager.uiSlotUpgrade.SlotNotify(null);
 					        }
 				        }
 				        else
@@ -348,7 +348,7 @@ public class ItemWingmanWrap : MonoBehaviour
                 uiSelectWingmanManager.imgRankUnlockWingman.SetNativeSize();
                 break;
             case EquipmentState.Unlocked:
-                if (wingmanInfo.GetBuildState() == EquipmentBuildState.Sell)
+                if (wingmanInfo.GetBuildState() == EquipmentBuildState.Buy)
                 {
                     uiSelectWingmanManager.CheckStatePlane(StatePlaneUpgrade.Sell);
                     // Prices are captured when the card is built, so a click charges what was

@@ -290,7 +290,7 @@ public class UINotifyNews : MonoBehaviour
             {
                 var panelShop = Singleton<UIMenuManager>.Instance.uiShop.GetComponent<PanelShop>();
                 panelShop.GetInfoOfferAirmanSupplyPack();
-                panelShop.cacheFunctionShowPopupOffer[(int)OfferKind.AirmanSupplyPack]?.Invoke();
+                panelShop.cacheFunctionShowPopupOffer[5]?.Invoke();
             });
         }
     }

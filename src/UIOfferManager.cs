@@ -132,19 +132,19 @@ public class UIOfferManager : Singleton<UIOfferManager>
                     // needs at least six entries. Item icons are doubled in size, and currency and
                     // container icons are tripled.
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconAircraftKinds[(int)(AircraftKind.Prototype_Warfish)];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconAircraftKinds[(int)IAPController.starterPackAircraft];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
 
                     boxItemPurchaseCompletes[1].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[1].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconWingManKinds[(int)(WingManKind.RedArrow_Score)];
+                    boxItemPurchaseCompletes[1].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconWingManKinds[(int)IAPController.starterPackWingman];
                     boxItemPurchaseCompletes[1].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[1].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[1].txtAmount.SetText("1");
 
                     boxItemPurchaseCompletes[2].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[2].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconDeviceKinds[(int)(DeviceKind.Waverider_Model_Wave)];
+                    boxItemPurchaseCompletes[2].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconDeviceKinds[(int)IAPController.starterPackDevice];
                     boxItemPurchaseCompletes[2].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[2].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[2].txtAmount.SetText("1");
@@ -944,19 +944,19 @@ public class UIOfferManager : Singleton<UIOfferManager>
                 case OfferKind.FiveStarOffer_3:
                 case OfferKind.FiveStarOffer_4:
                     boxItemPurchaseCompletes[0].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[0].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconAircraftKinds[(int)(AircraftKind.Sky_Blossom)];
+                    boxItemPurchaseCompletes[0].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconAircraftKinds[(int)EquipmentOfferMechanim.GetAircraftKind(offerKind - OfferKind.FiveStarOffer_1)];
                     boxItemPurchaseCompletes[0].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[0].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[0].txtAmount.SetText("1");
 
                     boxItemPurchaseCompletes[1].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[1].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconWingManKinds[(int)(WingManKind.Sky_Blossom)];
+                    boxItemPurchaseCompletes[1].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconWingManKinds[(int)EquipmentOfferMechanim.GetListWingmanKind(offerKind - OfferKind.FiveStarOffer_1)];
                     boxItemPurchaseCompletes[1].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[1].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[1].txtAmount.SetText("1");
 
                     boxItemPurchaseCompletes[2].imgIcon.transform.parent.gameObject.SetActive(true);
-                    boxItemPurchaseCompletes[2].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconDeviceKinds[(int)(DeviceKind.Sky_Blossom)];
+                    boxItemPurchaseCompletes[2].imgIcon.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.iconDeviceKinds[(int)EquipmentOfferMechanim.GetListDeviceKind(offerKind - OfferKind.FiveStarOffer_1)];
                     boxItemPurchaseCompletes[2].imgIcon.SetNativeSize();
                     boxItemPurchaseCompletes[2].imgIcon.rectTransform.sizeDelta *= 2;
                     boxItemPurchaseCompletes[2].txtAmount.SetText("1");

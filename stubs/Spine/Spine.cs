@@ -1,32 +1,102 @@
 // Stand-in for the Spine runtime (Spine and Spine.Unity): the skeleton components keep the
-// animation that was set on each track; nothing is animated or drawn.
+// animation that was set on each track and the ones queued after it; nothing is animated or drawn,
+// so no animation ends and no keyed event fires. No skeleton data is loaded, so it has no events.
 using System.Collections.Generic;
 
 namespace Spine
 {
+    public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
+
     public partial class TrackEntry
     {
         public string Animation;
         public bool Loop;
+        public float Delay;
+        public int TrackIndex;
+        /// <summary>The entry queued to play after this one, or null.</summary>
+        public TrackEntry Next;
     }
 
     public partial class EventData
     {
+        public EventData(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; private set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 
     public partial class Event
     {
+        public Event(float time, EventData data)
+        {
+            Time = time;
+            Data = data;
+        }
+
+        public float Time { get; private set; }
+        public EventData Data { get; private set; }
+
+        public override string ToString()
+        {
+            return Data != null ? Data.Name : base.ToString();
+        }
+    }
+
+    public partial class SkeletonData
+    {
+        public List<EventData> Events { get; } = new List<EventData>();
+
+        /// <summary>The event with this name, or null when the skeleton has none.</summary>
+        public EventData FindEvent(string eventDataName)
+        {
+            return Events.Find(e => e.Name == eventDataName);
+        }
+    }
+
+    public partial class Skeleton
+    {
+        public Skeleton(SkeletonData data)
+        {
+            Data = data;
+        }
+
+        public SkeletonData Data { get; private set; }
     }
 
     public partial class AnimationState
     {
         private readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
+        /// <summary>Called for each keyed event an animation reaches.</summary>
+        public event TrackEntryEventDelegate Event;
+
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            var entry = new TrackEntry { Animation = animationName, Loop = loop };
+            var entry = new TrackEntry { Animation = animationName, Loop = loop, TrackIndex = trackIndex };
             tracks[trackIndex] = entry;
             return entry;
+        }
+
+        /// <summary>Queues the animation after the last one of the track; on an empty track it starts now.</summary>
+        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
+        {
+            TrackEntry last;
+            if (!tracks.TryGetValue(trackIndex, out last) || last == null)
+            {
+                TrackEntry first = SetAnimation(trackIndex, animationName, loop);
+                first.Delay = delay;
+                return first;
+            }
+            while (last.Next != null) last = last.Next;
+            last.Next = new TrackEntry { Animation = animationName, Loop = loop, Delay = delay, TrackIndex = trackIndex };
+            return last.Next;
         }
 
         public TrackEntry GetCurrent(int trackIndex)
@@ -43,6 +113,7 @@ namespace Spine.Unity
     public partial class SkeletonGraphic : UnityEngine.UI.MaskableGraphic
     {
         public AnimationState AnimationState { get; } = new AnimationState();
+        public Skeleton Skeleton { get; } = new Skeleton(new SkeletonData());
     }
 
     public partial class SkeletonAnimation : UnityEngine.MonoBehaviour

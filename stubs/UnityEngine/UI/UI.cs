@@ -7,6 +7,12 @@ namespace UnityEngine.UI
     public partial class Graphic : Behaviour
     {
         public Color color = Color.white;
+
+        // The object's RectTransform (in Unity its transform); null when it has none.
+        public RectTransform rectTransform
+        {
+            get { return GetComponent<RectTransform>(); }
+        }
     }
 
     public partial class MaskableGraphic : Graphic
@@ -17,6 +23,14 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public float fillAmount = 1f;
+
+        // Sizes the rect to the sprite's own pixel size; without a sprite or a rect nothing changes.
+        public void SetNativeSize()
+        {
+            RectTransform rt = rectTransform;
+            if (sprite == null || rt == null) return;
+            rt.sizeDelta = sprite.rect.size;
+        }
     }
 
     public partial class Text : MaskableGraphic
@@ -27,6 +41,14 @@ namespace UnityEngine.UI
     public partial class Selectable : Behaviour
     {
         public bool interactable = true;
+        public Graphic targetGraphic;
+
+        // The target graphic as an Image; with no target set, the Graphic on the same object.
+        public Image image
+        {
+            get { return (targetGraphic != null ? targetGraphic : GetComponent<Graphic>()) as Image; }
+            set { targetGraphic = value; }
+        }
     }
 
     public partial class Button : Selectable
@@ -90,5 +112,14 @@ namespace UnityEngine.UI
     public partial class ScrollRect : Behaviour
     {
         public RectTransform content;
+
+        // The scroll position, (0, 0) bottom-left to (1, 1) top-right.
+        public Vector2 normalizedPosition { get; set; }
+    }
+
+    public partial class GridLayoutGroup : Behaviour
+    {
+        public Vector2 cellSize = new Vector2(100f, 100f);
+        public Vector2 spacing;
     }
 }
