@@ -14,7 +14,17 @@ public static class LoadingDataScene
     public static readonly Type[] Handlers =
     {
         typeof(GameUnitWrapper),
-        typeof(Clock)
+        typeof(Clock),
+        typeof(UserInfoHandler),
+        typeof(CampainLevelManager),
+        typeof(AircraftHandler),
+        typeof(WingmanHandler),
+        typeof(DeviceHandler),
+        typeof(SlotHandler),
+        typeof(BoostHandler),
+        typeof(QuestHandlerRework),
+        typeof(ShopHandler),
+        typeof(IAPController)
     };
 
     public static GameMasterController Build()

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// One campaign chapter, saved as "ChapterInfo_{number}". Its levels are filled in again at each
 /// load. Every 10 stars earned in the chapter open one of its 3 star chests, in order.
 /// </summary>
-[Serializable]
 public class CampainChapter
 {
     private const int starPerContainer = 10;

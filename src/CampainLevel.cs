@@ -4,7 +4,6 @@ using System;
 /// One campaign level, saved as "LevelInfo_{number}". Stars follow the hardest difficulty passed
 /// (Easy 1, Medium 2, Hard 3), and each star opens the next difficulty.
 /// </summary>
-[Serializable]
 public class CampainLevel
 {
     public int number;

@@ -15,9 +15,9 @@ public class IAPController : Singleton<IAPController>
     #region Starter pack
 
     // The starter pack's contents; the complete screen in UIOfferManager shows the same ones.
-    public static readonly AircraftKind starterPackAircraft = AircraftKind.GrummanF4FWildcat;
+    public static readonly AircraftKind starterPackAircraft = AircraftKind.GrummanF3F;
     public static readonly WingmanKind starterPackWingman = WingmanKind.F4UCorsair;
-    public static readonly DeviceKind starterPackDevice = DeviceKind.Shield;
+    public static readonly DeviceKind starterPackDevice = DeviceKind.B52;
     public const int starterPackGem = 100;
     public const int starterPackMoney = 10000;
 

@@ -41,6 +41,16 @@ namespace DG.Tweening
                 LerpFloat, (a, b) => a + b, (a, b) => System.Math.Abs(b - a));
         }
 
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
+        {
+            return FloatTween(target, () => target.color.a, a =>
+            {
+                Color color = target.color;
+                color.a = a;
+                target.color = color;
+            }, endValue, duration, false);
+        }
+
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
         {
             return VectorTween(target, () => target.position, v => target.position = v, endValue, duration, snapping);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
+    [System.Serializable]
     public partial class UnityEvent
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
@@ -28,6 +29,7 @@ namespace UnityEngine.Events
         }
     }
 
+    [System.Serializable]
     public partial class UnityEvent<T0>
     {
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();

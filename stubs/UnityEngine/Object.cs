@@ -191,6 +191,7 @@ namespace UnityEngine
             var component = (Component)Activator.CreateInstance(type, true);
             component.gameObject = this;
             component.name = name;
+            EngineLoop.FillSerializedFields(component);
             components.Add(component);
             if (activeInHierarchy && component is MonoBehaviour behaviour) EngineLoop.Wake(behaviour);
             return component;
