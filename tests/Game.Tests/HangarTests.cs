@@ -101,7 +101,7 @@ public class HangarTests : GameTest
         Assert.Equal(new[] { 20 }, missing);
         Assert.Equal(0, GameUnitWrapper.Instance.ModuleGoldenDevice);
         Assert.Equal(4, DeviceHandler.Instance.GetDeviceInfo(kind).GetLevel());
-        Assert.Equal(DeviceUpgradeInfoWrapper.GetUpgradeInfo(kind, 4).damage, DeviceUpgradeInfoWrapper.GetUpgradeInfo(kind, DeviceHandler.Instance.GetDeviceInfo(kind).GetLevel()).damage);
+        Assert.Equal(DeviceUpgradeInfoSheet.Get(kind.ToString()).damage[4], DeviceUpgradeInfoWrapper.GetUpgradeInfo(kind, DeviceHandler.Instance.GetDeviceInfo(kind).GetLevel()).damage);
     }
 
     [Fact]
