@@ -54,10 +54,8 @@ public class SupplyAdsController : Singleton<SupplyAdsController>
             return false;
         }
 
-        // These use strict greater-than, so the popup is still allowed once a count equals its
-        // cap.
-        if (SupplyAds.numberAdsWatched > SupplyAdsMechanimSheet.Get(CampainLevelManager.Instance.CurrentChapter).maxTimeEachDay
-            || SupplyAds.numberPopupClosed > SupplyAdsMechanimSheet.Get(CampainLevelManager.Instance.CurrentChapter).maxTimeClose)
+        if (SupplyAds.numberAdsWatched >= SupplyAdsMechanimSheet.Get(CampainLevelManager.Instance.CurrentChapter).maxTimeEachDay
+            || SupplyAds.numberPopupClosed >= SupplyAdsMechanimSheet.Get(CampainLevelManager.Instance.CurrentChapter).maxTimeClose)
         {
             return false;
         }

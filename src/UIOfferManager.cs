@@ -540,15 +540,15 @@ public class UIOfferManager : Singleton<UIOfferManager>
 
                 ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
                 PopupReceiveRewardContainer inputPopupContainer = ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
-                // The first chest group opens through ForceOpenShop with slot 0, and every further
-                // group is queued with its own index and cached count.
-                inputPopupContainer.ForceOpenShop(0, cacheCountChestCanOpen[0]);
+                // The first chest kind opens through ForceOpenShop, and every further kind is
+                // queued with its cached count.
+                inputPopupContainer.ForceOpenShop((int)new List<ChestKind>(supplyPackInfo.listChest.Keys)[0], cacheCountChestCanOpen[0]);
 
                 // This starts at 1 because entry 0 was already passed to ForceOpenShop above. With
                 // a single chest kind, the loop body never runs.
                 for (int i = 1; i < supplyPackInfo.listChest.Count; i++)
                 {
-                    inputPopupContainer.AddStoreNextIndexContainer(i, cacheCountChestCanOpen[i]);
+                    inputPopupContainer.AddStoreNextIndexContainer((int)new List<ChestKind>(supplyPackInfo.listChest.Keys)[i], cacheCountChestCanOpen[i]);
                 }
             });
         });
@@ -849,7 +849,7 @@ public class UIOfferManager : Singleton<UIOfferManager>
 
                     ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
                     PopupReceiveRewardContainer inputPopupContainer = ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
-                    // Unlike the gem supply pack, this passes the chest kind itself as the index,
+                    // As in the gem supply pack, this passes the chest kind itself as the index,
                     // both for the first group and for each queued group.
                     inputPopupContainer.ForceOpenShop((int)supplyPackInfo[0], cacheCountChestCanOpen[0]);
 
