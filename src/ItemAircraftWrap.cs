@@ -89,6 +89,25 @@ public class ItemAircraftWrap : MonoBehaviour
 
     private void DelayResetIndexWrap()
     {
+        if (itemRect.anchoredPosition3D.x < posXMiddle)
+        {
+            int index = uiSelectAircraftManager.indexSelectAircraft - 1;
+            if (index < 0)
+            {
+                index = uiSelectAircraftManager.listAircraftInfoCache.Count - 1;
+            }
+            tempIndexAircraft = index;
+        }
+        else if (itemRect.anchoredPosition3D.x > posXMiddle)
+        {
+            int index = uiSelectAircraftManager.indexSelectAircraft + 1;
+            if (index >= uiSelectAircraftManager.listAircraftInfoCache.Count)
+            {
+                index = 0;
+            }
+            tempIndexAircraft = index;
+        }
+        SetupUISelf();
     }
 
     public void SetupUIGlobal()

@@ -87,7 +87,25 @@ public class ItemDeviceWrap : MonoBehaviour
     }
     void DelayResetIndexWrap()
     {
-
+        if (itemRect.anchoredPosition3D.x < posXMiddle)
+        {
+            int index = uiSelectDeviceManager.indexSelectDevice - 1;
+            if (index < 0)
+            {
+                index = uiSelectDeviceManager.listDeviceInfoCache.Count - 1;
+            }
+            tempIndexDevice = index;
+        }
+        else if (itemRect.anchoredPosition3D.x > posXMiddle)
+        {
+            int index = uiSelectDeviceManager.indexSelectDevice + 1;
+            if (index >= uiSelectDeviceManager.listDeviceInfoCache.Count)
+            {
+                index = 0;
+            }
+            tempIndexDevice = index;
+        }
+        SetupUISelf();
     }
 
     /// <summary>

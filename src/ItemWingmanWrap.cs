@@ -100,6 +100,25 @@ public class ItemWingmanWrap : MonoBehaviour
 
     void DelayResetIndexWrap()
     {
+        if (itemRect.anchoredPosition3D.x < posXMiddle)
+        {
+            int index = uiSelectWingmanManager.indexSelectWingman - 1;
+            if (index < 0)
+            {
+                index = uiSelectWingmanManager.listWingmanInfoCache.Count - 1;
+            }
+            tempIndexWingman = index;
+        }
+        else if (itemRect.anchoredPosition3D.x > posXMiddle)
+        {
+            int index = uiSelectWingmanManager.indexSelectWingman + 1;
+            if (index >= uiSelectWingmanManager.listWingmanInfoCache.Count)
+            {
+                index = 0;
+            }
+            tempIndexWingman = index;
+        }
+        SetupUISelf();
     }
 
     #endregion

@@ -26,6 +26,8 @@ public class PopupBounce : Singleton<PopupBounce>
 
     public void SetContentPopupBounce(string content)
     {
+        txtContent.SetText(content);
+        AnimatorSetActive(1);
     }
 
     public void AnimatorSetActive(int isActive)

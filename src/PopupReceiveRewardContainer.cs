@@ -435,8 +435,8 @@ public class PopupReceiveRewardContainer : MonoBehaviour {
 		yield return Timing.WaitForSeconds (delayFireParticleCard);
 		switch (currentRewardData.kind) {
 			case GameUnit.Money:
-				cacheParticleCardBack = GameObjectPooler.Spawn (particleGemCardBack.gameObject, null);
-				cacheParticleCardFront = GameObjectPooler.Spawn (particleGemCardFront.gameObject, null);
+				cacheParticleCardBack = GameObjectPooler.Spawn (particleMoneyCardBack.gameObject, null);
+				cacheParticleCardFront = GameObjectPooler.Spawn (particleMoneyCardFront.gameObject, null);
 				break;
 			case GameUnit.Gem:
 				cacheParticleCardBack = GameObjectPooler.Spawn (particleGemCardBack.gameObject, null);

@@ -284,8 +284,7 @@ public class UINotifyNews : MonoBehaviour
             txtValueNewRanks[1].SetText($"+{PilotRankSheet.Get(pilotRank).bonusHpRatio*100}%");
             txtValueNewRanks[2].SetText($"{PilotRankSheet.Get(pilotRank).name}");
 
-            // Added each time this notice is queued and never removed, so repeats stack listeners
-            // on eventClose.
+            popupNotifyLevelUpRankLocal.eventClose.RemoveAllListeners();
             popupNotifyLevelUpRankLocal.eventClose.AddListener(() =>
             {
                 var panelShop = Singleton<UIMenuManager>.Instance.uiShop.GetComponent<PanelShop>();

@@ -267,7 +267,7 @@ public class UIPopupInfoMini : Singleton<UIPopupInfoMini>
                 break;
             case PopupMiniKind.GoldenAircraftModule:
                 TitlePopup = I2.Loc.ScriptLocalization.info_mini_aircraft_golden_title;
-                DescriptionPopup = I2.Loc.ScriptLocalization.info_mini_device_golden_des;
+                DescriptionPopup = I2.Loc.ScriptLocalization.info_mini_aircraft_golden_des;
                 SpriteIconInfo = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconGoldenAircraftModule;
                 ResizeDeltaIcon(4);
                 break;
