@@ -36,6 +36,14 @@ public class ClockSystem : MonoBehaviour
     {
     }
 
+    /// <summary>
+    /// Writes the time left to the label: hours, minutes and seconds into textTimeFormat.
+    /// </summary>
+    protected virtual void ShowTimeLeft(TimeSpan left)
+    {
+        txtTime.SetText(string.Format(textTimeFormat, (int)left.TotalHours, left.Minutes, left.Seconds));
+    }
+
     private IEnumerator CountDown()
     {
         while (!IsCompleteCountDownTime())
@@ -43,7 +51,7 @@ public class ClockSystem : MonoBehaviour
             TimeSpan left = targetTime - DateTime1945.Now;
             if (txtTime != null)
             {
-                txtTime.SetText(string.Format(textTimeFormat, (int)left.TotalHours, left.Minutes, left.Seconds));
+                ShowTimeLeft(left);
             }
             yield return new WaitForSeconds(1f);
         }
