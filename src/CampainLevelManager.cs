@@ -221,9 +221,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
                 if ((totalNormalLevel[i].numberOfStar > 0))
                 {
                     totalNormalLevel[i].SetState(LevelStateData.Passed);
-                    // Uses Length - 2, so the last level is never unlocked from this branch even
-                    // when the one before it passes.
-                    if (i < totalNormalLevel.Length - 2)
+                    if (i < totalNormalLevel.Length - 1)
                     {
                         totalNormalLevel[i + 1].UnlockLevel();
                         SaveLevel(LevelKind.CampainNormal, i + 1);

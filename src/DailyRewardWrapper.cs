@@ -43,15 +43,15 @@ public class DailyRewardWrapper  {
                 case GameUnit.ModuleAircraft:
                     // Random module kinds are picked each time the list is built, so calling again
                     // can give different modules.
-                    int aiIndex = Random.Range(0, System.Enum.GetNames(typeof(AircraftKind)).Length);
+                    int aiIndex = AircraftHandler.Instance.GetAircraftIndexThatUsingInGame()[Random.Range(0, AircraftHandler.Instance.GetAircraftIndexThatUsingInGame().Length)];
                     itemR.kindOfModule = aiIndex;
                 break;
                 case GameUnit.ModuleWingman:
-                    int wiIndex = Random.Range(0, System.Enum.GetNames(typeof(WingmanKind)).Length);
+                    int wiIndex = WingmanHandler.Instance.GetWingmanIndexThatUsingInGame()[Random.Range(0, WingmanHandler.Instance.GetWingmanIndexThatUsingInGame().Length)];
                     itemR.kindOfModule = wiIndex;
                     break;
                 case GameUnit.ModuleDevice:
-                    int diIndex = Random.Range(0, System.Enum.GetNames(typeof(DeviceKind)).Length);
+                    int diIndex = DeviceHandler.Instance.GetDeviceIndexThatUsingInGame()[Random.Range(0, DeviceHandler.Instance.GetDeviceIndexThatUsingInGame().Length)];
                     itemR.kindOfModule = diIndex;
                     break;
                 case GameUnit.Boost:
@@ -60,17 +60,15 @@ public class DailyRewardWrapper  {
                     break;
 
                 case GameUnit.CraftAircraft:
-                    // Craft rewards only pick from the last two values of the enum; with 8
-                    // aircraft kinds the index is 6 or 7.
-                    int acIndex = Random.Range(System.Enum.GetNames(typeof(AircraftKind)).Length - 2, System.Enum.GetNames(typeof(AircraftKind)).Length);
+                    int acIndex = (int)AircraftHandler.Instance.GetAircraftIndexThatCraft()[Random.Range(0, AircraftHandler.Instance.GetAircraftIndexThatCraft().Length)];
                     itemR.kindOfModule = acIndex;
                     break;
                 case GameUnit.CraftWingman:
-                    int wcIndex = Random.Range(System.Enum.GetNames(typeof(WingmanKind)).Length - 2, System.Enum.GetNames(typeof(WingmanKind)).Length);
+                    int wcIndex = (int)WingmanHandler.Instance.GetCraftWingmanThatUsingInGame()[Random.Range(0, WingmanHandler.Instance.GetCraftWingmanThatUsingInGame().Length)];
                     itemR.kindOfModule = wcIndex;
                     break;
                 case GameUnit.CraftDevice:
-                    int dcIndex = Random.Range(System.Enum.GetNames(typeof(DeviceKind)).Length - 2, System.Enum.GetNames(typeof(DeviceKind)).Length);
+                    int dcIndex = (int)DeviceHandler.Instance.GetCraftDeviceThatUsingInGame()[Random.Range(0, DeviceHandler.Instance.GetCraftDeviceThatUsingInGame().Length)];
                     itemR.kindOfModule = dcIndex;
                     break;
 

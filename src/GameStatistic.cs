@@ -177,6 +177,7 @@ public class GameStatistic : PersistentSingleton<GameStatistic>
         string nameScene = SceneManager.GetActiveScene().name;
         if (nameScene.Contains("Level"))
         {
+            difficult = Singleton<CampainLevelManager>.Instance.CurrentDifficult;
             // currentlevel is zero based here, hence the + 1 for the reward lookup.
             moneyRate = LevelRewardWrapper.GetCampainLevelReward(currentlevel + 1, difficult).money / 10;
         }

@@ -330,6 +330,11 @@ public class UIMenuManager : MoreMountains.Tools.Singleton<UIMenuManager>
                         }
                     }
                 }
+                else if (PlayerPrefs.GetInt("1945_TUTORIAL_4") == 0)
+                {
+                    isCanTutorial = true;
+                    TutorialSystem.Instance.CheckTutorial(3);
+                }
             }
         }
         // With fewer than 4 levels unlocked, the chapter screen is always opened on load. Outside
