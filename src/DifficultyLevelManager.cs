@@ -147,7 +147,7 @@ public class DifficultyLevelManager : MonoBehaviour
     {
         // On a locked level the icons are overwritten below, after the choice is sent.
         SelectDifficulty((int)Singleton<CampainLevelManager>.Instance.CurrentDifficult);
-        if (stateLevel == LevelStateData.Locked)
+        if (stateLevel == LevelStateData.Locking)
         {
             foreach (UIGroupDifficulty uiGroupDifficulty in uiGroupDifficultys)
             {
