@@ -24,7 +24,8 @@ public static class LoadingDataScene
         typeof(BoostHandler),
         typeof(QuestHandlerRework),
         typeof(ShopHandler),
-        typeof(IAPController)
+        typeof(IAPController),
+        typeof(FakeLeaderboardHandler)
     };
 
     public static GameMasterController Build()

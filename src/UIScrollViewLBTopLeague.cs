@@ -106,6 +106,7 @@ public class UIScrollViewLBTopLeague : ScrollLoopManager
         }
         else
         {
+            totalItemCount = dataFakeUsers.Count;
             mLoopListView.SetListItemCount(dataFakeUsers.Count, false);
             mLoopListView.RefreshAllShownItem();
 

@@ -68,6 +68,7 @@ public class UIScrollViewLBYourLeague : ScrollLoopManager
         }
         else
         {
+            totalItemCount = dataFakeUsers.Count;
             mLoopListView.SetListItemCount(dataFakeUsers.Count, false); 
             mLoopListView.RefreshAllShownItem();
             mLoopListView.MovePanelToItemIndex(0,0);

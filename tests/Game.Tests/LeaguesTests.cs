@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class LeaguesTests : GameTest
+{
+    private static void SaveEarlierWeekScore(LeaderboardKind kind, int score)
+    {
+        SaveLoadHandler.Save("LeaderboardUserScore_" + kind, new FakeLeaderboardHandler.UserLeaderboardScore { weekDate = DateTime1945.Now.Date.AddDays(-7), score = score });
+    }
+
+    [Fact]
+    public void ScoresPlaceThePlayerInTheLeagueOnALaterFrame()
+    {
+        Boot();
+        var leagues = FakeLeaderboardHandler.Instance;
+        List<FakeUserLeaderboardInfo> got = null;
+        leagues.OnGotYourLeague += (kind, list) => got = list;
+
+        leagues.UpdateBombardingUserScore(1);
+        leagues.OpenYourLeague(LeaderboardKind.Bombarding);
+        Assert.Null(got);
+        EngineLoop.StepUntil(() => got != null);
+        FakeUserLeaderboardInfo user = got.Single(x => x.isUser);
+        Assert.Equal(1, user.score);
+        Assert.Equal(got.Count(x => x.score > 1) + 1, user.leaderboardRank);
+        Assert.Equal(Enumerable.Range(1, got.Count), got.Select(x => x.leaderboardRank));
+        Assert.Equal(got.Select(x => x.score).OrderByDescending(x => x), got.Select(x => x.score));
+        int before = user.leaderboardRank;
+
+        leagues.UpdateBombardingUserScore(1000000);
+        got = null;
+        leagues.OpenYourLeague(LeaderboardKind.Bombarding);
+        EngineLoop.StepUntil(() => got != null);
+        user = got.Single(x => x.isUser);
+        Assert.Equal(1000001, user.score);
+        Assert.Equal(1, user.leaderboardRank);
+        Assert.Equal(RankMovementState.Up, user.rankState);
+        Assert.Equal(before - 1, user.offset);
+        Assert.Equal(1000001, leagues.GetUserLeaderboardScore(LeaderboardKind.Bombarding).score);
+    }
+
+    [Fact]
+    public void AWeekEndsWithAResetAndTheTopThreeArePaidOnce()
+    {
+        SaveEarlierWeekScore(LeaderboardKind.Bombarding, 1000000);
+        SaveEarlierWeekScore(LeaderboardKind.Protect, 1);
+        Boot();
+        var leagues = FakeLeaderboardHandler.Instance;
+        int gem = GameUnitWrapper.Instance.Gem;
+        List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
+        leagues.OnHasReward += list => rewards = list;
+
+        Assert.Equal(0, leagues.GetUserLeaderboardScore(LeaderboardKind.Bombarding).score);
+        Assert.True(leagues.GetEndDate() > DateTime1945.Now && leagues.GetEndDate() <= DateTime1945.Now.AddDays(7));
+        leagues.CheckYourLeagueReward();
+        EngineLoop.StepUntil(() => rewards != null);
+        Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Bombarding, LeaderboardMedal.Gold) }, rewards);
+        Assert.Equal(gem + 100, GameUnitWrapper.Instance.Gem);
+        Assert.Equal(1, leagues.BombardingAchievement.numberOfGoldAchievement);
+
+        Restart();
+        Boot();
+        leagues = FakeLeaderboardHandler.Instance;
+        rewards = null;
+        leagues.OnHasReward += list => rewards = list;
+        leagues.CheckYourLeagueReward();
+        EngineLoop.StepUntil(() => rewards != null);
+        Assert.Empty(rewards);
+        Assert.Equal(gem + 100, GameUnitWrapper.Instance.Gem);
+    }
+
+    [Fact]
+    public void ServerRewardsMapTheLeagueByName()
+    {
+        Boot();
+        var leagues = FakeLeaderboardHandler.Instance;
+        List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
+        leagues.OnHasReward += list => rewards = list;
+
+        leagues.ClaimReward(new List<LeagueReward>
+        {
+            new LeagueReward { type = (int)LeaderboardType.Protect, rank = 2, gem = 75 },
+            new LeagueReward { type = (int)LeaderboardType.Event, rank = 7, gem = 0 }
+        });
+        EngineLoop.StepUntil(() => rewards != null);
+        Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Protect, LeaderboardMedal.Silver) }, rewards);
+        Assert.Equal(1, leagues.ProtectAchievement.numberOfSilverAchievement);
+    }
+}
