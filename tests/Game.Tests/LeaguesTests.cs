@@ -73,20 +73,31 @@ public class LeaguesTests : GameTest
     }
 
     [Fact]
-    public void ServerRewardsMapTheLeagueByName()
+    public void ServerRepliesMapTheLeagueByName()
     {
         Boot();
         var leagues = FakeLeaderboardHandler.Instance;
         List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
+        LeaderboardKind? topKind = null;
+        List<FakeUserLeaderboardInfo> top = null;
         leagues.OnHasReward += list => rewards = list;
+        leagues.OnGotTopLeague += (kind, myRank, list) => { topKind = kind; top = list; };
 
-        leagues.ClaimReward(new List<LeagueReward>
+        new LanleFen.SCCheckYourLeagueReward { personalLeagueResult = new List<LeagueReward>
         {
             new LeagueReward { type = (int)LeaderboardType.Protect, rank = 2, gem = 75 },
             new LeagueReward { type = (int)LeaderboardType.Event, rank = 7, gem = 0 }
-        });
-        EngineLoop.StepUntil(() => rewards != null);
+        } }.OnData();
+        new LanleFen.SCTopLeague { type = (int)LeaderboardType.Bombarding, myRank = 1, data = new List<LeaderData>
+        {
+            new LeaderData { code = AccountManager.Instance.Code, name = "me", rank = 1, score = 50, rankChange = -2 }
+        } }.OnData();
+        EngineLoop.StepUntil(() => rewards != null && top != null);
         Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Protect, LeaderboardMedal.Silver) }, rewards);
         Assert.Equal(1, leagues.ProtectAchievement.numberOfSilverAchievement);
+        Assert.Equal(LeaderboardKind.Bombarding, topKind);
+        Assert.True(top[0].isUser);
+        Assert.Equal(RankMovementState.Down, top[0].rankState);
+        Assert.Equal(2, top[0].offset);
     }
 }
