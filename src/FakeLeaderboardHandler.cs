@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using LanleFen;
 using MoreMountains.Tools;
 
 /// <summary>
@@ -11,6 +12,8 @@ using MoreMountains.Tools;
 /// LeaderboardFakeUserData sheet, whose scores grow through the week along the LeaderboardFakeSystem
 /// curves, with the player placed among them by the week's score. At the end of a week the top three
 /// of a league win a medal and gems. Replies are raised on a later frame, as a server's would be.
+/// While the game server is connected, the leagues are asked of it instead and its SC replies come
+/// back through ConvertTopLeague, ConvertYourLeague and ClaimReward.
 /// </summary>
 public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
 {
@@ -50,6 +53,11 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     public void OpenTopLeague(LeaderboardKind kind)
     {
         currentTopLeaderboard = kind;
+        if (LanleFenClient.IsConnected)
+        {
+            LanleFenClient.Instance.Send(new CSTopLeague(ToType(kind)));
+            return;
+        }
         List<FakeUserLeaderboardInfo> league = BuildLeague(kind, DateTime1945.Now, LoadUserScore(kind), true);
         if (league == null)
         {
@@ -63,6 +71,11 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     public void OpenYourLeague(LeaderboardKind kind)
     {
         currentYourLeaderboard = kind;
+        if (LanleFenClient.IsConnected)
+        {
+            LanleFenClient.Instance.Send(new CSYourLeague(ToType(kind)));
+            return;
+        }
         UserLeaderboardScore userScore = LoadUserScore(kind);
         List<FakeUserLeaderboardInfo> league = BuildLeague(kind, DateTime1945.Now, userScore, false);
         if (league == null)
@@ -84,6 +97,11 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
     /// </summary>
     public void CheckYourLeagueReward()
     {
+        if (LanleFenClient.IsConnected)
+        {
+            LanleFenClient.Instance.Send(new CSCheckYourLeagueReward());
+            return;
+        }
         var rewards = new List<Tuple<LeaderboardKind, LeaderboardMedal>>();
         foreach (LeaderboardKind kind in new[] { LeaderboardKind.Bombarding, LeaderboardKind.Protect, LeaderboardKind.Event })
         {
@@ -118,6 +136,11 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             {
                 rewards.Add(GiveMedal(ToKind((LeaderboardType)reward.type), (LeaderboardMedal)(reward.rank - 1), reward.gem));
             }
+        }
+        // The server keeps the results until told they were received.
+        if (listReward.Count > 0 && LanleFenClient.IsConnected)
+        {
+            LanleFenClient.Instance.Send(new CSCheckYourLeagueReward(true));
         }
         Raise(() => OnHasReward(rewards));
     }
@@ -178,6 +201,11 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
             info.numberOfBronzeAchievement = server.bronze;
         }
         return info;
+    }
+
+    private static LeaderboardType ToType(LeaderboardKind kind)
+    {
+        return (LeaderboardType)Enum.Parse(typeof(LeaderboardType), kind.ToString());
     }
 
     private static LeaderboardKind ToKind(LeaderboardType type)
@@ -323,6 +351,10 @@ public class FakeLeaderboardHandler : Singleton<FakeLeaderboardHandler>
         UserLeaderboardScore userScore = LoadUserScore(kind);
         userScore.score += score;
         SaveLoadHandler.Save("LeaderboardUserScore_" + kind, userScore);
+        if (LanleFenClient.IsConnected)
+        {
+            LanleFenClient.Instance.Send(new CSUpdateLeagueScore(ToType(kind), userScore.score));
+        }
     }
 
     private UserLeaderboardScore LoadUserScore(LeaderboardKind kind)
