@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -99,5 +102,62 @@ public class LeaguesTests : GameTest
         Assert.True(top[0].isUser);
         Assert.Equal(RankMovementState.Down, top[0].rankState);
         Assert.Equal(2, top[0].offset);
+    }
+
+    // Steps frames until the server's reply has been handled, for at most five seconds.
+    private static void StepUntilReply(Func<bool> condition)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition() && watch.ElapsedMilliseconds < 5000)
+        {
+            EngineLoop.Step();
+            Thread.Sleep(1);
+        }
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public void LeaguesRoundTripThroughTheGameServer()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer.Server server = GameServer.Server.Start(port);
+        LanleFen.LanleFenClient.ServerUrl = "ws://127.0.0.1:" + port + "/";
+        try
+        {
+            Boot();
+            var leagues = FakeLeaderboardHandler.Instance;
+            LanleFen.LanleFenClient.Instance.Connect();
+            StepUntilReply(() => LanleFen.LanleFenClient.IsConnected);
+            List<FakeUserLeaderboardInfo> got = null;
+            List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
+            leagues.OnGotYourLeague += (kind, list) => got = list;
+            leagues.OnHasReward += list => rewards = list;
+            int gem = GameUnitWrapper.Instance.Gem;
+
+            leagues.UpdateProtectUserScore(120);
+            leagues.OpenYourLeague(LeaderboardKind.Protect);
+            StepUntilReply(() => got != null);
+            Assert.Equal(120, got.Single(x => x.isUser).score);
+            Assert.Equal(1, got.Single(x => x.isUser).leaderboardRank);
+
+            server.EndWeek();
+            leagues.CheckYourLeagueReward();
+            StepUntilReply(() => rewards != null);
+            Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Protect, LeaderboardMedal.Gold) }, rewards);
+            Assert.Equal(gem + 100, GameUnitWrapper.Instance.Gem);
+
+            rewards = null;
+            leagues.CheckYourLeagueReward();
+            StepUntilReply(() => rewards != null);
+            Assert.Empty(rewards);
+            LanleFen.LanleFenClient.Instance.Disconnect();
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 }
