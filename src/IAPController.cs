@@ -61,6 +61,11 @@ public class IAPController : Singleton<IAPController>
 
         GrantProduct(productId);
 
+        if (LanleFenClient.IsConnected)
+        {
+            LanleFenClient.Instance.Send(new CSBuyInApp { itemID = productId, transactionID = transactionId });
+        }
+
         if (onSuccess != null)
         {
             onSuccess(productId);
