@@ -25,7 +25,8 @@ public static class LoadingDataScene
         typeof(QuestHandlerRework),
         typeof(ShopHandler),
         typeof(IAPController),
-        typeof(SettingHandler)
+        typeof(SettingHandler),
+        typeof(FakeLeaderboardHandler)
     };
 
     public static GameMasterController Build()

@@ -1,0 +1,163 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class LeaguesTests : GameTest
+{
+    private static void SaveEarlierWeekScore(LeaderboardKind kind, int score)
+    {
+        SaveLoadHandler.Save("LeaderboardUserScore_" + kind, new FakeLeaderboardHandler.UserLeaderboardScore { weekDate = DateTime1945.Now.Date.AddDays(-7), score = score });
+    }
+
+    [Fact]
+    public void ScoresPlaceThePlayerInTheLeagueOnALaterFrame()
+    {
+        Boot();
+        var leagues = FakeLeaderboardHandler.Instance;
+        List<FakeUserLeaderboardInfo> got = null;
+        leagues.OnGotYourLeague += (kind, list) => got = list;
+
+        leagues.UpdateBombardingUserScore(1);
+        leagues.OpenYourLeague(LeaderboardKind.Bombarding);
+        Assert.Null(got);
+        EngineLoop.StepUntil(() => got != null);
+        FakeUserLeaderboardInfo user = got.Single(x => x.isUser);
+        Assert.Equal(1, user.score);
+        Assert.Equal(got.Count(x => x.score > 1) + 1, user.leaderboardRank);
+        Assert.Equal(Enumerable.Range(1, got.Count), got.Select(x => x.leaderboardRank));
+        Assert.Equal(got.Select(x => x.score).OrderByDescending(x => x), got.Select(x => x.score));
+        int before = user.leaderboardRank;
+
+        leagues.UpdateBombardingUserScore(1000000);
+        got = null;
+        leagues.OpenYourLeague(LeaderboardKind.Bombarding);
+        EngineLoop.StepUntil(() => got != null);
+        user = got.Single(x => x.isUser);
+        Assert.Equal(1000001, user.score);
+        Assert.Equal(1, user.leaderboardRank);
+        Assert.Equal(RankMovementState.Up, user.rankState);
+        Assert.Equal(before - 1, user.offset);
+        Assert.Equal(1000001, leagues.GetUserLeaderboardScore(LeaderboardKind.Bombarding).score);
+    }
+
+    [Fact]
+    public void AWeekEndsWithAResetAndTheTopThreeArePaidOnce()
+    {
+        SaveEarlierWeekScore(LeaderboardKind.Bombarding, 1000000);
+        SaveEarlierWeekScore(LeaderboardKind.Protect, 1);
+        Boot();
+        var leagues = FakeLeaderboardHandler.Instance;
+        int gem = GameUnitWrapper.Instance.Gem;
+        List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
+        leagues.OnHasReward += list => rewards = list;
+
+        Assert.Equal(0, leagues.GetUserLeaderboardScore(LeaderboardKind.Bombarding).score);
+        Assert.True(leagues.GetEndDate() > DateTime1945.Now && leagues.GetEndDate() <= DateTime1945.Now.AddDays(7));
+        leagues.CheckYourLeagueReward();
+        EngineLoop.StepUntil(() => rewards != null);
+        Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Bombarding, LeaderboardMedal.Gold) }, rewards);
+        Assert.Equal(gem + 100, GameUnitWrapper.Instance.Gem);
+        Assert.Equal(1, leagues.BombardingAchievement.numberOfGoldAchievement);
+
+        Restart();
+        Boot();
+        leagues = FakeLeaderboardHandler.Instance;
+        rewards = null;
+        leagues.OnHasReward += list => rewards = list;
+        leagues.CheckYourLeagueReward();
+        EngineLoop.StepUntil(() => rewards != null);
+        Assert.Empty(rewards);
+        Assert.Equal(gem + 100, GameUnitWrapper.Instance.Gem);
+    }
+
+    [Fact]
+    public void ServerRepliesMapTheLeagueByName()
+    {
+        Boot();
+        var leagues = FakeLeaderboardHandler.Instance;
+        List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
+        LeaderboardKind? topKind = null;
+        List<FakeUserLeaderboardInfo> top = null;
+        leagues.OnHasReward += list => rewards = list;
+        leagues.OnGotTopLeague += (kind, myRank, list) => { topKind = kind; top = list; };
+
+        new LanleFen.SCCheckYourLeagueReward { personalLeagueResult = new List<LeagueReward>
+        {
+            new LeagueReward { type = (int)LeaderboardType.Protect, rank = 2, gem = 75 },
+            new LeagueReward { type = (int)LeaderboardType.Event, rank = 7, gem = 0 }
+        } }.OnData();
+        new LanleFen.SCTopLeague { type = (int)LeaderboardType.Bombarding, myRank = 1, data = new List<LeaderData>
+        {
+            new LeaderData { code = AccountManager.Instance.Code, name = "me", rank = 1, score = 50, rankChange = -2 }
+        } }.OnData();
+        EngineLoop.StepUntil(() => rewards != null && top != null);
+        Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Protect, LeaderboardMedal.Silver) }, rewards);
+        Assert.Equal(1, leagues.ProtectAchievement.numberOfSilverAchievement);
+        Assert.Equal(LeaderboardKind.Bombarding, topKind);
+        Assert.True(top[0].isUser);
+        Assert.Equal(RankMovementState.Down, top[0].rankState);
+        Assert.Equal(2, top[0].offset);
+    }
+
+    // Steps frames until the server's reply has been handled, for at most five seconds.
+    private static void StepUntilReply(Func<bool> condition)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition() && watch.ElapsedMilliseconds < 5000)
+        {
+            EngineLoop.Step();
+            Thread.Sleep(1);
+        }
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public void LeaguesRoundTripThroughTheGameServer()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        GameServer.Server server = GameServer.Server.Start(port);
+        LanleFen.LanleFenClient.ServerUrl = "ws://127.0.0.1:" + port + "/";
+        try
+        {
+            Boot();
+            var leagues = FakeLeaderboardHandler.Instance;
+            LanleFen.LanleFenClient.Instance.Connect();
+            StepUntilReply(() => LanleFen.LanleFenClient.IsConnected);
+            List<FakeUserLeaderboardInfo> got = null;
+            List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
+            leagues.OnGotYourLeague += (kind, list) => got = list;
+            leagues.OnHasReward += list => rewards = list;
+            int gem = GameUnitWrapper.Instance.Gem;
+
+            leagues.UpdateProtectUserScore(120);
+            leagues.OpenYourLeague(LeaderboardKind.Protect);
+            StepUntilReply(() => got != null);
+            Assert.Equal(120, got.Single(x => x.isUser).score);
+            Assert.Equal(1, got.Single(x => x.isUser).leaderboardRank);
+
+            server.EndWeek();
+            leagues.CheckYourLeagueReward();
+            StepUntilReply(() => rewards != null);
+            Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Protect, LeaderboardMedal.Gold) }, rewards);
+            Assert.Equal(gem + 100, GameUnitWrapper.Instance.Gem);
+
+            rewards = null;
+            leagues.CheckYourLeagueReward();
+            StepUntilReply(() => rewards != null);
+            Assert.Empty(rewards);
+            LanleFen.LanleFenClient.Instance.Disconnect();
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+}
