@@ -29,4 +29,44 @@ public static class MonoBehaviourExtensions
         }
         action();
     }
+
+    /// <summary>
+    /// Runs the action count times, every time seconds, with a coroutine on this MonoBehaviour;
+    /// with doNow the first run is at once, else after the first wait. With ignoreTimeScale the
+    /// waits are counted in real time.
+    /// </summary>
+    public static Coroutine DoActionEveryTime(this MonoBehaviour behaviour, float time, int count, Action action, bool doNow, bool ignoreTimeScale)
+    {
+        return behaviour.StartCoroutine(EveryTimeRoutine(time, count, action, doNow, ignoreTimeScale));
+    }
+
+    /// <summary>
+    /// Runs the action every time seconds until the behaviour is stopped, as above.
+    /// </summary>
+    public static Coroutine DoActionEveryTime(this MonoBehaviour behaviour, float time, Action action, bool doNow, bool ignoreTimeScale)
+    {
+        return behaviour.StartCoroutine(EveryTimeRoutine(time, -1, action, doNow, ignoreTimeScale));
+    }
+
+    /// <summary>
+    /// A negative count repeats for ever.
+    /// </summary>
+    private static IEnumerator EveryTimeRoutine(float time, int count, Action action, bool doNow, bool ignoreTimeScale)
+    {
+        for (int i = 0; count < 0 || i < count; i++)
+        {
+            if (i > 0 || !doNow)
+            {
+                if (ignoreTimeScale)
+                {
+                    yield return new WaitForSecondsRealtime(time);
+                }
+                else
+                {
+                    yield return new WaitForSeconds(time);
+                }
+            }
+            action();
+        }
+    }
 }

@@ -1,0 +1,9 @@
+/// <summary>
+/// A level is Playing until it ends in Victory or Defeat.
+/// </summary>
+public enum LevelState
+{
+    Playing,
+    Victory,
+    Defeat
+}
