@@ -19,7 +19,7 @@ public class BossMultiHealth : BossSeaPort
 		set
 		{
 			_currentHP = value;
-			if (State != EnemyState.Invisible)
+			if (State != EnemyState.Pooled)
 			{
 				if (_currentHP <= 0)
 				{

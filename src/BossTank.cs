@@ -26,7 +26,7 @@ public class BossTank : EnemyParent
         set
         {
             _currentHP = value;
-            if (State != EnemyState.Idle)
+            if (State != EnemyState.Pooled)
             {
                 if (_currentHP <= 0)
                 {

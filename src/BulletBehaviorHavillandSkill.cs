@@ -55,7 +55,7 @@ public class BulletBehaviorHavillandSkill : BulletBehavior
             for (int i = 0; i < count; i++)
             {
                 var enemy = SgkSingleton<LevelManager>.Instance.AliveEnemy[i] as EnemyBehavior;
-                if (enemy.stateEnemy == EnemyStateEnum.Live)
+                if (enemy.stateEnemy == EnemyBehavior.StateEnemy.Running)
                 {
                     Vector3 pos = Camera.main.WorldToViewportPoint(SgkSingleton<LevelManager>.Instance.AliveEnemy[i].transform.position);
                     {

@@ -79,7 +79,7 @@ public class DeviceB52 : DeviceStats
 			for (int num = SgkSingleton<LevelManager>.Instance.AliveEnemy.Count - 1; num >= 0; num--)
 			{
 				EnemyBehavior enemyBehavior = SgkSingleton<LevelManager>.Instance.AliveEnemy[num] as EnemyBehavior;
-				if (enemyBehavior.stateEnemy == EnemyState.Live)
+				if (enemyBehavior.stateEnemy == EnemyBehavior.StateEnemy.Running)
 				{
 					Vector3 vector = Camera.main.WorldToViewportPoint(SgkSingleton<LevelManager>.Instance.AliveEnemy[num].transform.position);
 					// Only live enemies in view get hit: the viewport plus a 4% margin, in front

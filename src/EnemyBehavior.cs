@@ -28,9 +28,6 @@ public class EnemyBehavior : BaseEnemy
     [HideInInspector]
     public StateEnemy stateEnemy;
 
-    [HideInInspector]
-    public ParentSpawnByPosition parentSpawnByPosition;
-
     [EnemyEventCustom(paramName = "Check HP", displayName = "Sự kiện theo tỉ lệ HP còn lại")]
     public EnemyEvent<float> checkHPEnemy = new EnemyEvent<float>();
 

@@ -47,7 +47,7 @@ public class EnemyEx : EnemyBehavior
             _currentHP = value;
             // Only a living enemy reacts; once Die has run, later hits update the stored value but
             // never drop loot or count a kill again.
-            if (state == State.Alive)
+            if (State == EnemyState.Started)
             {
                 if (CurrentHP <= 0)
                 {
@@ -494,7 +494,7 @@ public class EnemyEx : EnemyBehavior
             {
                 EnemyBehavior enemy =
                     SgkSingleton<LevelManager>.Instance.AliveEnemy[i] as EnemyBehavior;
-                if (enemy.stateEnemy == EnemyType.Normal)
+                if (enemy.stateEnemy == EnemyBehavior.StateEnemy.Running)
                 {
                     Vector3 posEnemyInCamera =
                         Camera.main.WorldToViewportPoint(SgkSingleton<LevelManager>.Instance.AliveEnemy[i]

@@ -45,7 +45,7 @@ public class EnemyParent : EnemyBehavior
             _currentHP = value;
             // While State still holds its default value, HP is stored without triggering death or
             // bar updates.
-            if (State == default(States))
+            if (State == EnemyState.Pooled)
             {
                 return;
             }

@@ -79,7 +79,7 @@ public class EnemyShape : TweenEnemy
             _currentHP = value;
 
             // Only alive enemies react, so further damage to a dead one triggers nothing.
-            if (State == EnemyState.Alive) // this check for don't Die when enemy isn't alive
+            if (State == EnemyState.Started) // this check for don't Die when enemy isn't alive
             {
                 if (CurrentHP <= 0)
                 {

@@ -28,7 +28,7 @@ public class HeliSpectre : EnemyMamaPlane
         {
             _currentHP = value;
             // HP changes while IDLE do nothing besides storing the value.
-            if (State != EnemyState.IDLE)
+            if (State != EnemyState.Pooled)
             {
                 // The death branch runs on every set at or below zero, so repeated hits repeat the
                 // drop and the kill count.

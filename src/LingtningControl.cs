@@ -59,7 +59,7 @@ public class LingtningControl : MonoBehaviour
                 // The cast yields null for entries that are not EnemyBehavior, and the next check
                 // reads it directly.
                 var enemy = LevelManager.Instance.AliveEnemy[index] as EnemyBehavior;
-                if (enemy.stateEnemy == EnemyState.Alive
+                if (enemy.stateEnemy == EnemyBehavior.StateEnemy.Running
                     && enemy.id != "Rocket"
                     && enemy.id != "Trap_Bomb"
                     && enemy.gameObject.CompareTag("Enemy"))
@@ -92,7 +92,7 @@ public class LingtningControl : MonoBehaviour
                 var enemy = LevelManager.Instance.AliveEnemy[index] as EnemyBehavior;
                 // Enemies whose object name contains "Rocket" are skipped here, unlike Shot, which
                 // checks the id.
-                if (enemy.stateEnemy == EnemyState.Alive && !enemy.gameObject.name.Contains("Rocket"))
+                if (enemy.stateEnemy == EnemyBehavior.StateEnemy.Running && !enemy.gameObject.name.Contains("Rocket"))
                 {
                     Vector3 objPositionInScreen = Camera.main.WorldToViewportPoint(enemy.transform.position);
                     if (objPositionInScreen.x > -0.04 && objPositionInScreen.x < 1.04f && objPositionInScreen.y > -0.04 && objPositionInScreen.y < 1.04f && objPositionInScreen.z > 0)

@@ -227,9 +227,9 @@ public class PlayerHealth : APlayerHealth
             if (enemyHit != null)
             {
                 enemyBehavior = enemyHit.enemyBehavior;
-                // Enemies without the damage crash type deal the player's whole current HP, which
+                // Enemies other than EnemyDie deal the player's whole current HP, which
                 // is always fatal.
-                if (enemyBehavior.powerEnemyEditor.crashingType == CrashingType.damage)
+                if (enemyBehavior.powerEnemyEditor.crashingType == CrashingType.EnemyDie)
                 {
                     HitDamage(enemyBehavior.powerEnemyEditor.damageCrashHit);
                 }

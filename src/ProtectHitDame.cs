@@ -111,13 +111,13 @@ public class ProtectHitDame : MonoBehaviour
             if (enemyHitDame != null)
             {
                 enemyBehavior = enemyHitDame.enemyBehavior;
-                if (enemyBehavior.powerEnemyEditor.crashingType == CrashingType.DamageCrash)
+                if (enemyBehavior.powerEnemyEditor.crashingType == CrashingType.EnemyDie)
                 {
                     HitDamage(enemyBehavior.powerEnemyEditor.damageCrashHit);
                 }
                 else
                 {
-                    // Enemies that are not DamageCrash deal the current HP, so any accepted crash
+                    // Enemies that are not EnemyDie deal the current HP, so any accepted crash
                     // drops HP to zero.
                     HitDamage(currentHp);
                 }

@@ -27,7 +27,7 @@ public class Tank : EnemyEx
 		set
 		{
 			_currentHP = value;
-			if (State == EnemyState.Die)
+			if (State == EnemyState.Killed)
 			{
 				return;
 			}

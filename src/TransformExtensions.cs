@@ -1,20 +1,43 @@
 using UnityEngine;
 
 /// <summary>
-/// Transform shortcuts for the gameplay scripts.
+/// Transform helpers shared by the UI scripts.
 /// </summary>
 public static class TransformExtensions
 {
-    public static void SetLocalScale(this Transform transform, float x, float y, float z)
+    /// <summary>
+    /// Depth-first search of every child, grandchild and below (not the transform itself) for the
+    /// first object with the given name; null when none has it.
+    /// </summary>
+    public static Transform FindInChildren(this Transform self, string name)
     {
-        transform.localScale = new Vector3(x, y, z);
+        int count = self.childCount;
+        for (int i = 0; i < count; i++)
+        {
+            Transform child = self.GetChild(i);
+            if (child.gameObject.name == name)
+            {
+                return child;
+            }
+            Transform found = child.FindInChildren(name);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    public static void SetLocalScale(this Transform self, float x, float y, float z)
+    {
+        self.localScale = new Vector3(x, y, z);
     }
 
     /// <summary>
     /// Moves to (x, y), keeping z.
     /// </summary>
-    public static void SetPosition(this Transform transform, float x, float y)
+    public static void SetPosition(this Transform self, float x, float y)
     {
-        transform.position = new Vector3(x, y, transform.position.z);
+        self.position = new Vector3(x, y, self.position.z);
     }
 }
