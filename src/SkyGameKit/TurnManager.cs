@@ -73,13 +73,13 @@ namespace SkyGameKit
             {
                 enemy = enemyList[index];
                 enemy.transform.position = transform.position;
-                enemy.gameObject.SetActive(true);
             }
             else
             {
                 enemy = Instantiate(enemyPrefab, transform.position, Quaternion.identity);
                 enemyList.Add(enemy);
             }
+            enemy.gameObject.SetActive(true);
             enemy.State = EnemyState.Pooled;
             enemy.Index = index;
             enemy.MotherTurn = this;
