@@ -27,4 +27,17 @@ public static class TransformExtensions
         }
         return null;
     }
+
+    public static void SetLocalScale(this Transform self, float x, float y, float z)
+    {
+        self.localScale = new Vector3(x, y, z);
+    }
+
+    /// <summary>
+    /// Moves to (x, y), keeping z.
+    /// </summary>
+    public static void SetPosition(this Transform self, float x, float y)
+    {
+        self.position = new Vector3(x, y, self.position.z);
+    }
 }
