@@ -507,10 +507,9 @@ public class CombatEventManager : Singleton<CombatEventManager>
     {
         if(IsShowEventEnergyOffer())
         {
-            // Adding 3 days before taking the start of the week turns Saturday or Sunday into the
-            // following Monday. This only holds on those days, so on the event's first two
-            // weekdays it gives a different date from the offer's own end date.
-            return DateTime1945.Now.AddDays(3).StartOfWeek(DayOfWeek.Monday);
+            // The energy offer's own end date: Monday 00:00 at the weekend, the next midnight on
+            // the event's first two days.
+            return GetOffer().endDate;
         }
         else
         {
@@ -656,6 +655,12 @@ public class CombatEventManager : Singleton<CombatEventManager>
         if (CombatEventBoss.isFistTimeFighting)
         {
             CombatEventBoss.isFistTimeFighting = false;
+        }
+        // Each compartment holds four parts; once all four are dead the next one is fought.
+        if (CombatEventBoss.currentCompartment < number_of_gunstock_in_boss / 4
+            && CombatEventBoss.listEnemies.GetRange(CombatEventBoss.currentCompartment * 4, 4).TrueForAll(part => part.state == EnemyStates.Dead))
+        {
+            CombatEventBoss.currentCompartment++;
         }
         SaveNumberOfEnergy();
         Save();

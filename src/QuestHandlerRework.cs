@@ -95,7 +95,6 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
     /// Starts a new chest round. The chest kind and target index step on from the saved last kind
     /// and wrap with modulo 3: saved 2 gives index 0, which is 100 points and ChestKind 0. The
     /// index is cast straight to ChestKind, so the enum order has to match arrTargetPoint.
-    /// key_last_quest_reward_kind is only read here.
     /// </summary>
     void CreateNewQuest()
     {
@@ -127,6 +126,7 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
                 (ChestKind)index,
                 arrTargetPoint[index]);
         }
+        SaveLoadHandler.Save(key_last_quest_reward_kind, index);
 
         AddNewQuest();
         Save();
@@ -337,14 +337,13 @@ public class QuestHandlerRework : Singleton<QuestHandlerRework>
         if (!QuestRework.IsCanReplaceQuestFree())
         {
             Singleton<GameUnitWrapper>.Instance.MinusGem(number_of_gem_use_to_reset);
+            PersistentSingleton<GameStatistic>.Instance.logForServer += "Gem -" + number_of_gem_use_to_reset + " reset quest";
         }
 
         // IsCanReplaceQuestFree is checked before this call, because ReplaceQuest changes the
         // replace count and time that the check depends on.
         ReplaceQuest(index);
         SetDataForServer();
-        // The gem deduction line is logged even when the replace was free.
-        PersistentSingleton<GameStatistic>.Instance.logForServer += "Gem -" + number_of_gem_use_to_reset + " reset quest";
         PersistentSingleton<GameStatistic>.Instance.UpdateToServer();
 
         return true;

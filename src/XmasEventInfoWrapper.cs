@@ -47,7 +47,7 @@ public class XmasEventInfoWrapper {
             WingmanKind wingmanKind = (WingmanKind)System.Enum.Parse(typeof(WingmanKind), XmasEventInfoSheet.Get(id).kindOfModule);
             kind = "WingmanKind";
             if (WingmanHandler.Instance.GetWingmanInfo(wingmanKind).state == EquipmentState.Bought
-                    && XmasEventManager.Instance.GetCurrentDatum() < id) {
+                    && XmasEventManager.Instance.GetRewardDatumPointClaimed() < id) {
                 kindOfReward = (int)GameUnit.ModuleWingman;
                 kindOfDeterminedModule = (int)wingmanKind;
             }
@@ -61,7 +61,7 @@ public class XmasEventInfoWrapper {
             AircraftKind aircraftKind = (AircraftKind)System.Enum.Parse(typeof(AircraftKind), XmasEventInfoSheet.Get(id).kindOfModule);
             kind = "AircraftKind";
             if (AircraftHandler.Instance.GetAircraftInfo(aircraftKind).state == EquipmentState.Bought
-                    && XmasEventManager.Instance.GetCurrentDatum() < id) {
+                    && XmasEventManager.Instance.GetRewardDatumPointClaimed() < id) {
                 kindOfReward = (int)GameUnit.ModuleAircraft;
                 kindOfDeterminedModule = (int)aircraftKind;
             }

@@ -26,14 +26,14 @@ public class XmasEventManager : Singleton<XmasEventManager> {
 
     void Start() {
         // On start, equipment from tiers 3, 7 and 11 that the player has already reached is
-        // granted again if it is not owned.
-        if (GetCurrentDatum() >= 3 && DeviceHandler.Instance.GetDeviceInfo((DeviceKind)XmasEventInfoWrapper.GetXmasReward(3).kindOfReward).state != EquipmentState.Bought) {
+        // granted again if it is not owned; an owned tier item (paid as modules) is skipped.
+        if (GetCurrentDatum() >= 3 && XmasEventInfoWrapper.GetXmasReward(3).kindOfDeterminedModule < 0 && DeviceHandler.Instance.GetDeviceInfo((DeviceKind)XmasEventInfoWrapper.GetXmasReward(3).kindOfReward).state != EquipmentState.Bought) {
             DeviceHandler.Instance.GetDeviceInfo((DeviceKind)XmasEventInfoWrapper.GetXmasReward(3).kindOfReward).Buy();
         }
-        if (GetCurrentDatum() >= 7 && WingmanHandler.Instance.GetWingmanInfo((WingmanKind)XmasEventInfoWrapper.GetXmasReward(7).kindOfReward).state != EquipmentState.Bought) {
+        if (GetCurrentDatum() >= 7 && XmasEventInfoWrapper.GetXmasReward(7).kindOfDeterminedModule < 0 && WingmanHandler.Instance.GetWingmanInfo((WingmanKind)XmasEventInfoWrapper.GetXmasReward(7).kindOfReward).state != EquipmentState.Bought) {
             WingmanHandler.Instance.GetWingmanInfo((WingmanKind)XmasEventInfoWrapper.GetXmasReward(7).kindOfReward).Buy();
         }
-        if (GetCurrentDatum() >= 11 && AircraftHandler.Instance.GetAircraftInfo((AircraftKind)XmasEventInfoWrapper.GetXmasReward(11).kindOfReward).state != EquipmentState.Bought) {
+        if (GetCurrentDatum() >= 11 && XmasEventInfoWrapper.GetXmasReward(11).kindOfDeterminedModule < 0 && AircraftHandler.Instance.GetAircraftInfo((AircraftKind)XmasEventInfoWrapper.GetXmasReward(11).kindOfReward).state != EquipmentState.Bought) {
             AircraftHandler.Instance.GetAircraftInfo((AircraftKind)XmasEventInfoWrapper.GetXmasReward(11).kindOfReward).Buy();
         }
     }
@@ -180,12 +180,12 @@ public class XmasEventManager : Singleton<XmasEventManager> {
             return true;
         }
         else {
-            // Outside the event window any progress is wiped. The counters are set back to their
-            // unloaded markers and saved, so the next read loads them as stored.
+            // Outside the event window any progress is wiped: the counters go back to no bells and
+            // nothing claimed, and are saved so the next event starts from them.
             if (NumberOfBell > 0) {
-                numberOfBell = -1;
+                numberOfBell = 0;
                 SaveNumberOfBell();
-                rewardDatumPointGot = -2;
+                rewardDatumPointGot = -1;
                 SaveRewardDatumPointClaimed();
                 xmasBellGetInfo = new XmasBellGetInfo();
                 SaveXmasBellGetInfo();
