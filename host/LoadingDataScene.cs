@@ -24,7 +24,9 @@ public static class LoadingDataScene
         typeof(BoostHandler),
         typeof(QuestHandlerRework),
         typeof(ShopHandler),
-        typeof(IAPController)
+        typeof(IAPController),
+        typeof(XmasEventManager),
+        typeof(CombatEventManager)
     };
 
     public static GameMasterController Build()

@@ -1,0 +1,177 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+public class EventsTests : GameTest
+{
+    // The clock's new-day event is static: handlers of earlier runs in this process still listen.
+    public EventsTests()
+    {
+        Clock.OnStartNewDay = a => { };
+    }
+
+    // The last hand-out was yesterday and the game runs past midnight: the clock's countdown ends
+    // and starts the new day.
+    void NextDay()
+    {
+        typeof(QuestRework).GetProperty("lastUpdateNewQuest").SetValue(QuestHandlerRework.Instance.QuestRework, DateTime1945.Now.AddDays(-1));
+        Clock.Instance.targetQuestTime = DateTime1945.Now.AddSeconds(-5);
+        Assert.True(EngineLoop.StepUntil(() => Clock.Instance.targetQuestTime > DateTime1945.Now));
+    }
+
+    void DoAndClaimAll()
+    {
+        var quests = QuestHandlerRework.Instance.QuestRework.listQuest;
+        foreach (var quest in quests.ToList()) QuestHandlerRework.Instance.DoTheQuest(quest.id, quest.TargetQuestAmount);
+        Assert.Equal(quests.Count, QuestHandlerRework.Instance.GetNumberOfCompletedQuest());
+        while (quests.Count > 0) QuestHandlerRework.Instance.ClaimReward(0);
+    }
+
+    [Fact]
+    public void DailyQuestsPayTheirRewardsFillTheChestAndStartTheNextRound()
+    {
+        Boot();
+        var handler = QuestHandlerRework.Instance;
+        Assert.Equal(ChestKind.IronChest, handler.QuestRework.chestRewardKind);
+        Assert.Equal(2, handler.QuestRework.listQuest.Count);
+        Assert.False(handler.HasCompletedQuest());
+        int money = GameUnitWrapper.Instance.Money, gem = GameUnitWrapper.Instance.Gem;
+
+        DoAndClaimAll();
+        Assert.Equal(money + 400, GameUnitWrapper.Instance.Money);
+        Assert.Equal(gem + 4, GameUnitWrapper.Instance.Gem);
+        Assert.Equal(80, handler.QuestRework.QuestPointProgess);
+        Assert.False(handler.IsCompleteTotalQuest());
+
+        NextDay();
+        Assert.Single(QuestHandlerRework.Instance.QuestRework.listQuest);
+        DoAndClaimAll();
+        Assert.True(QuestHandlerRework.Instance.IsCompleteTotalQuest());
+
+        // Each chest starts the next round with the next chest kind and target, kept across runs.
+        QuestHandlerRework.Instance.ClaimLegendaryChest();
+        Restart();
+        Boot();
+        Assert.Equal(ChestKind.SteelChest, QuestHandlerRework.Instance.QuestRework.chestRewardKind);
+        Assert.Equal(300, QuestHandlerRework.Instance.QuestRework.TargetQuestPoint);
+        Assert.Equal(2, QuestHandlerRework.Instance.QuestRework.listQuest.Count);
+        QuestHandlerRework.Instance.ClaimLegendaryChest();
+        Assert.Equal(ChestKind.GoldenChest, QuestHandlerRework.Instance.QuestRework.chestRewardKind);
+        QuestHandlerRework.Instance.ClaimLegendaryChest();
+        Assert.Equal(ChestKind.IronChest, QuestHandlerRework.Instance.QuestRework.chestRewardKind);
+    }
+
+    [Fact]
+    public void ReplacingAQuestIsFreeOnceADayThenCostsGemsLoggedOnlyWhenPaid()
+    {
+        Boot();
+        var handler = QuestHandlerRework.Instance;
+        var logs = AccountManager.Instance.DictWhatChanged;
+        GameUnitWrapper.Instance.MinusGem(GameUnitWrapper.Instance.Gem - 15);
+
+        Assert.True(handler.ClickReplaceQuest(0));
+        Assert.Equal(15, GameUnitWrapper.Instance.Gem);
+        Assert.DoesNotContain(logs.Values, log => log.Contains("reset quest"));
+
+        Assert.True(handler.ClickReplaceQuest(0));
+        Assert.Equal(5, GameUnitWrapper.Instance.Gem);
+        Assert.Single(logs.Values, log => log.Contains("Gem -10 reset quest"));
+
+        var kept = handler.QuestRework.listQuest[1];
+        Assert.False(handler.ClickReplaceQuest(1));
+        Assert.Same(kept, handler.QuestRework.listQuest[1]);
+        Assert.Equal(2, handler.QuestRework.numberOfReplaceTime);
+    }
+
+    [Fact]
+    public void XmasBellsReachTiersWhoseRewardsAreClaimedInOrderAndOwnedItemsPayModules()
+    {
+        Boot();
+        var xmas = XmasEventManager.Instance;
+        WingmanHandler.Instance.Buy(WingmanKind.RyanST);
+        xmas.PlusBell(800);
+        Assert.Equal(7, xmas.GetCurrentDatum());
+        Assert.Equal(Enumerable.Range(0, 8), xmas.GetRewardIdCanGet());
+
+        foreach (int id in xmas.GetRewardIdCanGet()) xmas.ClaimReward(id);
+        Assert.Equal(5, GameUnitWrapper.Instance.ModuleGoldenAircraft);
+        Assert.Equal(EquipmentState.Bought, DeviceHandler.Instance.GetDeviceInfo(DeviceKind.Snowball).state);
+        Assert.Equal(5, WingmanHandler.Instance.GetWingmanInfo(WingmanKind.RyanST).moduleNumber);
+        Assert.False(xmas.IsGetNewDatum());
+        Assert.Equal(7, SaveLoadHandler.Load<int>("CollectEventRewardDatumPoint"));
+    }
+
+    [Fact]
+    public void XmasStartRegrantsOnlyMissingTierItemsAndClosingLetsTheNextEventStartClean()
+    {
+        Boot();
+        DeviceHandler.Instance.Buy(DeviceKind.Snowball);
+        XmasEventManager.Instance.PlusBell(400);
+        Restart();
+        Boot();
+        Assert.NotEqual(EquipmentState.Bought, DeviceHandler.Instance.GetDeviceInfo(DeviceKind.Flamethrower).state);
+
+        // The 2019 window is over: the progress is wiped and the next event counts from zero.
+        Assert.False(XmasEventManager.Instance.IsInEvent());
+        Restart();
+        Boot();
+        XmasEventManager.Instance.PlusBell(100);
+        Assert.Equal(100, XmasEventManager.Instance.NumberOfBell);
+        Assert.Equal(new[] { 0 }, XmasEventManager.Instance.GetRewardIdCanGet());
+        XmasEventManager.Instance.ClaimReward(0);
+        Assert.Equal(5, GameUnitWrapper.Instance.ModuleGoldenAircraft);
+    }
+
+    [Fact]
+    public void CombatEnergyPaysForFightsAndDeadPartsOpenRewardsAndTheNextCompartment()
+    {
+        Boot();
+        var combat = CombatEventManager.Instance;
+        combat.PlusEventEnergy(1500);
+        Assert.True(combat.FightBoss());
+        Assert.False(combat.FightBoss());
+        Assert.Equal(500, SaveLoadHandler.Load<int>("NumberOfBowlGot"));
+
+        // Three of the first four parts die (the fight writes back each part it finds in the boss
+        // state): the compartment stays.
+        Assert.Equal(12, combat.CombatEventBoss.listEnemies.Count);
+        for (int i = 0; i < 3; i++) combat.ChangeHpGunStock(i, 0);
+        combat.EndFight();
+        Assert.Equal(0, combat.CombatEventBoss.currentCompartment);
+        Assert.False(combat.CombatEventBoss.isFistTimeFighting);
+
+        combat.ChangeHpGunStock(3, -20);
+        combat.ChangeHpGunStock(4, 400);
+        combat.EndFight();
+        Assert.Equal(new[] { 0, 1, 2, 3 }, combat.GetListRewardIDCanClaim());
+        combat.ClaimReward(3);
+        combat.ClaimReward(0);
+
+        Restart();
+        Boot();
+        combat = CombatEventManager.Instance;
+        Assert.Equal(1, combat.CombatEventBoss.currentCompartment);
+        Assert.Equal(400, combat.CombatEventBoss.listEnemies[4].currentHp);
+        Assert.Equal(new[] { 1, 2 }, combat.GetListRewardIDCanClaim());
+        Assert.Equal(EquipmentState.Bought, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.XP55Ascender).state);
+        Assert.Equal(5, GameUnitWrapper.Instance.ModuleGoldenAircraft);
+        Assert.Equal(500, combat.NumberOfEventEnergy);
+    }
+
+    [Fact]
+    public void CombatEnergyOfferCountsDownToItsOwnEndOnTheEventsFirstDay()
+    {
+        Boot();
+        var combat = CombatEventManager.Instance;
+        // The event window is a code constant (2019); it is moved to start today.
+        typeof(CombatEventManager).GetMethod("SetStartDate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combat, new object[] { DateTime1945.Now.Date });
+        typeof(CombatEventManager).GetField("endDate", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(combat, DateTime1945.Now.Date.AddDays(14));
+
+        var offer = combat.GetOffer();
+        Assert.Equal(OfferKind.CombatEnergy, offer.kind);
+        Assert.True(offer.endDate > DateTime1945.Now);
+        Assert.Equal(offer.endDate, combat.GetEndOfOffer());
+    }
+}
