@@ -26,7 +26,9 @@ public static class LoadingDataScene
         typeof(ShopHandler),
         typeof(IAPController),
         typeof(SettingHandler),
-        typeof(FakeLeaderboardHandler)
+        typeof(FakeLeaderboardHandler),
+        typeof(XmasEventManager),
+        typeof(CombatEventManager)
     };
 
     public static GameMasterController Build()

@@ -77,6 +77,12 @@ namespace UnityEngine
         /// <summary>Drops every object, coroutine and timer and sets the clock to zero.</summary>
         public static void Reset()
         {
+            // As at the application's quit: live scripts get OnDisable, then OnDestroy.
+            foreach (MonoBehaviour behaviour in objects.ToList().SelectMany(go => go.components.ToList()).OfType<MonoBehaviour>().Where(b => b.awoken && !b.destroyed))
+            {
+                if (behaviour.enabledValue && behaviour.gameObject.activeInHierarchy) Call(behaviour, "OnDisable");
+                Call(behaviour, "OnDestroy");
+            }
             foreach (GameObject go in objects)
             {
                 go.destroyed = true;
