@@ -44,3 +44,17 @@ namespace Sirenix.OdinInspector
     {
     }
 }
+
+namespace Sirenix.OdinInspector
+{
+    public partial class EnumToggleButtonsAttribute : System.Attribute
+    {
+    }
+
+    public partial class OnValueChangedAttribute : System.Attribute
+    {
+        public OnValueChangedAttribute(string methodName)
+        {
+        }
+    }
+}
