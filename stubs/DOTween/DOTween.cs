@@ -23,7 +23,8 @@ namespace DG.Tweening
         InOutCubic,
         InBack,
         OutBack,
-        InOutBack
+        InOutBack,
+        OutQuart
     }
 
     public enum LoopType
@@ -176,6 +177,7 @@ namespace DG.Tweening
                 case Ease.InCubic: return t * t * t;
                 case Ease.OutCubic: return 1f - (1f - t) * (1f - t) * (1f - t);
                 case Ease.InOutCubic: return t < 0.5f ? 4f * t * t * t : 1f - 4f * (1f - t) * (1f - t) * (1f - t);
+                case Ease.OutQuart: return 1f - (1f - t) * (1f - t) * (1f - t) * (1f - t);
                 case Ease.InBack: return t * t * ((back + 1f) * t - back);
                 case Ease.OutBack:
                     {
