@@ -8,8 +8,8 @@ public class BulletSkillF86TakeDame : MonoBehaviour
     private EnemyBehavior enemyBehavior;
 
     /// <summary>
-    /// Enemies take power as damage. A Rocket first sets power to its own current HP, and that
-    /// value stays in power for later hits. Enemy bullets touched are deactivated.
+    /// Enemies take power as damage; a Rocket takes its own current HP instead. Enemy bullets
+    /// touched are deactivated.
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
@@ -20,12 +20,13 @@ public class BulletSkillF86TakeDame : MonoBehaviour
             {
 
                 enemyBehavior = child.enemyBehavior;
+                long hitPower = power;
                 if (enemyBehavior.id.Equals("Rocket"))
                 {
-                    power = enemyBehavior.CurrentHP;
+                    hitPower = enemyBehavior.CurrentHP;
                 }
 
-                child.OnHit(power);
+                child.OnHit(hitPower);
             }
 
         }else if (collision.CompareTag("EnemyBullet"))

@@ -16,14 +16,14 @@ public class DeviceStats : MonoBehaviour
     }
 
     /// <summary>
-    /// Level comes from the normal device info in "Level" scenes and the trial level in
-    /// "TryEquipment" scenes; any other scene gives level 0.
+    /// Level comes from the normal device info in "Level", "Bombarding" and "Protect" scenes and the
+    /// trial level in "TryEquipment" scenes; any other scene gives level 0.
     /// </summary>
     public int GetLevel()
     {   
         int num = 0;
         string str = SceneManager.GetActiveScene().name;
-        if (str.Contains("Level"))
+        if (str.Contains("Level") || str.Contains("Bombarding") || str.Contains("Protect"))
         {
             num = Singleton<DeviceHandler>.Instance.GetDeviceInfo(deviceKind).GetLevel();
         }

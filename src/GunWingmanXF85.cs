@@ -24,6 +24,7 @@ public class GunWingmanXF85 : LaserControlOnOff
 
     protected override void OnEnable()
     {
+        waitingForTriggerTime = false;
         Gun.SetActive(false);
         // Cycle starts half a second after enabling; the gun is hidden until the first Active
         // call.

@@ -417,7 +417,7 @@ public class PlayerHealth : APlayerHealth
                 // Reports the death on every fatal hit, whichever branch ran above.
                 FalconFirebaseLogger.PlayerDied(
                     GameDataInfo.ConvertToFireBaseDifficult(Singleton<CampainLevelManager>.Instance.CurrentDifficult),
-                    Singleton<CampainLevelManager>.Instance.CurrentLevel,
+                    Singleton<CampainLevelManager>.Instance.CurrentLevel + 1,
                     LevelManager.Instance.CurrentSequenceWave.name
                     );
 

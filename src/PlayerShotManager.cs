@@ -68,14 +68,14 @@ public class PlayerShotManager : SerializedMonoBehaviour {
         ///------------Damage----------------
 
         if (ubhShotCtrls.Length > 0) {
+            if (amState_RefinedAmmo) {
+                BoostHandler.Instance.GetBoost(BoosterKind.RefinedAmmo).ResetState();
+                hitDamage[0] = hitDamage[0] + (int)(hitDamage[0] * valueRefinedAmmo);
+            }
+
             foreach (var shootCtr in ubhShotCtrls) {
 
                 int lenghtBullet = shootCtr.m_shotList.Count;
-
-                if (amState_RefinedAmmo) {
-                    BoostHandler.Instance.GetBoost(BoosterKind.RefinedAmmo).ResetState();
-                    hitDamage[0] = hitDamage[0] + (int)(hitDamage[0] * valueRefinedAmmo);
-                }
 
                 for (int i = 0; i < lenghtBullet; i++) {
 

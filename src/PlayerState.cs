@@ -50,7 +50,6 @@ public class PlayerState : APlayerState
             itemActiveTime = itemActiveTime / 3;
             timeActiveMagnet = timeActiveMagnet / 3;
         }
-        UIStatePlayInGame.Instance.useSkill += UseSkill;
         LevelManager.Instance.OnStateChange += StateLevel;
         var levelName = SceneManager.GetActiveScene().name;
     }
@@ -78,6 +77,7 @@ public class PlayerState : APlayerState
 
     private void OnEnable()
     {
+        UIStatePlayInGame.Instance.useSkill += UseSkill;
         if (wingmanObject != null)
         {
             // fix bug wingman rotate follow route

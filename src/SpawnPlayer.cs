@@ -24,6 +24,7 @@ public class SpawnPlayer : SgkSingleton<SpawnPlayer>
     public List<GameObject> listPlayerUser = new List<GameObject>();
     public List<GameObject> listWingmanUser = new List<GameObject>();
     public List<GameObject> listDeviceUser = new List<GameObject>();
+    private List<int> listSlotUser = new List<int>();
 
     public Action<int> OnSwitchPlayer = delegate(int num) { };
 
@@ -50,7 +51,8 @@ public class SpawnPlayer : SgkSingleton<SpawnPlayer>
         string name = SceneManager.GetActiveScene().name;
 
         // Slots 0 to 3 are read in order, and only filled slots add a plane. A list index
-        // therefore matches the slot order with empty slots skipped, not the slot number.
+        // therefore matches the slot order with empty slots skipped; listSlotUser keeps the slot
+        // number of each plane for OnSwitchPlayer.
         if (name.Contains("Level") || name.Contains("Bombarding") || name.Contains("Protect"))
         {
             for (int i = 0; i < 4; i++)
@@ -65,6 +67,7 @@ public class SpawnPlayer : SgkSingleton<SpawnPlayer>
                         Quaternion.identity);
                     objTemp.SetActive(false);
                     listPlayerUser.Add(objTemp);
+                    listSlotUser.Add(i);
 
                     if (slotInfo.wingmanHolding != null)
                     {
@@ -187,7 +190,7 @@ public class SpawnPlayer : SgkSingleton<SpawnPlayer>
             listPlayerUser[i].SetActive(i == numberPlayerUser);
         }
 
-        OnSwitchPlayer.Invoke(numberPlayerUser);
+        OnSwitchPlayer.Invoke(numberPlayerUser < listSlotUser.Count ? listSlotUser[numberPlayerUser] : numberPlayerUser);
         numberPlayerUser++;
     }
 
@@ -201,7 +204,7 @@ public class SpawnPlayer : SgkSingleton<SpawnPlayer>
 
         listPlayerUser[index].transform.position = pointSpawn[0].position;
         listPlayerUser[index].SetActive(true);
-        OnSwitchPlayer.Invoke(index);
+        OnSwitchPlayer.Invoke(index < listSlotUser.Count ? listSlotUser[index] : index);
     }
 
     public void ActiveCombatEventEquipment()

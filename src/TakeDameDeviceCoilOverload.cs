@@ -37,13 +37,13 @@ public class TakeDameDeviceCoilOverload : MonoBehaviour
             if(enemyHitDame != null)
             {
                 enemyBehavior = enemyHitDame.enemyBehavior;
+                long hitPower = power;
                 if (enemyBehavior.id.Equals("Rocket"))
                 {
-                    // A Rocket overwrites power with its HP, and the new value stays for every
-                    // later hit by this object.
-                    power = enemyBehavior.CurrentHP;
+                    // A Rocket takes its own HP as damage.
+                    hitPower = enemyBehavior.CurrentHP;
                 }
-                enemyHitDame.OnHit(power);
+                enemyHitDame.OnHit(hitPower);
             } 
         }
         else if (collision.CompareTag("EnemyBullet"))

@@ -246,8 +246,9 @@ public class UIStatePlayInGame : SgkSingleton<UIStatePlayInGame>
     /// </summary>
     public void TimeActiveItem(float timer, int index)
     {
-        // ForceInit runs on the previous tween of this slot before it is replaced. The old tween
-        // is not killed, so it can still finish and run its OnComplete.
+        // The previous tween of this slot is killed before it is replaced, so its OnComplete
+        // cannot hide the item during the new timer.
+        timeActionItems[index].tween?.Kill();
         timeActionItems[index].tween.ForceInit();
         timeActionItems[index].imgTypeItem.fillAmount = 0;
         timeActionItems[index].tween = timeActionItems[index].imgTypeItem.DOFillAmount(1f, timer).OnComplete(() =>

@@ -21,6 +21,7 @@ public class WingmanGetPowerUp : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
+        isRetainPowerUp = false;
         if (SgkSingleton<UIStatePlayInGame>.Instance != null)
         {
             SgkSingleton<UIStatePlayInGame>.Instance.getPowerUp += GetPowerUp;

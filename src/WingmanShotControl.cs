@@ -50,7 +50,7 @@ public class WingmanShotControl : MonoBehaviour
             damageWingman = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfo(wingmanKind,
                 wingmanInfo.GetLevelTry());
         }
-        else if (name.Contains("Level"))
+        else if (name.Contains("Level") || name.Contains("Bombarding") || name.Contains("Protect"))
         {
             damageWingman =
                 WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfo(wingmanKind, wingmanInfo.GetLevel());
