@@ -150,6 +150,7 @@ public class FlightTests : GameTest
         Assert.True(next.activeSelf);
         Assert.Equal(second, next.GetComponent<PlayerStats>().kind);
         Assert.Equal(new[] { 2 }, slots);
+        EngineLoop.Step();
 
         // The extra life revives a plane; its skill still fires after the re-enable.
         spawn.DisableAirCraft();
