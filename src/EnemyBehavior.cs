@@ -1,7 +1,9 @@
 using System;
 using DG.Tweening;
 using MoreMountains.Tools;
+using PathologicalGames;
 using SkyGameKit;
+using SWS;
 using UnityEngine;
 
 /// <summary>
@@ -27,6 +29,24 @@ public class EnemyBehavior : BaseEnemy
 
     [HideInInspector]
     public StateEnemy stateEnemy;
+
+    /// <summary>
+    /// Spawned at the enemy's place when it dies (see EnemyParent).
+    /// </summary>
+    public GameObject dieExplosion;
+
+    /// <summary>
+    /// The boss parent that spawned this enemy, told when it dies; null for other enemies.
+    /// </summary>
+    [HideInInspector]
+    public ParentSpawnByPosition parentSpawnByPosition;
+
+    protected SgkSplineMove m_splineMove;
+
+    /// <summary>
+    /// The pooled copy of the path the enemy walks; returned to the pool by RemoveTween.
+    /// </summary>
+    protected Transform newPathTransform;
 
     [EnemyEventCustom(paramName = "Check HP", displayName = "Sự kiện theo tỉ lệ HP còn lại")]
     public EnemyEvent<float> checkHPEnemy = new EnemyEvent<float>();
@@ -54,6 +74,7 @@ public class EnemyBehavior : BaseEnemy
 
     protected virtual void Awake()
     {
+        m_splineMove = GetComponent<SgkSplineMove>();
     }
 
     public override void Restart()
@@ -100,11 +121,38 @@ public class EnemyBehavior : BaseEnemy
     }
 
     /// <summary>
-    /// Stops the tweens that move this enemy.
+    /// Walks a pooled copy of the path from its point startPoint, returning the copy it walked
+    /// before; a bezier copy is sampled again first.
+    /// </summary>
+    [EnemyAction]
+    public virtual void PoolPathAndMove(PathManager path, int startPoint = 0)
+    {
+        RemoveTween();
+        newPathTransform = PoolManager.Pools["PathPool"].Spawn(path.transform, path.transform.position, path.transform.rotation);
+        BezierPathManager newPathBezier = newPathTransform.GetComponent<BezierPathManager>();
+        if (newPathBezier != null)
+        {
+            newPathBezier.CalculatePath();
+        }
+        m_splineMove.startPoint = startPoint;
+        m_splineMove.SetPath(newPathTransform.GetComponent<PathManager>());
+    }
+
+    /// <summary>
+    /// Stops the tweens and the path that move this enemy and returns the pooled path.
     /// </summary>
     public void RemoveTween()
     {
         DOTween.Kill(transform);
+        if (m_splineMove != null)
+        {
+            m_splineMove.Stop();
+        }
+        if (newPathTransform != null && PoolManager.Pools["PathPool"].IsSpawned(newPathTransform))
+        {
+            PoolManager.Pools["PathPool"].Despawn(newPathTransform);
+        }
+        newPathTransform = null;
     }
 
     public override void Die(EnemyKilledBy type = EnemyKilledBy.Player)

@@ -10,4 +10,5 @@ public class PowerEnemyEditor
     public string IDEnemyChapter;
     public CrashingType crashingType;
     public int damageCrashHit;
+    public DamageEnemyEditor[] damageEnemyEditors = new DamageEnemyEditor[0];
 }
