@@ -110,6 +110,6 @@ public class BossTAKA : EnemyParent
     /// </summary>
     public override void Die(EnemyKilledBy type = EnemyKilledBy.Player)
     {
-        if(activeBaseDie) base.Die();
+        if(activeBaseDie) base.Die(type);
     }
 }

@@ -79,7 +79,7 @@ public class CameraBossEventACtrl : CameraBossEvent
             }
             else
             {
-                StartFightFirst();
+                StartFightSecond();
             }
 
             // Parts unlock 1.5 s + 4.15 s = 5.65 s after StartFight.

@@ -43,7 +43,7 @@ public class EnemyHitInvisibleMain : EnemyHitDame
             case "Player":
                 if (enemyBehavior.powerEnemyEditor.crashingType == CrashingType.PlayerDie)
                 {
-                    int numCrashDamage = col.GetComponent<PlayerStats>().GetCrashingDamage();
+                    int numCrashDamage = col.transform.parent.GetComponent<PlayerStats>().GetCrashingDamage();
                     enemyBehavior.CurrentHP -= numCrashDamage;
                 }
                 else

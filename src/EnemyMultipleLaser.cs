@@ -17,6 +17,7 @@ public class EnemyMultipleLaser : EnemyBehavior
 		}
 		set
 		{
+			long lost = _currentHP - value;
 			_currentHP = value;
 			// A kill is handled only once; later writes after death just store the value.
 			if (State != SkyGameKit.EnemyState.Killed)
@@ -28,9 +29,8 @@ public class EnemyMultipleLaser : EnemyBehavior
 				}
 				else
 				{
-					// Damage passed on is the total lost since start, not this hit: startHP 100,
-					// HP 70 gives 30 to each active emitter on every set.
-					long num = startHP - CurrentHP;
+					// Each active emitter takes this write's loss: HP 100 to 70 passes 30 on.
+					long num = lost;
 					// numberLasers is set in Start, so writes before Start pass nothing on.
 					for (int i = 0; i < numberLasers; i++)
 					{

@@ -51,7 +51,7 @@ public class GunSkillBeecraft : MonoBehaviour
     }
 
     /// <summary>
-    /// Spawns four lasers rotated 90 degrees at x = 3, -3, 1.5, -3, half a second apart. Each one
+    /// Spawns four lasers rotated 90 degrees at x = 3, -3, 1.5, -1.5, half a second apart. Each one
     /// gets the skill power and is recorded so OnDisable can despawn it.
     /// </summary>
     IEnumerator Wait()
@@ -68,7 +68,7 @@ public class GunSkillBeecraft : MonoBehaviour
         g3.GetComponent<LaserControlOnOff>().takeDameEnemy = power;
         listLaserControl.Add(g3);
         yield return new WaitForSeconds(0.5f);
-        Transform g4 = PoolManager.Pools["ItemPool"].Spawn(Laser,new Vector2(-3,valueY), Quaternion.Euler(0, 0, 90));
+        Transform g4 = PoolManager.Pools["ItemPool"].Spawn(Laser,new Vector2(-1.5f,valueY), Quaternion.Euler(0, 0, 90));
         g4.GetComponent<LaserControlOnOff>().takeDameEnemy = power;
         listLaserControl.Add(g4);
     }
