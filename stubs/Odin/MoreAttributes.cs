@@ -58,3 +58,13 @@ namespace Sirenix.OdinInspector
         }
     }
 }
+
+namespace Sirenix.OdinInspector
+{
+    public partial class GUIColorAttribute : System.Attribute
+    {
+        public GUIColorAttribute(float r, float g, float b, float a = 1f)
+        {
+        }
+    }
+}
