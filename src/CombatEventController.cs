@@ -144,11 +144,9 @@ public class CombatEventController : Singleton<CombatEventController>
     public void EndFight()
     {
         int count = Singleton<CombatEventController>.Instance.listCombatGunStock.Count;
-        // Both loops run up to the live list's count, so the boss must have at least that many
-        // parts for the index into listEnemies to stay in range.
         for (int i = 0; i < count; i ++)
         {
-            for (int j = 0; j < count; j++)
+            for (int j = 0; j < Singleton<CombatEventManager>.Instance.CombatEventBoss.listEnemies.Count; j++)
             {
                 if (Singleton<CombatEventManager>.Instance.CombatEventBoss.listEnemies[j].id == listCombatGunStock[i].id)
                 {
@@ -175,7 +173,7 @@ public class CombatEventController : Singleton<CombatEventController>
             int count = Singleton<CombatEventController>.Instance.listCombatGunStock.Count;
             for (int i = 0; i < count; i++)
             {
-                for (int j = 0; j < count; j++)
+                for (int j = 0; j < Singleton<CombatEventManager>.Instance.CombatEventBoss.listEnemies.Count; j++)
                 {
                     if (Singleton<CombatEventManager>.Instance.CombatEventBoss.listEnemies[j].id == listCombatGunStock[i].id)
                     {

@@ -31,6 +31,7 @@ public class EnemyShape : TweenEnemy
     float ratioGem;
     float ratioGold;
     float ratio;
+    private CombatEventManager.EnemyInBossInfo gunStock;
 
     public SkeletonAnimation SpineAnimation;
     public UbhShotCtrl[] shotCtrl;
@@ -77,6 +78,7 @@ public class EnemyShape : TweenEnemy
         set
         {
             _currentHP = value;
+            if (gunStock != null) gunStock.currentHp = value;
 
             // Only alive enemies react, so further damage to a dead one triggers nothing.
             if (State == EnemyState.Started) // this check for don't Die when enemy isn't alive
@@ -117,6 +119,10 @@ public class EnemyShape : TweenEnemy
         ratioGold = CombatEventBossInfoSheet.Get(IDEnemy).ratioDropGold * 100f;
         // Integer roll from 1 to 99; one roll gates both gem and gold drops.
         ratio = UnityEngine.Random.Range(1, 100);
+        // Each part is registered with the fight under its part index, so EndFight writes its
+        // health back into the saved boss state.
+        gunStock = new CombatEventManager.EnemyInBossInfo { id = IDEnemy.ToString(), currentHp = CurrentHP };
+        CombatEventController.Instance.listCombatGunStock.Add(gunStock);
     }
 
     public override void Restart()
