@@ -16,7 +16,7 @@ public class CombatEventController : Singleton<CombatEventController>
     /// Live copies of the boss parts for this fight, matched back to the saved boss state by id
     /// when the fight ends or the app pauses.
     /// </summary>
-    public List<CombatEventManager.EnemyInBossInfo> listCombatGunStock;
+    public List<CombatEventManager.EnemyInBossInfo> listCombatGunStock = new List<CombatEventManager.EnemyInBossInfo>();
 
     [SerializeField] private GameObject popupEnergy;
     [SerializeField] private GameObject popupGem;
@@ -32,7 +32,6 @@ public class CombatEventController : Singleton<CombatEventController>
 
     void Start()
     {
-        listCombatGunStock = new List<CombatEventManager.EnemyInBossInfo>();
         isContinuePlay = false;
     }
 
