@@ -124,6 +124,7 @@ public class ExtraAircraftController : MonoBehaviour
             }
             else
             {
+                btnUseGemWithVideo.interactable = true;
                 btnUseGemWithVideo.onClick.RemoveAllListeners();
                 btnUseGemWithVideo.onClick.AddListener(() =>
                 {
@@ -155,6 +156,7 @@ public class ExtraAircraftController : MonoBehaviour
             }
             else
             {
+                btnUseGemWithVideo.interactable = true;
                 btnUseGemWithVideo.onClick.RemoveAllListeners();
                 btnUseGemWithVideo.onClick.AddListener(() =>
                 {
@@ -178,6 +180,7 @@ public class ExtraAircraftController : MonoBehaviour
             }
             else
             {
+                btnUseGemOnly.interactable = true;
                 btnUseGemOnly.onClick.RemoveAllListeners();
                 btnUseGemOnly.onClick.AddListener(() =>
                 {
