@@ -147,6 +147,8 @@ public class GemAdsController : MonoBehaviour
         GemAds.lastClaimTime = DateTime1945.Now;
         SaveLoadHandler.Save("GemAds", gemAds);
         remainRetry = 0;
+        // The claim starts the wait, so its end is announced even if no frame ran in between.
+        wasCanWatch = false;
 
         GameUnitWrapper.Instance.AddGem(gem);
         PersistentSingleton<GameStatistic>.Instance.logForServer += "Gem +" + gem + " ads wheel,";
