@@ -89,10 +89,12 @@ public class EventsTests : GameTest
         Assert.Equal(7, xmas.GetCurrentDatum());
         Assert.Equal(Enumerable.Range(0, 8), xmas.GetRewardIdCanGet());
 
-        foreach (int id in xmas.GetRewardIdCanGet()) xmas.ClaimReward(id);
+        // Module tiers go to randomly drawn wingmen, which may include RyanST.
+        int drawnForRyan = xmas.GetRewardIdCanGet().SelectMany(id => xmas.ClaimReward(id))
+            .Where(r => r.kind == GameUnit.ModuleWingman && r.kindOfModule == (int)WingmanKind.RyanST).Sum(r => r.amount);
         Assert.Equal(5, GameUnitWrapper.Instance.ModuleGoldenAircraft);
         Assert.Equal(EquipmentState.Bought, DeviceHandler.Instance.GetDeviceInfo(DeviceKind.Snowball).state);
-        Assert.Equal(5, WingmanHandler.Instance.GetWingmanInfo(WingmanKind.RyanST).moduleNumber);
+        Assert.Equal(5 + drawnForRyan, WingmanHandler.Instance.GetWingmanInfo(WingmanKind.RyanST).moduleNumber);
         Assert.False(xmas.IsGetNewDatum());
         Assert.Equal(7, SaveLoadHandler.Load<int>("CollectEventRewardDatumPoint"));
     }
