@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using LanleFen;
 
 /// <summary>
 /// The player's account on the game server: the code the server gave it and the changes that
@@ -43,12 +44,30 @@ public class AccountManager
     }
 
     /// <summary>
-    /// Records the change described by log under the next sequence number. Nothing is sent yet:
-    /// there is no sender for the account update, so the entry waits in DictWhatChanged.
+    /// Records the change described by log under the next sequence number and, while the game
+    /// server is connected, sends it with a snapshot of the account; the entry waits in
+    /// DictWhatChanged until the server answers that sequence.
     /// </summary>
     public void UpdateToServer(string log)
     {
         sequence++;
         DictWhatChanged[sequence] = log;
+        if (LanleFenClient.IsConnected)
+        {
+            ClientData clientData = new ClientData();
+            clientData.language = I2.Loc.LocalizationManager.CurrentLanguage;
+            clientData.name = UserInfoHandler.Instance.UserInfo.name;
+            clientData.extClientData = ExtAccountManager.Instance.GetExtClientData();
+            LanleFenClient.Instance.Send(new CSUpdateAccount(sequence, log, clientData));
+        }
+    }
+
+    /// <summary>
+    /// A Facebook login made from the community popup is reported to the server with the
+    /// Facebook name.
+    /// </summary>
+    public void OnFbLogin(FBUser fbUser)
+    {
+        UpdateToServer("FB login " + fbUser.name);
     }
 }
