@@ -175,12 +175,6 @@ public class UICommunityFollow : Popup {
 
 		btnShareFB.onClick.AddListener (() => {
 			SocialManager.Instance.FBShare ();
-
-			// Coins here are paid on every click without the already-shared check that
-			// OnFBShareSucess uses, so they can repeat.
-			Singleton<GameUnitWrapper>.Instance.AddMoney (rewards [4]);
-			PersistentSingleton<GameStatistic>.Instance.logForServer += "Gold +" + rewards [4] + " community";
-			PersistentSingleton<GameStatistic>.Instance.UpdateToServer ();
 		});
 
 		for (int i = 0; i < btnClaimFriends.Length; i++) {
