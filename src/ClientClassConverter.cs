@@ -166,10 +166,15 @@ public static class ClientClassConverter
     }
 
     /// <summary>
-    /// Saved for the daily gift, which loads it when it opens.
+    /// Saved for the daily gift, which loads it when it opens; null (not opened on the sending run)
+    /// leaves the saved one.
     /// </summary>
     public static void SetDailyRewardDateServer(DailyRewardDateServer dailyServer)
     {
+        if (dailyServer == null)
+        {
+            return;
+        }
         DailyRewardDate daily = new DailyRewardDate();
         daily.month = dailyServer.month;
         daily.currentDate = dailyServer.currentDate;
@@ -189,25 +194,43 @@ public static class ClientClassConverter
         }
     }
 
+    /// <summary>
+    /// Unlocks and fills the slots as the server has them; a slot the server holds empty is
+    /// emptied here too.
+    /// </summary>
     public static void SetSlotInfoServer(List<SlotInfoServer> listSlot)
     {
+        SlotHandler slots = SlotHandler.Instance;
         foreach (SlotInfoServer slotServer in listSlot)
         {
-            if (slotServer.isUnlocked && !SlotHandler.Instance.GetSlot(slotServer.id).isUnlocked)
+            SlotInfo slot = slots.GetSlot(slotServer.id);
+            if (slotServer.isUnlocked && !slot.isUnlocked)
             {
-                SlotHandler.Instance.GetSlot(slotServer.id).UnlockSlot();
+                slot.UnlockSlot();
             }
             if (slotServer.aircraftHoldingByInt >= 0)
             {
-                SlotHandler.Instance.EquipAircraft(slotServer.id, (AircraftKind)slotServer.aircraftHoldingByInt);
+                slots.EquipAircraft(slotServer.id, (AircraftKind)slotServer.aircraftHoldingByInt);
+            }
+            else
+            {
+                slot.RemoveAircraft();
             }
             if (slotServer.wingmanHoldingByInt >= 0)
             {
-                SlotHandler.Instance.EquipWingman(slotServer.id, (WingmanKind)slotServer.wingmanHoldingByInt);
+                slots.EquipWingman(slotServer.id, (WingmanKind)slotServer.wingmanHoldingByInt);
+            }
+            else
+            {
+                slot.RemoveWingman();
             }
             if (slotServer.deviceHoldingByInt >= 0)
             {
-                SlotHandler.Instance.EquipDevice(slotServer.id, (DeviceKind)slotServer.deviceHoldingByInt);
+                slots.EquipDevice(slotServer.id, (DeviceKind)slotServer.deviceHoldingByInt);
+            }
+            else
+            {
+                slot.RemoveDevice();
             }
         }
         SlotHandler.Instance.SetDataForServer();

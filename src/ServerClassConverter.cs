@@ -136,6 +136,9 @@ public static class ServerClassConverter
         return turnRemain;
     }
 
+    /// <summary>
+    /// Null until the daily gift has been opened this run.
+    /// </summary>
     public static DailyRewardDateServer GetDailyRewardDateServer()
     {
         return UserInfoHandler.Instance.dailyRewardServer;
@@ -146,13 +149,21 @@ public static class ServerClassConverter
         return BoostHandler.Instance.listBoosters;
     }
 
+    /// <summary>
+    /// The quest loads on first use, so its server copy is built here from the live quest.
+    /// </summary>
     public static QuestReworkServer GetQuestServer()
     {
+        QuestHandlerRework.Instance.SetDataForServer();
         return QuestHandlerRework.Instance.questReworkServer;
     }
 
+    /// <summary>
+    /// The boss loads on first use, so its server copy is built here from the live boss.
+    /// </summary>
     public static CombatEventBossStateServer GetCombatEventBossStateServer()
     {
+        CombatEventManager.Instance.SetDataForServer();
         return CombatEventManager.Instance.combatEventBossStateServer;
     }
 
