@@ -1,0 +1,65 @@
+// Stand-in for more UI Extensions components: the paged horizontal scroll snap, the fancy scroll
+// view and its position controller, the cooldown button and the soft alpha mask. They keep their
+// state; nothing is drawn.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.UI.Extensions
+{
+    public partial class HorizontalScrollSnap : MonoBehaviour
+    {
+        public int CurrentPage;
+
+        public void GoToScreen(int screenIndex)
+        {
+            CurrentPage = screenIndex;
+        }
+    }
+
+    public partial class ScrollPositionController : MonoBehaviour
+    {
+        [System.Serializable]
+        public class UpdatePositionEvent : UnityEvent<float>
+        {
+        }
+
+        public UpdatePositionEvent OnUpdatePosition = new UpdatePositionEvent();
+        public int DataCount;
+
+        public void SetDataCount(int dataCount)
+        {
+            DataCount = dataCount;
+        }
+    }
+
+    public partial class FancyScrollView<TData> : MonoBehaviour
+    {
+        protected List<TData> cellData = new List<TData>();
+        protected float currentPosition;
+
+        protected virtual void Awake()
+        {
+        }
+
+        protected void UpdateContents()
+        {
+            UpdatePosition(currentPosition);
+        }
+
+        protected void UpdatePosition(float position)
+        {
+            currentPosition = position;
+        }
+    }
+
+    public partial class CooldownButton : MonoBehaviour
+    {
+        public float CooldownTimeout;
+        public float CooldownTimeElapsed;
+    }
+
+    public partial class SoftMaskScript : MonoBehaviour
+    {
+        public float CutOff;
+    }
+}
