@@ -73,7 +73,7 @@ public class UIDailyGift : Popup
             if (itemDailyGiftSelected.itemRewardData.kind.Equals(GameUnit.Chest))
             {
                 ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
-                ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>().ForceOpenShop(0, 1);   
+                ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>().ForceOpenShop(itemDailyGiftSelected.itemRewardData.kindOfModule, itemDailyGiftSelected.itemRewardData.amount);   
             }
 
             itemDailyGiftSelected.transform.DOShakePosition(.5f, 50, 50)

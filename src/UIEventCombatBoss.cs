@@ -93,6 +93,7 @@ public class UIEventCombatBoss : Popup
     private bool rewardChest;
 
     private int maxItemChestOpen;
+    private int kindItemChestOpen;
 
     private List<ItemRewardData> itemRewardData;
 
@@ -636,12 +637,12 @@ public class UIEventCombatBoss : Popup
     {
         // rewardChest is set by the previous click when it displayed a chest, so the container
         // popup opens on the following click, after the player has seen the chest. Then
-        // maxItemChestOpen still holds that chest's amount.
+        // kindItemChestOpen and maxItemChestOpen still hold that chest's kind and amount.
         if (rewardChest)
         {
             ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
             PopupReceiveRewardContainer popupReceiveRewardContainer = ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
-            popupReceiveRewardContainer.ForceOpenShop(0, maxItemChestOpen);
+            popupReceiveRewardContainer.ForceOpenShop(kindItemChestOpen, maxItemChestOpen);
         }
         if (!getNewRewardData)
         {
@@ -703,6 +704,7 @@ public class UIEventCombatBoss : Popup
                     rewardChest = true;
                     txtAmountRReward.SetText("{0}", itemData.amount);
                     maxItemChestOpen = itemData.amount;
+                    kindItemChestOpen = itemData.kindOfModule;
                     // For chest items, kindOfModule indexes the container sprites rather than a
                     // module icon array.
                     iconRReward.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconContainer[itemData.kindOfModule];
