@@ -26,3 +26,51 @@ namespace MoreMountains.CorgiEngine
 namespace MoreMountains.SimpleAircraftConquest
 {
 }
+
+namespace EmeraldAI.Utility
+{
+}
+
+namespace MoreMountains.InfiniteRoad
+{
+}
+
+namespace com.ootii.Messages
+{
+}
+
+namespace TwoPlayersGame
+{
+}
+
+namespace TinyScriptHandle
+{
+}
+
+namespace DNA.CameraShake
+{
+}
+
+namespace MoreMountains.InventoryEngine
+{
+}
+
+namespace JetBrains.Annotations
+{
+}
+
+namespace Doozy.Engine.Extensions
+{
+}
+
+namespace engineering.norrarex.quatara
+{
+}
+
+namespace simplelauncher.norrarex.quatara
+{
+}
+
+namespace UI
+{
+}
