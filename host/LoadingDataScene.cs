@@ -28,7 +28,9 @@ public static class LoadingDataScene
         typeof(SettingHandler),
         typeof(FakeLeaderboardHandler),
         typeof(XmasEventManager),
-        typeof(CombatEventManager)
+        typeof(CombatEventManager),
+        typeof(BombardingLevelManager),
+        typeof(ProtectionLevelManager)
     };
 
     public static GameMasterController Build()
