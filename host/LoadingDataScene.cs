@@ -14,7 +14,6 @@ public static class LoadingDataScene
     public static readonly Type[] Handlers =
     {
         typeof(GameUnitWrapper),
-        typeof(Clock),
         typeof(UserInfoHandler),
         typeof(CampainLevelManager),
         typeof(AircraftHandler),
@@ -30,7 +29,10 @@ public static class LoadingDataScene
         typeof(XmasEventManager),
         typeof(CombatEventManager),
         typeof(BombardingLevelManager),
-        typeof(ProtectionLevelManager)
+        typeof(ProtectionLevelManager),
+        // Last, so that the handlers listening for a new day have subscribed when its Start
+        // announces one.
+        typeof(Clock)
     };
 
     public static GameMasterController Build()

@@ -49,4 +49,19 @@ public class StartTests : GameTest
         Assert.Equal(DateTime1945.Now.Date.AddDays(1), newDays[0]);
         Assert.Equal(newDays[0], SaveLoadHandler.Load<DateTime>("TheNextDay"));
     }
+
+    [Fact]
+    public void ANewDayAtTheStartReachesTheDailyQuests()
+    {
+        Boot();
+        var round = QuestHandlerRework.Instance.QuestRework;
+        int quests = round.listQuest.Count;
+        typeof(QuestRework).GetProperty("lastUpdateNewQuest").SetValue(round, DateTime1945.Now.AddDays(-1));
+        QuestHandlerRework.Instance.Save();
+        SaveLoadHandler.Save("TheNextDay", DateTime1945.Now.AddMinutes(-1));
+
+        Restart();
+        Boot();
+        Assert.Equal(quests + 1, QuestHandlerRework.Instance.QuestRework.listQuest.Count);
+    }
 }
