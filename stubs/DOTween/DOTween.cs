@@ -81,21 +81,6 @@ namespace DG.Tweening
             DOTween.Add(this);
         }
 
-        public bool IsActive()
-        {
-            return active;
-        }
-
-        public bool IsPlaying()
-        {
-            return active && isPlaying && !isComplete;
-        }
-
-        public bool IsComplete()
-        {
-            return isComplete;
-        }
-
         /// <summary>Captures the start value (and the speed-based duration). Done once per tween.</summary>
         internal virtual void Startup()
         {

@@ -123,11 +123,6 @@ namespace SWS
             return moving && !paused;
         }
 
-        public bool IsPaused()
-        {
-            return paused;
-        }
-
         public void SetPath(PathManager newPath)
         {
             Stop();
@@ -156,17 +151,6 @@ namespace SWS
             moving = false;
             paused = false;
             resumeAt = -1f;
-        }
-
-        public void ResetToStart()
-        {
-            Stop();
-            currentPoint = 0;
-            if (pathContainer != null)
-            {
-                Vector3[] path = pathContainer.GetPathPoints(local);
-                if (path.Length > 0) Place(path[0]);
-            }
         }
 
         /// <summary>Stops in place; after waitTime seconds (when above 0) it goes on by itself.</summary>

@@ -79,12 +79,6 @@ namespace UnityEngine
             return new Vector3(c.x - halfWidth + position.x * 2f * halfWidth, c.y - halfHeight + position.y * 2f * halfHeight, c.z + position.z);
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        }
-
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {
             return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
@@ -327,11 +321,6 @@ namespace UnityEngine
         {
             return EngineLoop.LiveObjects().Where(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray();
         }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectsWithTag(tag).FirstOrDefault();
-        }
     }
 
     public static partial class EngineLoop
@@ -428,11 +417,6 @@ namespace UnityEngine
         public void SetTrigger(string name)
         {
             triggers.Add(name);
-        }
-
-        public void ResetTrigger(string name)
-        {
-            triggers.Remove(name);
         }
     }
 

@@ -61,12 +61,6 @@ namespace UnityEngine
             else EngineLoop.QueueDestroy(obj);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (obj == null) return;
-            EngineLoop.DestroyNow(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -365,11 +359,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine)
         {
             EngineLoop.StopCoroutines(this, c => c.Routine == routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            EngineLoop.StopCoroutines(this, c => true);
         }
 
         public void Invoke(string methodName, float time)

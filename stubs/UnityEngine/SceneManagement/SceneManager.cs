@@ -9,11 +9,6 @@ namespace UnityEngine.SceneManagement
     public partial struct Scene
     {
         public string name { get; internal set; }
-
-        public bool IsValid()
-        {
-            return !string.IsNullOrEmpty(name);
-        }
     }
 
     public enum LoadSceneMode
