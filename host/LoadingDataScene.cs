@@ -30,6 +30,7 @@ public static class LoadingDataScene
         typeof(CombatEventManager),
         typeof(BombardingLevelManager),
         typeof(ProtectionLevelManager),
+        typeof(LanleFen.LanleFenClient),
         // Last, so that the handlers listening for a new day have subscribed when its Start
         // announces one.
         typeof(Clock)

@@ -32,6 +32,17 @@ namespace LanleFen
             get { return _instance != null && _instance.webSocket != null && _instance.webSocket.IsOpen; }
         }
 
+        // The link is opened when the start creates the client, and closed with it.
+        private void Start()
+        {
+            Connect();
+        }
+
+        private void OnDestroy()
+        {
+            Disconnect();
+        }
+
         public void Connect()
         {
             webSocket = new WebSocket(new Uri(ServerUrl));

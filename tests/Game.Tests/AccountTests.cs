@@ -72,7 +72,6 @@ public class AccountTests : GameTest
         try
         {
             Boot();
-            LanleFen.LanleFenClient.Instance.Connect();
             StepUntilReply(() => LanleFen.LanleFenClient.IsConnected);
             var slots = SlotHandler.Instance;
             GameUnitWrapper.Instance.AddGem(slots.GetSlot(1).GemToBuy + 7);
@@ -95,7 +94,6 @@ public class AccountTests : GameTest
             Assert.Equal((int)AircraftKind.BoeingP26Peashooter, (int)data["slots"][0]["aircraftHoldingByInt"]);
             Assert.Equal(AircraftHandler.Instance.listAircraftsInfoServer.Count, data["aircraftsInfo"].AsArray().Count);
             Assert.Equal(FalconFirebaseLogger.MaxLevel, (int)data["maxLevel"]);
-            LanleFen.LanleFenClient.Instance.Disconnect();
         }
         finally
         {

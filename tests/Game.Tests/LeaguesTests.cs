@@ -129,7 +129,6 @@ public class LeaguesTests : GameTest
         {
             Boot();
             var leagues = FakeLeaderboardHandler.Instance;
-            LanleFen.LanleFenClient.Instance.Connect();
             StepUntilReply(() => LanleFen.LanleFenClient.IsConnected);
             List<FakeUserLeaderboardInfo> got = null;
             List<Tuple<LeaderboardKind, LeaderboardMedal>> rewards = null;
@@ -153,7 +152,6 @@ public class LeaguesTests : GameTest
             leagues.CheckYourLeagueReward();
             StepUntilReply(() => rewards != null);
             Assert.Empty(rewards);
-            LanleFen.LanleFenClient.Instance.Disconnect();
         }
         finally
         {
