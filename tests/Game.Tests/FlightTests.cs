@@ -170,4 +170,27 @@ public class FlightTests : GameTest
         Assert.Equal(1, dieEnd);
         Assert.Equal(LevelState.Defeat, LevelManager.Instance.State);
     }
+
+    [Fact]
+    public void FatalHitReportsTheDeathWithTheOneBasedLevelLikeTheLevelEvents()
+    {
+        Boot();
+        StartRun("Level1");
+        var health = spawn.listPlayerUser[0].GetComponent<PlayerHealth>();
+        ui.refillCounter = 2;
+        Assert.True(EngineLoop.StepUntil(() => health.playerCanTakeDamage, 200));
+        var log = new System.IO.StringWriter();
+        var console = System.Console.Out;
+        System.Console.SetOut(log);
+        try
+        {
+            health.HitDamage(health.CurrentHP);
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+        Assert.Equal(0, CampainLevelManager.Instance.CurrentLevel);
+        Assert.Matches(@"Analytics event PlayerDied \{Difficult=\w+, Level=1, Wave=", log.ToString());
+    }
 }
