@@ -102,4 +102,31 @@ public class ScreenTests : GameTest
         container.Back();
         Assert.Null(ZUIManager.Instance.CurActivePopup);
     }
+
+    [Fact]
+    public void CombatBossChestRewardOpensTheContainerOfThatChestOnTheNextClaim()
+    {
+        Boot();
+        var container = ContainerPopup();
+        var boss = Screen<UIEventCombatBoss>("UIEventCombatBoss");
+        new GameObject("Label").AddComponent<TMPro.TextMeshProUGUI>().transform.SetParent(boss.btnPlay.transform);
+        ZUIManager.Instance.AllPopups = new[] { ZUIManager.Instance.AllPopups[0], boss };
+        boss.SetupUI();
+        // The menu whose scrolling the claim sequence blocks and frees.
+        var menu = new GameObject("UIMenuManager");
+        menu.SetActive(false);
+        var manager = menu.AddComponent<UIMenuManager>();
+        manager.scrollRectMenu = new GameObject("Scroll").AddComponent<UnityEngine.UI.ScrollRect>();
+        manager.scrollSnap = new GameObject("Snap").AddComponent<ScrollSnapExtension.ScrollSnapMenu>();
+        menu.SetActive(true);
+        // Part 8 of the boss gives a steel chest.
+        CombatEventManager.Instance.CombatEventBoss.listEnemies[8].state = EnemyStates.Dead;
+
+        ZUIManager.Instance.OpenPopup(boss);
+        Assert.True(boss.popupReceivedReward.gameObject.activeSelf);
+        Assert.False(container.gameObject.activeSelf);
+        boss.btnClaimRReward.onClick.Invoke();
+        Assert.True(container.gameObject.activeSelf);
+        Assert.Equal("open4", Box(container));
+    }
 }
