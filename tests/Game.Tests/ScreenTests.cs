@@ -129,4 +129,30 @@ public class ScreenTests : GameTest
         Assert.True(container.gameObject.activeSelf);
         Assert.Equal("open4", Box(container));
     }
+
+    [Fact]
+    public void MoneyCardFiresTheMoneyParticlesBehindAndInFrontOfTheCard()
+    {
+        Boot();
+        var container = ContainerPopup();
+        ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
+        // An iron chest always holds money.
+        container.ForceOpenShop((int)ChestKind.IronChest, 1);
+        do container.OpenCardReward();
+        while (((ItemRewardData)Get(container, "currentRewardData")).kind != GameUnit.Money);
+        float shown = Time.time;
+        Assert.True(EngineLoop.StepUntil(() => Time.time > shown + container.delayFireParticleCard, 200));
+
+        Func<RectTransform, string, bool> lit = (layer, prefab) =>
+        {
+            for (int i = 0; i < layer.childCount; i++)
+            {
+                if (layer.GetChild(i).gameObject.name == prefab + "(Clone)" && layer.GetChild(i).gameObject.activeSelf) return true;
+            }
+            return false;
+        };
+        Assert.True(lit(container.rectParticleBackCardReward, "particleMoneyCardBack"));
+        Assert.True(lit(container.rectParticleFrontCardReward, "particleMoneyCardFront"));
+        Assert.False(lit(container.rectParticleBackCardReward, "particleGemCardBack"));
+    }
 }
