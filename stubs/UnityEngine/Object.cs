@@ -15,10 +15,15 @@ namespace UnityEngine
         internal bool destroyed;
         internal bool destroyQueued;
 
+        // A component's name is its GameObject's name.
         public string name
         {
-            get { return objectName; }
-            set { objectName = value ?? ""; }
+            get { return this is Component c && c.gameObject != null ? c.gameObject.name : objectName; }
+            set
+            {
+                if (this is Component c && c.gameObject != null) c.gameObject.name = value;
+                else objectName = value ?? "";
+            }
         }
 
         public override string ToString()
