@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
+using Billing;
 using MoreMountains.Tools;
 using UnityEngine;
 using Xunit;
@@ -85,6 +86,57 @@ public class ScreenTests : GameTest
         return container.skeBoxSpine.AnimationState.GetCurrent(0).Animation;
     }
 
+    /// <summary>A child object of parent holding a component T, named as the prefab names it.</summary>
+    private static T Child<T>(Component parent, string name) where T : Component
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent.transform);
+        return go.GetComponent<T>() ?? go.AddComponent<T>();
+    }
+
+    /// <summary>
+    /// The offer popups as their prefab lays them out: prices, title, the box at child 3, chest and
+    /// booster slots, the buy button, the countdown and the reward line at child 8; the rank icon
+    /// at child 12. The complete screen has its reward boxes, each icon inside its own box.
+    /// </summary>
+    private static UIOfferManager Offers()
+    {
+        var offers = Screen<UIOfferManager>("UIOfferManager");
+        foreach (Popup pack in new[] { offers.popupOfferSupplyPack, offers.popupAirmanSupplyPack })
+        {
+            Child<TMPro.TextMeshProUGUI>(pack, "txtPriceOriginal");
+            Child<TMPro.TextMeshProUGUI>(pack, "txtPriceSale");
+            Child<TMPro.TextMeshProUGUI>(pack, "txtTitlePack");
+            Child<Spine.Unity.SkeletonGraphic>(pack, "Box");
+            foreach (string group in new[] { "GroupIconContainer", "GroupIconAdTech" })
+            {
+                var slots = Child<RectTransform>(pack, group);
+                for (int i = 0; i < 3; i++)
+                {
+                    var slot = Child<RectTransform>(slots, "Slot");
+                    Child<UnityEngine.UI.Image>(slot, "Icon");
+                    Child<TMPro.TextMeshProUGUI>(slot, "Amount");
+                }
+            }
+            Child<UnityEngine.UI.Button>(pack, "btnBuyOffer");
+            Child<RectTransform>(pack, "bgCountDownPack");
+            Child<TMPro.TextMeshProUGUI>(pack, "txtReward");
+            for (int i = 9; i < 13; i++) Child<UnityEngine.UI.Image>(pack, "Part" + i);
+        }
+        offers.boxItemPurchaseCompletes = new UIOfferManager.BoxItemPurchaseComplete[8];
+        for (int i = 0; i < 8; i++)
+        {
+            var box = Child<RectTransform>(offers.popupShowPurchaseComplete, "Box");
+            offers.boxItemPurchaseCompletes[i] = new UIOfferManager.BoxItemPurchaseComplete
+            {
+                imgIcon = Child<UnityEngine.UI.Image>(box, "Icon"),
+                txtAmount = Child<TMPro.TextMeshProUGUI>(box, "Amount"),
+            };
+        }
+        offers.gameObject.SetActive(true);
+        return offers;
+    }
+
     [Fact]
     public void DailyGiftChestOpensTheContainerOfItsKindAsManyTimesAsItsAmount()
     {
@@ -154,5 +206,27 @@ public class ScreenTests : GameTest
         Assert.True(lit(container.rectParticleBackCardReward, "particleMoneyCardBack"));
         Assert.True(lit(container.rectParticleFrontCardReward, "particleMoneyCardFront"));
         Assert.False(lit(container.rectParticleBackCardReward, "particleGemCardBack"));
+    }
+
+    [Fact]
+    public void PaidSupplyPackOpensTheContainersOfItsChestKinds()
+    {
+        Boot();
+        var container = ContainerPopup();
+        var offers = Offers();
+        // Today's pack holds one golden chest, the first of its chests but not chest kind 0.
+        var pack = SupplyOfferMechanim.GetSupplyOffer();
+        pack.listChest = new Dictionary<ChestKind, int> { { ChestKind.GoldenChest, 1 } };
+        SaveLoadHandler.Save("CurrentSupplyPackOffer", pack);
+
+        // As the shop's supply offer button, then the popup's buy button.
+        offers.ShowPopupOfferSupplyPack("", "", false, () => { });
+        Store.AllowNextPurchase("package_supply_1_sale");
+        offers.popupOfferSupplyPack.transform.FindInChildren("btnBuyOffer").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+        // The complete screen follows the box opening.
+        EngineLoop.Step(2f);
+        offers.btnClosePopupShowPurchaseComplete.onClick.Invoke();
+        Assert.True(container.gameObject.activeSelf);
+        Assert.Equal("open5", Box(container));
     }
 }
