@@ -137,6 +137,76 @@ public class ScreenTests : GameTest
         return offers;
     }
 
+    /// <summary>
+    /// The shop panel with its seven offer rows (starter, Christmas, premium, supply, festival,
+    /// Airman, five-star), each row holding its price button and its sale label.
+    /// </summary>
+    private static PanelShop Shop()
+    {
+        var shop = Screen<PanelShop>("UIShop");
+        shop.uiOffers = new PanelShop.UIOffer[7];
+        for (int i = 0; i < shop.uiOffers.Length; i++)
+        {
+            var row = Child<RectTransform>(shop, "Offer" + i);
+            Child<TMPro.TextMeshProUGUI>(row, "TextValueSale");
+            shop.uiOffers[i] = new PanelShop.UIOffer
+            {
+                btnPriceOffer = Child<UnityEngine.UI.Button>(row, "btnPriceOffer"),
+                btnOpenPopup = Child<UnityEngine.UI.Button>(row, "btnOpenPopup"),
+                txtPriceOriginal = Child<TMPro.TextMeshProUGUI>(row, "txtPriceOriginal"),
+                txtPriceSale = Child<TMPro.TextMeshProUGUI>(row, "txtPriceSale"),
+            };
+        }
+        return shop;
+    }
+
+    private static RectTransform Prefab(Component screen)
+    {
+        screen.gameObject.SetActive(true);
+        return screen.GetComponent<RectTransform>();
+    }
+
+    /// <summary>
+    /// The menu scene: the manager under its canvas with the screens its setup clones (tutorial,
+    /// offers, shop, notices, slot upgrade, chapters), the menus and popups of the popup manager,
+    /// the scroll menu hidden; steps until the setup has run.
+    /// </summary>
+    private static UIMenuManager Menu()
+    {
+        ContainerPopup();
+        PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconRankUnlockAircraft = new Sprite[10];
+        var menus = new Menu[3];
+        for (int i = 0; i < menus.Length; i++) menus[i] = new GameObject(i == 2 ? "UISelectChapterManager" : "Menu" + i, typeof(RectTransform)).AddComponent<Menu>();
+        ZUIManager.Instance.AllMenus = menus;
+        var tutorial = Screen<TutorialSystem>("UITutorialSystem");
+        tutorial.tutorials = new TutorialSystem.StepTutorial[4];
+        for (int i = 0; i < tutorial.tutorials.Length; i++)
+        {
+            tutorial.tutorials[i] = new TutorialSystem.StepTutorial { steps = new TutorialSystem.UITutorial[8] };
+            for (int j = 0; j < 8; j++) tutorial.tutorials[i].steps[j] = new TutorialSystem.UITutorial();
+        }
+        var go = new GameObject("UIMenuManager", typeof(RectTransform));
+        go.SetActive(false);
+        go.transform.SetParent(new GameObject("Canvas", typeof(RectTransform)).transform);
+        var menu = go.AddComponent<UIMenuManager>();
+        Fill(menu, 1);
+        menu.uiTutorialSystemObject = Prefab(tutorial);
+        menu.UIOfferManagerObject = Prefab(Offers());
+        menu.uiShop = Prefab(Shop());
+        var news = Screen<UINotifyNews>("UINotifyNews");
+        news.popupNotifyLevelUpRankLocal.gameObject.SetActive(false);
+        menu.uiNotifyNews = Prefab(news);
+        // The slot upgrade and chapter screens are only read, so they stay closed.
+        menu.uiUpgrade = Screen<UISlotUpgrade>("UISlotUpgrade").GetComponent<RectTransform>();
+        menu.uiChapterManager = Screen<UIChapterManager>("UIChapterManager").GetComponent<RectTransform>();
+        menu.scrollRectMenu.content = new GameObject("Content", typeof(RectTransform), typeof(UnityEngine.UI.GridLayoutGroup)).GetComponent<RectTransform>();
+        menu.scrollRectMenu.gameObject.SetActive(false);
+        go.SetActive(true);
+        float end = Time.time + 2f;
+        EngineLoop.StepUntil(() => Time.time > end);
+        return menu;
+    }
+
     [Fact]
     public void DailyGiftChestOpensTheContainerOfItsKindAsManyTimesAsItsAmount()
     {
@@ -228,5 +298,45 @@ public class ScreenTests : GameTest
         offers.btnClosePopupShowPurchaseComplete.onClick.Invoke();
         Assert.True(container.gameObject.activeSelf);
         Assert.Equal("open5", Box(container));
+    }
+
+    [Fact]
+    public void EachRankNoticeClosedOpensTheAirmanOfferOnce()
+    {
+        Boot();
+        for (int i = 1; i <= 4; i++) PlayerPrefs.SetInt("1945_TUTORIAL_" + i, 2);
+        // A new rank before the menu loads: its notice is queued by the menu's setup.
+        RewardConverter.ClaimReward(GameUnit.HonorPoint, 0, 10);
+        var menu = Menu();
+        var news = menu.uiNotifyNews.GetComponent<UINotifyNews>();
+        int opened = 0;
+        UIOfferManager.Instance.popupAirmanSupplyPack.eventOpen.AddListener(() => opened++);
+
+        Assert.Same(news.popupNotifyLevelUpRankLocal, ZUIManager.Instance.CurActivePopup);
+        news.ClosePopup();
+        Assert.Equal(1, opened);
+        // The next rank is noticed again by the same screen.
+        RewardConverter.ClaimReward(GameUnit.HonorPoint, 0, 20);
+        news.SetupNotifyNewsToDay();
+        EngineLoop.Step();
+        Assert.Same(news.popupNotifyLevelUpRankLocal, ZUIManager.Instance.CurActivePopup);
+        news.ClosePopup();
+        Assert.Equal(2, opened);
+    }
+
+    [Fact]
+    public void ShopTutorialStartsAfterTheSlotTutorialOnceMoreThanSevenLevelsAreOpen()
+    {
+        Boot();
+        for (int level = 0; level < 8; level++) CampainLevelManager.Instance.CompleteLevel(LevelKind.CampainNormal, DifficultKind.Easy, level);
+        PlayerPrefs.SetInt("1945_TUTORIAL_1", 2);
+        PlayerPrefs.SetInt("1945_TUTORIAL_2", 2);
+        PlayerPrefs.SetInt("1945_TUTORIAL_3", 2);
+        // Back from a level to the chapter screen.
+        AutoNextMenu.keyMenu = 1;
+
+        var menu = Menu();
+        Assert.True(menu.isCanTutorial);
+        Assert.Equal(1, PlayerPrefs.GetInt("1945_TUTORIAL_4"));
     }
 }
