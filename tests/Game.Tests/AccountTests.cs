@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.Json.Nodes;
 using System.Threading;
 using MoreMountains.Tools;
@@ -63,12 +61,7 @@ public class AccountTests : GameTest
     [Fact]
     public void TheAccountSnapshotReachesTheServerAndItsReplyClearsTheChange()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        GameServer.Server server = GameServer.Server.Start(port);
-        LanleFen.LanleFenClient.ServerUrl = "ws://127.0.0.1:" + port + "/";
+        GameServer.Server server = StartServer();
         try
         {
             Boot();

@@ -31,15 +31,8 @@ public class EnemyTests : GameTest
         var enemyPrefab = prefab.AddComponent<EnemyBehavior>();
         enemyPrefab.startHP = 100;
 
-        var level = new GameObject("Level").AddComponent<LevelManager>();
-        var sequence = new GameObject("Sequence").AddComponent<SequenceWave>();
-        sequence.transform.SetParent(level.transform);
-        var wave = new GameObject("Wave").AddComponent<WaveManager>();
-        wave.transform.SetParent(sequence.transform);
-        var turn = new GameObject("Turn").AddComponent<SpawnByNumber>();
-        turn.transform.SetParent(wave.transform);
-        turn.enemyPrefab = enemyPrefab;
-        turn.number = 1;
+        var turn = LevelWithTurn(enemyPrefab, 1);
+        var level = turn.GetComponentInParent<LevelManager>();
         Assert.True(EngineLoop.StepUntil(() => level.AliveEnemy.Count == 1, 300));
         var enemy = (EnemyBehavior)turn.EnemyList[0];
 

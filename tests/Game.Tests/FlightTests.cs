@@ -55,15 +55,7 @@ public class FlightTests : GameTest
         var enemy = new GameObject("Enemy").AddComponent<EnemyBehavior>();
         enemy.startHP = 10;
         enemy.gameObject.SetActive(false);
-        var level = new GameObject("Level").AddComponent<LevelManager>();
-        var sequence = new GameObject("Sequence").AddComponent<SequenceWave>();
-        sequence.transform.SetParent(level.transform);
-        var wave = new GameObject("Wave").AddComponent<WaveManager>();
-        wave.transform.SetParent(sequence.transform);
-        var turn = new GameObject("Turn").AddComponent<SpawnByNumber>();
-        turn.transform.SetParent(wave.transform);
-        turn.enemyPrefab = enemy;
-        turn.number = 1;
+        LevelWithTurn(enemy, 1);
 
         new GameObject("ZUIManager").AddComponent<ZUIManager>();
         ui = new GameObject("UIStatePlayInGame").AddComponent<UIStatePlayInGame>();

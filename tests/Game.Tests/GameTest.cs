@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using SkyGameKit;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -35,6 +38,32 @@ public abstract class GameTest : IDisposable
         LoadingDataScene.Build();
         EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name != "LoadingData");
         return SceneManager.GetActiveScene().name;
+    }
+
+    /// <summary>A level as a play scene holds it: level, sequence wave, wave, and one turn spawning the prefab.</summary>
+    protected static SpawnByNumber LevelWithTurn(EnemyBehavior enemyPrefab, int number)
+    {
+        var level = new GameObject("Level").AddComponent<LevelManager>();
+        var sequence = new GameObject("Sequence").AddComponent<SequenceWave>();
+        sequence.transform.SetParent(level.transform);
+        var wave = new GameObject("Wave").AddComponent<WaveManager>();
+        wave.transform.SetParent(sequence.transform);
+        var turn = new GameObject("Turn").AddComponent<SpawnByNumber>();
+        turn.transform.SetParent(wave.transform);
+        turn.enemyPrefab = enemyPrefab;
+        turn.number = number;
+        return turn;
+    }
+
+    /// <summary>The game-server stand-in on a free loopback port, with the client pointed at it.</summary>
+    protected static GameServer.Server StartServer()
+    {
+        var probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        LanleFen.LanleFenClient.ServerUrl = "ws://127.0.0.1:" + port + "/";
+        return GameServer.Server.Start(port);
     }
 
     public void Dispose()

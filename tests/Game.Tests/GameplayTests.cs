@@ -13,15 +13,9 @@ public class GameplayTests : GameTest
         prefab.startHP = 10;
         prefab.gameObject.SetActive(false);
 
-        var level = new GameObject("Level").AddComponent<LevelManager>();
-        var sequence = new GameObject("Sequence").AddComponent<SequenceWave>();
-        sequence.transform.SetParent(level.transform);
-        var wave = new GameObject("Wave").AddComponent<WaveManager>();
-        wave.transform.SetParent(sequence.transform);
-        var turn = new GameObject("Turn").AddComponent<SpawnByNumber>();
-        turn.transform.SetParent(wave.transform);
-        turn.enemyPrefab = prefab;
-        turn.number = 2;
+        var turn = LevelWithTurn(prefab, 2);
+        var level = turn.GetComponentInParent<LevelManager>();
+        var sequence = turn.GetComponentInParent<SequenceWave>();
         turn.timeBetween = 0.5f;
         var states = new List<LevelState>();
         level.OnStateChange += () => states.Add(level.State);

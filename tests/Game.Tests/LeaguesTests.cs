@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
@@ -119,12 +117,7 @@ public class LeaguesTests : GameTest
     [Fact]
     public void LeaguesRoundTripThroughTheGameServer()
     {
-        var probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        GameServer.Server server = GameServer.Server.Start(port);
-        LanleFen.LanleFenClient.ServerUrl = "ws://127.0.0.1:" + port + "/";
+        GameServer.Server server = StartServer();
         try
         {
             Boot();

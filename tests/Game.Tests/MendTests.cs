@@ -34,15 +34,7 @@ public class MendTests : GameTest
         Assert.True(EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name == scene, 10));
         var enemy = Inactive<EnemyBehavior>("Enemy");
         enemy.startHP = 10;
-        var level = new GameObject("Level").AddComponent<LevelManager>();
-        var sequence = new GameObject("Sequence").AddComponent<SequenceWave>();
-        sequence.transform.SetParent(level.transform);
-        var wave = new GameObject("Wave").AddComponent<WaveManager>();
-        wave.transform.SetParent(sequence.transform);
-        var turn = new GameObject("Turn").AddComponent<SpawnByNumber>();
-        turn.transform.SetParent(wave.transform);
-        turn.enemyPrefab = enemy;
-        turn.number = 1;
+        var turn = LevelWithTurn(enemy, 1);
 
         new GameObject("ZUIManager").AddComponent<ZUIManager>();
         ui = new GameObject("UIStatePlayInGame").AddComponent<UIStatePlayInGame>();
