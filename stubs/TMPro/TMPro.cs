@@ -6,6 +6,12 @@ namespace TMPro
     {
         public string text;
 
+        // Nothing is laid out (there is no font), so the text takes no width.
+        public float preferredWidth
+        {
+            get { return 0f; }
+        }
+
         public void SetText(string sourceText)
         {
             text = sourceText;

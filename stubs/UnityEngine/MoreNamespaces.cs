@@ -6,3 +6,7 @@ namespace UnityEngine.Assertions
 namespace UnityEngine.Serialization
 {
 }
+
+namespace UnityEngine.SocialPlatforms.Impl
+{
+}

@@ -1,5 +1,5 @@
-// Stand-in for more of Unity's runtime: Random.insideUnitCircle, Application.Quit and a sprite's
-// pixel rect (blank art has an empty one).
+// Stand-in for more of Unity's runtime: Random.insideUnitCircle, Application.Quit and LoadLevel, and
+// a sprite's pixel rect (blank art has an empty one).
 using System;
 
 namespace UnityEngine
@@ -24,6 +24,12 @@ namespace UnityEngine
         public static void Quit()
         {
             Debug.Log("Application.Quit");
+        }
+
+        // The old name of SceneManager.LoadScene by build index.
+        public static void LoadLevel(int index)
+        {
+            SceneManagement.SceneManager.LoadScene(index);
         }
     }
 

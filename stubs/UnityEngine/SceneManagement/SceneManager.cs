@@ -35,6 +35,13 @@ namespace UnityEngine.SceneManagement
             LoadSceneAsync(sceneName);
         }
 
+        // Scenes are not written, so the build list is empty: as in Unity for an index not in it,
+        // the load is refused with an error.
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            Debug.LogError("Scene with build index " + sceneBuildIndex + " couldn't be loaded because it is not in the build list");
+        }
+
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var operation = new AsyncOperation();

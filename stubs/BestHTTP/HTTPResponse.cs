@@ -1,0 +1,8 @@
+// Stand-in for BestHTTP's HTTPResponse. The HTTP client is not here (only its WebSocket client is):
+// only its name is used.
+namespace BestHTTP
+{
+    public class HTTPResponse
+    {
+    }
+}

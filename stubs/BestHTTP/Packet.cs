@@ -1,0 +1,8 @@
+// Stand-in for BestHTTP's Socket.IO Packet. The Socket.IO client is not here: only its name is
+// used.
+namespace BestHTTP.SocketIO
+{
+    public class Packet
+    {
+    }
+}
