@@ -1,3 +1,4 @@
+// Stand-in for the ZUI asset's ZUIElementBase, the base of the game's Menu, Popup and SideMenu.
 using UnityEngine;
 
 /// <summary>

@@ -1,3 +1,4 @@
+// Stand-in for the ZUI asset's ZUIPopupStack, the stack of open pop-ups.
 using System.Collections.Generic;
 
 /// <summary>

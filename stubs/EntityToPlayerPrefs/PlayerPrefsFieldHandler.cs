@@ -1,3 +1,4 @@
+// Stand-in for the EntityToPlayerPrefs plug-in's PlayerPrefsFieldHandler, the base of its field handlers.
 namespace Assets.Plugins.EntityToPlayerPrefs.FieldHandlers
 {
     /// <summary>

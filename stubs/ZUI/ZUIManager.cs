@@ -1,3 +1,4 @@
+// Stand-in for the ZUI asset's ZUIManager: opens the menus and pop-ups of a scene, and Back.
 using System.Linq;
 using UnityEngine;
 
