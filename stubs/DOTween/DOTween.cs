@@ -54,7 +54,6 @@ namespace DG.Tweening
         public object target;
         public TweenCallback onStart;
         public TweenCallback onComplete;
-        public TweenCallback onKill;
 
         internal float duration;
         internal float delay;
@@ -64,7 +63,6 @@ namespace DG.Tweening
         internal bool isRelative;
         internal bool isSpeedBased;
         internal bool isIndependentUpdate;
-        internal bool autoKill = true;
 
         internal bool active = true;
         internal bool isPlaying = true;
@@ -128,7 +126,7 @@ namespace DG.Tweening
             if (!finished) return;
             isComplete = true;
             onComplete?.Invoke();
-            if (autoKill) Kill(false);
+            Kill(false);
         }
 
         /// <summary>Eased position inside the current loop; a Yoyo loop runs backwards every other time.</summary>
@@ -204,7 +202,6 @@ namespace DG.Tweening
                 onComplete?.Invoke();
             }
             DOTween.Remove(this);
-            onKill?.Invoke();
         }
     }
 
@@ -477,25 +474,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetId<T>(this T t, object id) where T : Tween
-        {
-            if (t != null) t.id = id;
-            return t;
-        }
-
-        public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween
-        {
-            if (t != null) t.autoKill = autoKillOnCompletion;
-            return t;
-        }
-
-        /// <summary>True runs the tween on unscaled time.</summary>
-        public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
-        {
-            if (t != null) t.isIndependentUpdate = isIndependentUpdate;
-            return t;
-        }
-
         public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null) t.onStart = action;
@@ -505,12 +483,6 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null) t.onComplete = action;
-            return t;
-        }
-
-        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
-        {
-            if (t != null) t.onKill = action;
             return t;
         }
     }

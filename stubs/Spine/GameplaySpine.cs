@@ -7,7 +7,6 @@ namespace Spine
     public partial class Skeleton
     {
         public bool FlipX;
-        public bool FlipY;
     }
 
     public partial class AnimationState
