@@ -1,11 +1,13 @@
-// Stands in for DOTween's shortcut extensions (DO* methods on Transform, Slider, ScrollRect and TextMeshPro texts).
+// Stands in for DOTween's shortcut extensions (DO* methods on Transform, Camera, Slider, ScrollRect, TextMeshPro
+// texts, an Image's fill amount and a RectTransform's anchored position): DOPath moves along waypoints; all
+// tween on the frame loop.
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace DG.Tweening
 {
-    public static partial class ShortcutExtensions
+    public static class ShortcutExtensions
     {
         private static float LerpFloat(float a, float b, float t)
         {
@@ -108,6 +110,71 @@ namespace DG.Tweening
             ScrambleMode scrambleMode = ScrambleMode.None, string scrambleChars = null)
         {
             return new TextTweener(target, () => target.text, v => target.text = v, endValue, duration, scrambleMode, scrambleChars);
+        }
+
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return FloatTween(target, () => target.position.x, x =>
+            {
+                Vector3 p = target.position;
+                p.x = x;
+                target.position = p;
+            }, endValue, duration, snapping);
+        }
+
+        public static Tweener DOOrthoSize(this Camera target, float endValue, float duration)
+        {
+            return FloatTween(target, () => target.orthographicSize, v => target.orthographicSize = v, endValue, duration, false);
+        }
+
+        /// <summary>The path type and resolution only shape the curve in DOTween; here the path is straight segments.</summary>
+        public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
+            PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
+        {
+            return new PathTweener(target, path, duration, pathMode);
+        }
+
+        /// <summary>Shakes the camera's transform.</summary>
+        public static Tweener DOShakePosition(this Camera target, float duration, Vector3 strength, int vibrato = 10,
+            float randomness = 90f, bool fadeOut = true)
+        {
+            return new ShakeTweener(target.transform, duration, strength, vibrato, fadeOut);
+        }
+
+        public static Tweener DOShakePosition(this Camera target, float duration, float strength = 3f, int vibrato = 10,
+            float randomness = 90f, bool fadeOut = true)
+        {
+            return DOShakePosition(target, duration, new Vector3(strength, strength, strength), vibrato, randomness, fadeOut);
+        }
+
+        public static Tweener DOFillAmount(this Image target, float endValue, float duration)
+        {
+            return FloatTween(target, () => target.fillAmount, f => target.fillAmount = f, endValue, duration, false);
+        }
+
+        public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration, bool snapping = false)
+        {
+            return VectorTween(target, () => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration, snapping);
+        }
+
+        public static Tweener DOAnchorPos3DX(this RectTransform target, float endValue, float duration, bool snapping = false)
+        {
+            return FloatTween(target, () => target.anchoredPosition3D.x, x =>
+            {
+                Vector3 position = target.anchoredPosition3D;
+                position.x = x;
+                target.anchoredPosition3D = position;
+            }, endValue, duration, snapping);
+        }
+
+        public static Tweener DOAnchorPos3DY(this RectTransform target, float endValue, float duration, bool snapping = false)
+        {
+            return FloatTween(target, () => target.anchoredPosition3D.y, y =>
+            {
+                Vector3 position = target.anchoredPosition3D;
+                position.y = y;
+                target.anchoredPosition3D = position;
+            }, endValue, duration, snapping);
         }
     }
 }

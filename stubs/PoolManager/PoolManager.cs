@@ -1,16 +1,17 @@
-// Stand-in for PoolManager (PathologicalGames): named pools that spawn copies of a prefab.
+// Stand-in for PoolManager (PathologicalGames): named pools that spawn copies of a prefab (a Transform
+// or a GameObject, optionally under a parent).
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace PathologicalGames
 {
-    public static partial class PoolManager
+    public static class PoolManager
     {
         public static readonly SpawnPoolsDict Pools = new SpawnPoolsDict();
     }
 
     /// <summary>The pools by name; a pool is made the first time its name is asked for.</summary>
-    public partial class SpawnPoolsDict
+    public class SpawnPoolsDict
     {
         private readonly Dictionary<string, SpawnPool> pools = new Dictionary<string, SpawnPool>();
 
@@ -38,7 +39,7 @@ namespace PathologicalGames
     /// Spawn hands out an inactive copy of the prefab (or a new one) and activates it; Despawn
     /// deactivates it for reuse. Both send OnSpawned / OnDespawned to the copy.
     /// </summary>
-    public partial class SpawnPool
+    public class SpawnPool
     {
         private readonly List<Transform> spawned = new List<Transform>();
         private readonly Dictionary<Transform, List<Transform>> despawned = new Dictionary<Transform, List<Transform>>();
@@ -81,6 +82,23 @@ namespace PathologicalGames
             spawned.Add(instance);
             instance.gameObject.SetActive(true);
             instance.gameObject.BroadcastMessage("OnSpawned", this, SendMessageOptions.DontRequireReceiver);
+            return instance;
+        }
+
+        public Transform Spawn(GameObject prefab, Vector3 position, Quaternion rotation)
+        {
+            return Spawn(prefab.transform, position, rotation);
+        }
+
+        public Transform Spawn(GameObject prefab, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            return Spawn(prefab.transform, position, rotation, parent);
+        }
+
+        public Transform Spawn(Transform prefab, Vector3 position, Quaternion rotation, Transform parent)
+        {
+            Transform instance = Spawn(prefab, position, rotation);
+            instance.SetParent(parent, true);
             return instance;
         }
 

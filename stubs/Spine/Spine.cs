@@ -1,13 +1,16 @@
 // Stand-in for the Spine runtime (Spine and Spine.Unity): the skeleton components keep the
 // animation that was set on each track and the ones queued after it; nothing is animated or drawn,
 // so no animation ends and no keyed event fires. No skeleton data is loaded, so it has no events.
+// Also the [SpineEvent] inspector attribute and the Spine 3.7 Skeleton.FlipX. SkeletonAnimation is in
+// SkeletonAnimation.cs.
+using System;
 using System.Collections.Generic;
 
 namespace Spine
 {
     public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
 
-    public partial class TrackEntry
+    public class TrackEntry
     {
         public string Animation;
         public bool Loop;
@@ -17,7 +20,7 @@ namespace Spine
         public TrackEntry Next;
     }
 
-    public partial class EventData
+    public class EventData
     {
         public EventData(string name)
         {
@@ -32,7 +35,7 @@ namespace Spine
         }
     }
 
-    public partial class Event
+    public class Event
     {
         public Event(float time, EventData data)
         {
@@ -49,7 +52,7 @@ namespace Spine
         }
     }
 
-    public partial class SkeletonData
+    public class SkeletonData
     {
         public List<EventData> Events { get; } = new List<EventData>();
 
@@ -60,7 +63,7 @@ namespace Spine
         }
     }
 
-    public partial class Skeleton
+    public class Skeleton
     {
         public Skeleton(SkeletonData data)
         {
@@ -68,9 +71,10 @@ namespace Spine
         }
 
         public SkeletonData Data { get; private set; }
+        public bool FlipX;
     }
 
-    public partial class AnimationState
+    public class AnimationState
     {
         private readonly Dictionary<int, TrackEntry> tracks = new Dictionary<int, TrackEntry>();
 
@@ -105,19 +109,36 @@ namespace Spine
             tracks.TryGetValue(trackIndex, out entry);
             return entry;
         }
+
+        public void ClearTracks()
+        {
+            tracks.Clear();
+        }
     }
 }
 
 namespace Spine.Unity
 {
-    public partial class SkeletonGraphic : UnityEngine.UI.MaskableGraphic
+    public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic
     {
         public AnimationState AnimationState { get; } = new AnimationState();
         public Skeleton Skeleton { get; } = new Skeleton(new SkeletonData());
     }
 
-    public partial class SkeletonAnimation : UnityEngine.MonoBehaviour
+    /// <summary>Marks a string field as the name of a Spine event (inspector only).</summary>
+    [AttributeUsage(AttributeTargets.Field)]
+    public class SpineEvent : Attribute
     {
-        public AnimationState AnimationState { get; } = new AnimationState();
+        public SpineEvent(string startsWith = "", string dataField = "", bool includeNone = true, bool fallbackToTextField = false)
+        {
+        }
+    }
+
+    public class SkeletonDataAsset
+    {
+        /// <summary>Drops the loaded skeleton data; nothing is loaded here.</summary>
+        public void Clear()
+        {
+        }
     }
 }
