@@ -1,10 +1,13 @@
 // Stand-in for I2 Localization's LocalizationManager. No language source ships with the scripts,
-// so there is one language, English, and a term reads as itself.
+// so there is one language, English, and a term reads as itself. The current language (account data
+// carries it) is kept under the key that the SetLanguage stand-in writes; only a language of the
+// source (English) is taken.
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace I2.Loc
 {
-    public static partial class LocalizationManager
+    public static class LocalizationManager
     {
         public delegate void OnLocalizeCallback();
 
@@ -24,6 +27,19 @@ namespace I2.Loc
         public static string GetTermTranslation(string Term)
         {
             return Term;
+        }
+
+        public static string CurrentLanguage
+        {
+            get { return PlayerPrefs.GetString("I2 Language", "English"); }
+            set
+            {
+                if (GetAllLanguages().Contains(value))
+                {
+                    PlayerPrefs.SetString("I2 Language", value);
+                    OnLocalizeEvent?.Invoke();
+                }
+            }
         }
     }
 }

@@ -8,7 +8,7 @@ using UnityEngine.Events;
 
 namespace I2.MiniGames
 {
-    public partial class PrizeWheel : MonoBehaviour
+    public class PrizeWheel : MonoBehaviour
     {
         public Transform _Selector;
         public float SpinTime = 3f;
@@ -47,7 +47,7 @@ namespace I2.MiniGames
         }
     }
 
-    public partial class PrizeWheel_Reward : MonoBehaviour
+    public class PrizeWheel_Reward : MonoBehaviour
     {
         public float Probability;
     }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace MEC
 {
-    public static partial class MECExtensionMethods
+    public static class MECExtensionMethods
     {
         /// <summary>
         /// Wraps the coroutine so it stops at the first step where the game object is destroyed or

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace MEC
 {
-    public partial class Timing : MonoBehaviour
+    public class Timing : MonoBehaviour
     {
         private static Timing instance;
         private static readonly Dictionary<string, List<Coroutine>> tagged = new Dictionary<string, List<Coroutine>>();
@@ -53,7 +53,7 @@ namespace MEC
         }
     }
 
-    public partial struct CoroutineHandle
+    public struct CoroutineHandle
     {
     }
 }

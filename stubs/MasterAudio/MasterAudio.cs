@@ -1,7 +1,7 @@
 // Stand-in for Master Audio (DarkTonic): no sound is played.
 namespace DarkTonic.MasterAudio
 {
-    public partial class MasterAudio : UnityEngine.MonoBehaviour
+    public class MasterAudio : UnityEngine.MonoBehaviour
     {
         /// <summary>Plays nothing.</summary>
         public static void PlaySound(string sType, float volumePercentage = 1f, float? pitch = null, float delaySoundTime = 0f,

@@ -1,4 +1,6 @@
-// Stand-in for UniRx's frame-polled observables: ObserveEveryValueChanged, Subscribe and AddTo.
+// Stand-in for UniRx's frame-polled observables: ObserveEveryValueChanged, Subscribe and AddTo;
+// Observable.EveryUpdate (the frame count, once a frame on the engine loop) and TakeWhile, called as
+// an extension or in static form. The namespace UniRx.Triggers is only named.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -129,7 +131,7 @@ namespace UniRx
         }
     }
 
-    public sealed partial class BooleanDisposable : IDisposable
+    public sealed class BooleanDisposable : IDisposable
     {
         public bool IsDisposed { get; private set; }
 
@@ -139,7 +141,7 @@ namespace UniRx
         }
     }
 
-    public static partial class ObserveExtensions
+    public static class ObserveExtensions
     {
         public static IObservable<TProperty> ObserveEveryValueChanged<TSource, TProperty>(this TSource source,
             Func<TSource, TProperty> propertySelector, IEqualityComparer<TProperty> comparer = null) where TSource : class
@@ -148,7 +150,7 @@ namespace UniRx
         }
     }
 
-    public static partial class ObservableExtensions
+    public static class ObservableExtensions
     {
         public static IDisposable Subscribe<T>(this IObservable<T> source, Action<T> onNext)
         {
@@ -161,7 +163,7 @@ namespace UniRx
         }
     }
 
-    public static partial class DisposableExtensions
+    public static class DisposableExtensions
     {
         public static T AddTo<T>(this T disposable, CompositeDisposable container) where T : IDisposable
         {
@@ -192,4 +194,98 @@ namespace UniRx
             return disposable;
         }
     }
+
+    public static class Observable
+    {
+        private sealed class EveryUpdateObservable : IObservable<long>
+        {
+            public IDisposable Subscribe(IObserver<long> observer)
+            {
+                var subscription = new BooleanDisposable();
+                long frame = 0;
+                MainThreadDispatcher.EveryFrame(() =>
+                {
+                    if (subscription.IsDisposed) return false;
+                    observer.OnNext(frame++);
+                    return !subscription.IsDisposed;
+                });
+                return subscription;
+            }
+        }
+
+        private sealed class TakeWhileObservable<T> : IObservable<T>
+        {
+            private readonly IObservable<T> source;
+            private readonly Func<T, bool> predicate;
+
+            public TakeWhileObservable(IObservable<T> source, Func<T, bool> predicate)
+            {
+                this.source = source;
+                this.predicate = predicate;
+            }
+
+            public IDisposable Subscribe(IObserver<T> observer)
+            {
+                var own = new BooleanDisposable();
+                IDisposable upstream = null;
+                bool done = false;
+                upstream = source.Subscribe(new AnonymousObserver<T>(value =>
+                {
+                    if (done || own.IsDisposed) return;
+                    if (predicate(value))
+                    {
+                        observer.OnNext(value);
+                        return;
+                    }
+                    done = true;
+                    upstream?.Dispose();
+                    observer.OnCompleted();
+                }, observer.OnError, () =>
+                {
+                    if (done) return;
+                    done = true;
+                    observer.OnCompleted();
+                }));
+                if (done) upstream.Dispose();
+                return new AnonymousDisposable(() =>
+                {
+                    own.Dispose();
+                    upstream.Dispose();
+                });
+            }
+        }
+
+        private sealed class AnonymousDisposable : IDisposable
+        {
+            private Action dispose;
+
+            public AnonymousDisposable(Action dispose)
+            {
+                this.dispose = dispose;
+            }
+
+            public void Dispose()
+            {
+                Action call = dispose;
+                dispose = null;
+                call?.Invoke();
+            }
+        }
+
+        /// <summary>Raises the count of frames since the subscription (from 0) once a frame.</summary>
+        public static IObservable<long> EveryUpdate()
+        {
+            return new EveryUpdateObservable();
+        }
+
+        /// <summary>Passes values on while the predicate holds; the first that fails ends the sequence.</summary>
+        public static IObservable<T> TakeWhile<T>(this IObservable<T> source, Func<T, bool> predicate)
+        {
+            return new TakeWhileObservable<T>(source, predicate);
+        }
+    }
+}
+
+namespace UniRx.Triggers
+{
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UniRx
 {
-    public partial class CompositeDisposable : IDisposable
+    public class CompositeDisposable : IDisposable
     {
         private readonly List<IDisposable> items = new List<IDisposable>();
 

@@ -4,12 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
 {
-    public partial struct RaycastResult
+    public struct RaycastResult
     {
         public GameObject gameObject;
     }
 
-    public partial class BaseEventData
+    public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem)
         {
@@ -19,7 +19,7 @@ namespace UnityEngine.EventSystems
         public EventSystem currentEventSystem { get; private set; }
     }
 
-    public partial class PointerEventData : BaseEventData
+    public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
@@ -33,7 +33,7 @@ namespace UnityEngine.EventSystems
         void OnPointerClick(PointerEventData eventData);
     }
 
-    public partial class EventSystem : MonoBehaviour
+    public class EventSystem : MonoBehaviour
     {
         private static readonly List<EventSystem> systems = new List<EventSystem>();
 

@@ -1,12 +1,14 @@
 // Stand-in for the engine's uGUI package (UnityEngine.UI): the widgets keep their values and
-// raise their events; nothing is drawn.
+// raise their events; nothing is drawn. The layout groups are only switched on and off; nothing is
+// laid out. A Selectable's colors are Unity's default ColorBlock.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-    public partial class Graphic : Behaviour
+    public class Graphic : Behaviour
     {
         public Color color = Color.white;
+        public bool raycastTarget = true;
 
         // The object's RectTransform (in Unity its transform); null when it has none.
         public RectTransform rectTransform
@@ -15,11 +17,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class MaskableGraphic : Graphic
+    public class MaskableGraphic : Graphic
     {
     }
 
-    public partial class Image : MaskableGraphic
+    public class Image : MaskableGraphic
     {
         public Sprite sprite;
         public float fillAmount = 1f;
@@ -33,12 +35,29 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class Text : MaskableGraphic
+    public class Text : MaskableGraphic
     {
         public string text;
     }
 
-    public partial class Selectable : Behaviour
+    public struct ColorBlock
+    {
+        public Color normalColor;
+        public Color disabledColor;
+
+        public static ColorBlock defaultColorBlock
+        {
+            get
+            {
+                ColorBlock block = new ColorBlock();
+                block.normalColor = new Color(1f, 1f, 1f, 1f);
+                block.disabledColor = new Color(0.78431374f, 0.78431374f, 0.78431374f, 0.5f);
+                return block;
+            }
+        }
+    }
+
+    public class Selectable : Behaviour
     {
         public bool interactable = true;
         public Graphic targetGraphic;
@@ -49,9 +68,16 @@ namespace UnityEngine.UI
             get { return (targetGraphic != null ? targetGraphic : GetComponent<Graphic>()) as Image; }
             set { targetGraphic = value; }
         }
+
+        public ColorBlock colors = ColorBlock.defaultColorBlock;
     }
 
-    public partial class Button : Selectable
+    public class InputField : Selectable
+    {
+        public string text;
+    }
+
+    public class Button : Selectable
     {
         public class ButtonClickedEvent : UnityEvent
         {
@@ -60,7 +86,7 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
     }
 
-    public partial class Slider : Selectable
+    public class Slider : Selectable
     {
         public class SliderEvent : UnityEvent<float>
         {
@@ -84,7 +110,7 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class Toggle : Selectable
+    public class Toggle : Selectable
     {
         public class ToggleEvent : UnityEvent<bool>
         {
@@ -105,11 +131,11 @@ namespace UnityEngine.UI
         }
     }
 
-    public partial class ToggleGroup : Behaviour
+    public class ToggleGroup : Behaviour
     {
     }
 
-    public partial class ScrollRect : Behaviour
+    public class ScrollRect : Behaviour
     {
         public RectTransform content;
 
@@ -117,9 +143,13 @@ namespace UnityEngine.UI
         public Vector2 normalizedPosition { get; set; }
     }
 
-    public partial class GridLayoutGroup : Behaviour
+    public class GridLayoutGroup : Behaviour
     {
         public Vector2 cellSize = new Vector2(100f, 100f);
         public Vector2 spacing;
+    }
+
+    public class VerticalLayoutGroup : Behaviour
+    {
     }
 }

@@ -2,7 +2,7 @@
 // screen sets. No sound plays; the values are kept.
 namespace DarkTonic.MasterAudio
 {
-    public static partial class PersistentAudioSettings
+    public static class PersistentAudioSettings
     {
         public static float? MusicVolume { get; set; }
         public static float? MixerVolume { get; set; }

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace I2.Loc
 {
-    public partial class SetLanguage : MonoBehaviour
+    public class SetLanguage : MonoBehaviour
     {
         public string _Language;
 

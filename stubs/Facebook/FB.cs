@@ -1,6 +1,6 @@
-// Stand-in for the Facebook SDK's sign-in, Graph API and share calls (a sign-in service, not
-// rebuilt): nobody is ever logged in, a login is cancelled, a Graph API call fails and a share is
-// cancelled. FB.Init succeeds. As in the SDK, each answer comes back on a later frame.
+// Stand-in for the Facebook SDK (Facebook.Unity): its sign-in, Graph API and share calls (a sign-in
+// service, not rebuilt): nobody is ever logged in, a login is cancelled, a Graph API call fails and a
+// share is cancelled. FB.Init succeeds. As in the SDK, each answer comes back on a later frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -39,7 +39,7 @@ namespace Facebook.Unity
     {
     }
 
-    public static partial class FB
+    public static class FB
     {
         private static readonly Queue<Action> callbacks = new Queue<Action>();
         private static FacebookCallbacks runner;
@@ -110,7 +110,7 @@ namespace Facebook.Unity
     /// <summary>
     /// The hidden object whose Update gives the SDK's answers, as the SDK's own game object does.
     /// </summary>
-    public partial class FacebookCallbacks : MonoBehaviour
+    public class FacebookCallbacks : MonoBehaviour
     {
         private void Update()
         {

@@ -1,10 +1,10 @@
-// Stand-in for JsonFx's JsonReader (the Facebook profile DTO is read with it); it hands on to
-// Newtonsoft.Json.
+// Stand-in for the JsonFx JSON package: its JsonReader (the Facebook profile DTO is read with it)
+// hands on to Newtonsoft.Json.
 using Newtonsoft.Json;
 
 namespace JsonFx.Json
 {
-    public partial class JsonReader
+    public class JsonReader
     {
         public static T Deserialize<T>(string value)
         {

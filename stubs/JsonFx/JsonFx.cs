@@ -1,4 +1,0 @@
-// Stand-in for the JsonFx JSON package.
-namespace JsonFx.Json
-{
-}
