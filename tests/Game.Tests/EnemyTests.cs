@@ -67,6 +67,35 @@ public class EnemyTests : GameTest
     }
 
     [Fact]
+    public void ChapterOneTurnSpawnsEnemyAndBossWithTheirSheetHp()
+    {
+        Boot();
+        var prefab = new GameObject("Enemy");
+        prefab.SetActive(false);
+        var enemyPrefab = prefab.AddComponent<EnemyEx>();
+        enemyPrefab.powerEnemyEditor.IDEnemyChapter = "EnemyEx";
+        var bossObject = new GameObject("Boss");
+        bossObject.SetActive(false);
+        var bossPrefab = bossObject.AddComponent<BossMultiHealth>();
+        bossPrefab.gun1 = new GameObject("Gun1");
+        bossPrefab.powerEnemyEditor.IDEnemyChapter = "BossMultiHealth";
+
+        var turn = LevelWithTurn(enemyPrefab, 1);
+        var bossTurn = new GameObject("BossTurn").AddComponent<SpawnByNumber>();
+        bossTurn.transform.SetParent(turn.transform.parent);
+        bossTurn.enemyPrefab = bossPrefab;
+        var level = turn.GetComponentInParent<LevelManager>();
+        Assert.True(EngineLoop.StepUntil(() => level.AliveEnemy.Count == 2, 300));
+        Assert.Equal(0, CampainLevelManager.Instance.CurrentChapter);
+
+        Assert.Equal(100, turn.EnemyList[0].CurrentHP);
+        var boss = (BossMultiHealth)bossTurn.EnemyList[0];
+        Assert.Equal(3000, boss.CurrentHP);
+        boss.ActiveGun2();
+        Assert.Equal(4000, boss.CurrentHP);
+    }
+
+    [Fact]
     public void MultipleLaserPassesEachHitOnlyOnceToItsGuns()
     {
         Boot();
