@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 namespace SkyGameKit
@@ -8,12 +10,29 @@ namespace SkyGameKit
     /// <summary>
     /// A group of enemies from one prefab. StartTurn waits timeToBegin, then Spawn schedules the
     /// enemies and returns how many it will spawn; the turn ends once that many have spawned and
-    /// none is alive.
+    /// none is alive. Each enemy it starts gets the turn's enemyFields set and its enemyActions
+    /// called, in order, after its Restart.
     /// </summary>
     public abstract class TurnManager : MonoBehaviour
     {
+        /// <summary>
+        /// An [EnemyField] to set or an [EnemyAction] to call, by name. values hold the field's
+        /// value or the action's arguments in order, as text converted to their types ("1.5",
+        /// "true", an enum name, "x,y,z" for a vector); reference is the one of an object type.
+        /// Trailing arguments left out take their defaults.
+        /// </summary>
+        [Serializable]
+        public class EnemyMember
+        {
+            public string name;
+            public List<string> values = new List<string>();
+            public UnityEngine.Object reference;
+        }
+
         public BaseEnemy enemyPrefab;
         public float timeToBegin;
+        public List<EnemyMember> enemyFields = new List<EnemyMember>();
+        public List<EnemyMember> enemyActions = new List<EnemyMember>();
 
         /// <summary>
         /// Raised once when the turn ends.
@@ -90,9 +109,55 @@ namespace SkyGameKit
                 {
                     LevelManager.Instance.AliveEnemy.Add(enemy);
                 }
+                SetFieldAndAction(enemy);
             }
             CheckEnd();
             return enemy;
+        }
+
+        private void SetFieldAndAction(BaseEnemy enemy)
+        {
+            Type type = enemy.GetType();
+            foreach (EnemyMember field in enemyFields)
+            {
+                FieldInfo info = type.GetField(field.name);
+                info.SetValue(enemy, typeof(UnityEngine.Object).IsAssignableFrom(info.FieldType) ? field.reference : ToValue(field.values[0], info.FieldType));
+            }
+            foreach (EnemyMember action in enemyActions)
+            {
+                MethodInfo method = type.GetMethod(action.name);
+                ParameterInfo[] parameters = method.GetParameters();
+                object[] args = new object[parameters.Length];
+                int next = 0;
+                for (int i = 0; i < parameters.Length; i++)
+                {
+                    Type parameterType = parameters[i].ParameterType;
+                    if (typeof(UnityEngine.Object).IsAssignableFrom(parameterType))
+                    {
+                        args[i] = action.reference;
+                    }
+                    else
+                    {
+                        args[i] = next < action.values.Count ? ToValue(action.values[next++], parameterType) : parameters[i].DefaultValue;
+                    }
+                }
+                method.Invoke(enemy, args);
+            }
+        }
+
+        private static object ToValue(string text, Type type)
+        {
+            if (type.IsEnum)
+            {
+                return Enum.Parse(type, text);
+            }
+            if (type == typeof(Vector2) || type == typeof(Vector3))
+            {
+                float[] xyz = Array.ConvertAll(text.Split(','), s => float.Parse(s, CultureInfo.InvariantCulture));
+                Vector3 vector = new Vector3(xyz[0], xyz[1], xyz.Length > 2 ? xyz[2] : 0f);
+                return type == typeof(Vector2) ? (object)(Vector2)vector : vector;
+            }
+            return Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
         public List<BaseEnemy> GetAliveEnemy()

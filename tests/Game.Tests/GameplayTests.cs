@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using SkyGameKit;
 using UnityEngine;
 using Xunit;
@@ -38,5 +39,43 @@ public class GameplayTests : GameTest
         Assert.True(EngineLoop.StepUntil(() => level.State != LevelState.Playing, 100));
         Assert.Equal(new[] { LevelState.Victory }, states);
         Assert.Equal(1, sequenceEnds);
+    }
+
+    [Fact]
+    public void TurnSetsItsFieldsAndCallsItsActionsOnEachEnemyAfterRestart()
+    {
+        Boot();
+        var prefab = new GameObject("Boss");
+        prefab.SetActive(false);
+        prefab.AddComponent<SgkSplineMove>().speed = 10f;
+        var bossPrefab = prefab.AddComponent<BossShip_GunToaTau>();
+        bossPrefab.startHP = 100;
+        bossPrefab.burnObject = new GameObject("Burn");
+        var path = new GameObject("Path").AddComponent<SWS.PathManager>();
+        path.waypoints = new[] { new Vector3(0, 10, 0), new Vector3(3, 5, 0) }.Select(p =>
+        {
+            var point = new GameObject("Waypoint").transform;
+            point.SetParent(path.transform);
+            point.position = p;
+            return point;
+        }).ToArray();
+
+        var turn = LevelWithTurn(bossPrefab, 2);
+        turn.enemyFields.Add(new TurnManager.EnemyMember { name = "CustomID", values = { "guntoa" } });
+        turn.enemyActions.Add(new TurnManager.EnemyMember { name = "ActiveBurn" });
+        turn.enemyActions.Add(new TurnManager.EnemyMember { name = "PoolPathAndMove", values = { "1" }, reference = path });
+        var level = turn.GetComponentInParent<LevelManager>();
+        Assert.True(EngineLoop.StepUntil(() => level.AliveEnemy.Count == 2, 300));
+
+        // The burn that ActiveBurn lit stays lit (Restart would put it out) and is under the boss
+        // whose CustomID the turn set.
+        Assert.All(turn.EnemyList, enemy =>
+        {
+            var boss = (BossShip_GunToaTau)enemy;
+            Assert.Equal("guntoa", boss.CustomID);
+            Assert.True(boss.cacheBurnObject.gameObject.activeSelf);
+            Assert.Same(boss.transform, boss.cacheBurnObject.parent);
+            Assert.Equal(new Vector3(3, 5, 0), boss.transform.position);
+        });
     }
 }
