@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.Input's touches (the offer book's swipe). There is no touch screen
-// here: no finger is ever down, so there is no touch to get.
+// Stand-in for UnityEngine.Input's touches (the offer book's swipe): the one finger that
+// Input.SetTouch gives, while it is down and on the frame it is lifted.
 namespace UnityEngine
 {
     public enum TouchPhase
@@ -21,12 +21,16 @@ namespace UnityEngine
     {
         public static int touchCount
         {
-            get { return 0; }
+            get { return IsDown || IsPhaseFrame ? 1 : 0; }
         }
 
         public static Touch GetTouch(int index)
         {
-            throw new System.ArgumentException("Index out of bounds.");
+            if (index >= touchCount)
+            {
+                throw new System.ArgumentException("Index out of bounds.");
+            }
+            return new Touch { position = position, phase = IsPhaseFrame || !IsDown ? phase : TouchPhase.Stationary };
         }
     }
 }

@@ -97,6 +97,7 @@ namespace UnityEngine
             Time.Reset();
             SceneManager.Reset();
             PlayerPrefs.Reset();
+            Input.Reset();
         }
 
         internal static void Register(GameObject go)
