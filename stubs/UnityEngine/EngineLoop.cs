@@ -333,25 +333,32 @@ namespace UnityEngine
             {
                 foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!JsonUtility.IsSerialized(field)) continue;
-                    object value = field.GetValue(source);
-                    if (value is Object obj && map.TryGetValue(obj, out Object mapped)) value = mapped;
-                    else if (value is Array array)
-                    {
-                        var copy = (Array)array.Clone();
-                        for (int i = 0; i < copy.Length; i++)
-                            if (copy.GetValue(i) is Object o && map.TryGetValue(o, out Object m)) copy.SetValue(m, i);
-                        value = copy;
-                    }
-                    else if (value is IList list && value.GetType().IsGenericType)
-                    {
-                        var copy = (IList)Activator.CreateInstance(value.GetType());
-                        foreach (object item in list) copy.Add(item is Object o && map.TryGetValue(o, out Object m) ? m : item);
-                        value = copy;
-                    }
-                    field.SetValue(target, value);
+                    if (JsonUtility.IsSerialized(field)) field.SetValue(target, CopyValue(field.GetValue(source), map));
                 }
             }
+        }
+
+        // A serialized value as the copy holds it: [Serializable] plain objects (alone, in lists, in
+        // arrays) copied by value, references to objects inside the copied hierarchy to their copies.
+        private static object CopyValue(object value, Dictionary<Object, Object> map)
+        {
+            if (value is Object obj) return map.TryGetValue(obj, out Object mapped) ? mapped : value;
+            if (value is Array array)
+            {
+                var copy = (Array)array.Clone();
+                for (int i = 0; i < copy.Length; i++) copy.SetValue(CopyValue(copy.GetValue(i), map), i);
+                return copy;
+            }
+            if (value is IList list && value.GetType().IsGenericType)
+            {
+                var copy = (IList)Activator.CreateInstance(value.GetType());
+                foreach (object item in list) copy.Add(CopyValue(item, map));
+                return copy;
+            }
+            if (value == null || value is string || value is Delegate || !value.GetType().IsClass || !value.GetType().IsSerializable) return value;
+            object plain = Activator.CreateInstance(value.GetType(), true);
+            CopyFields(value, plain, map);
+            return plain;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)

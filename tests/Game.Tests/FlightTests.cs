@@ -11,17 +11,20 @@ public class FlightTests : GameTest
 {
     private UIStatePlayInGame ui;
     private SpawnPlayer spawn;
+    private SpawnByNumber turn;
 
     private static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
     }
 
-    private static UbhShotCtrl ShotCtrl(Transform parent)
+    private static UbhShotCtrl ShotCtrl(Transform parent, GameObject bullet)
     {
         var ctrl = new GameObject("Gun").AddComponent<UbhShotCtrl>();
         ctrl.transform.SetParent(parent);
-        ctrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_shotObj = ctrl.gameObject.AddComponent<UbhBaseShot>(), m_afterDelay = 0.5f });
+        var shot = ctrl.gameObject.AddComponent<UbhBaseShot>();
+        shot.m_bulletPrefab = bullet;
+        ctrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_shotObj = shot, m_afterDelay = 0.5f });
         return ctrl;
     }
 
@@ -32,9 +35,14 @@ public class FlightTests : GameTest
         plane.SetActive(false);
         plane.AddComponent<PlayerController>();
         plane.AddComponent<PlayerStats>().kind = kind;
+        var bullet = new GameObject("Bullet") { tag = "PlayerBullet" };
+        bullet.SetActive(false);
+        bullet.AddComponent<BoxCollider2D>();
+        bullet.AddComponent<BulletBehavior>();
         var shot = plane.AddComponent<PlayerShotManager>();
-        shot.ubhShotCtrls = new[] { ShotCtrl(plane.transform), ShotCtrl(plane.transform) };
         shot.totalGunPlayer = new[] { new GameObject("Guns"), new GameObject("Skill") };
+        foreach (GameObject guns in shot.totalGunPlayer) guns.transform.SetParent(plane.transform);
+        shot.ubhShotCtrls = new[] { ShotCtrl(shot.totalGunPlayer[0].transform, bullet), ShotCtrl(shot.totalGunPlayer[0].transform, bullet) };
         shot.GunPlayer = new[] { shot.totalGunPlayer[0] };
         var state = plane.AddComponent<PlayerState>();
         state.shieldObj = new GameObject("Shield");
@@ -55,7 +63,7 @@ public class FlightTests : GameTest
         var enemy = new GameObject("Enemy").AddComponent<EnemyBehavior>();
         enemy.startHP = 10;
         enemy.gameObject.SetActive(false);
-        LevelWithTurn(enemy, 1);
+        turn = LevelWithTurn(enemy, 1);
 
         new GameObject("ZUIManager").AddComponent<ZUIManager>();
         ui = new GameObject("UIStatePlayInGame").AddComponent<UIStatePlayInGame>();
@@ -184,5 +192,27 @@ public class FlightTests : GameTest
         }
         Assert.Equal(0, CampainLevelManager.Instance.CurrentLevel);
         Assert.Matches(@"Analytics event PlayerDied \{Difficult=\w+, Level=1, Wave=", log.ToString());
+    }
+
+    [Fact]
+    public void PlaneAndEnemyCopiesOwnTheirShotsAndEditorValues()
+    {
+        Boot();
+        StartRun("Level1");
+        var prefab = spawn.playerSpawn[(int)spawn.listPlayerUser[0].GetComponent<PlayerStats>().kind].GetComponent<PlayerShotManager>();
+        var plane = spawn.listPlayerUser[0].GetComponent<PlayerShotManager>();
+        for (int i = 0; i < plane.ubhShotCtrls.Length; i++)
+        {
+            UbhBaseShot shot = plane.ubhShotCtrls[i].m_shotList[0].m_shotObj;
+            UbhBaseShot prefabShot = prefab.ubhShotCtrls[i].m_shotList[0].m_shotObj;
+            Assert.Same(plane, shot.GetComponentInParent<PlayerShotManager>());
+            Assert.NotEqual(0, shot.m_bullet_damage);
+            Assert.Equal(0, prefabShot.m_bullet_damage);
+            // The bullet prefab lies outside the plane: the copy keeps it.
+            Assert.Same(prefabShot.m_bulletPrefab, shot.m_bulletPrefab);
+        }
+
+        Assert.True(EngineLoop.StepUntil(() => turn.EnemyList.Count == 1, 300));
+        Assert.NotSame(turn.enemyPrefab.GetComponent<EnemyBehavior>().powerEnemyEditor, ((EnemyBehavior)turn.EnemyList[0]).powerEnemyEditor);
     }
 }
