@@ -1,6 +1,7 @@
 // Stand-in for UniBulletHell (global namespace): shot controllers that fire their shot list in turn
-// on the frame loop, shots that take bullets from a pool, and the game's own additions to it (the
-// bullet damage on a shot and the release of all enemy bullets).
+// on the frame loop while enabled, shots that take bullets from a pool, bullets released on leaving
+// the view, and the game's own additions to it (the bullet damage on a shot, handed to the bullet's
+// BulletCore, and the release of all enemy bullets).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -60,7 +61,8 @@ public static partial class UbhUtil
     }
 }
 
-/// <summary>A shot: fires m_bulletNum bullets from the pool, spread evenly over m_spreadAngle around its facing.</summary>
+/// <summary>A shot: fires m_bulletNum bullets from the pool, spread evenly over m_spreadAngle around its facing,
+/// each dealing m_bullet_damage.</summary>
 public partial class UbhBaseShot : MonoBehaviour
 {
     public GameObject m_bulletPrefab;
@@ -80,11 +82,13 @@ public partial class UbhBaseShot : MonoBehaviour
             GameObject bullet = UbhSingletonMonoBehavior<UbhObjectPool>.instance.GetGameObject(m_bulletPrefab, transform.position, Quaternion.Euler(0f, 0f, angle));
             UbhBullet mover = bullet.GetComponent<UbhBullet>() ?? bullet.AddComponent<UbhBullet>();
             mover.speed = m_bulletSpeed;
+            BulletCore core = bullet.GetComponent<BulletCore>();
+            if (core != null) core.power = m_bullet_damage;
         }
     }
 }
 
-/// <summary>Moves a fired bullet along its facing each frame.</summary>
+/// <summary>Moves a fired bullet along its facing each frame; one that has left the main camera's view goes back to the pool.</summary>
 public partial class UbhBullet : MonoBehaviour
 {
     public float speed;
@@ -92,10 +96,15 @@ public partial class UbhBullet : MonoBehaviour
     private void Update()
     {
         transform.position += transform.up * (speed * Time.deltaTime);
+        Camera view = Camera.main;
+        if (view == null) return;
+        Vector3 point = view.WorldToViewportPoint(transform.position);
+        if (point.x < 0f || point.x > 1f || point.y < 0f || point.y > 1f) UbhSingletonMonoBehavior<UbhObjectPool>.instance.ReleaseGameObject(gameObject);
     }
 }
 
-/// <summary>Fires each shot of the list in turn, waiting its after-delay; again from the top while m_loop.</summary>
+/// <summary>Fires each shot of the list in turn, waiting its after-delay; again from the top while m_loop.
+/// Starts when enabled (m_startOnAwake) and stops when disabled.</summary>
 public partial class UbhShotCtrl : MonoBehaviour
 {
     [Serializable]
@@ -105,10 +114,21 @@ public partial class UbhShotCtrl : MonoBehaviour
         public float m_afterDelay;
     }
 
+    public bool m_startOnAwake = true;
     public bool m_loop = true;
     public List<ShotInfo> m_shotList = new List<ShotInfo>();
 
     private Coroutine m_shotRoutine;
+
+    private void OnEnable()
+    {
+        if (m_startOnAwake) StartShotRoutine();
+    }
+
+    private void OnDisable()
+    {
+        StopShotRoutine();
+    }
 
     public bool shooting
     {

@@ -194,6 +194,40 @@ public class FlightTests : GameTest
         Assert.Matches(@"Analytics event PlayerDied \{Difficult=\w+, Level=1, Wave=", log.ToString());
     }
 
+    /// <summary>The active bullets of the bullet pool.</summary>
+    private static BulletCore[] FiredBullets()
+    {
+        return UbhSingletonMonoBehavior<UbhObjectPool>.instance.GetComponentsInChildren<BulletCore>();
+    }
+
+    [Fact]
+    public void PlaneGunsFireWhenControlReturnsAndTheirBulletsHitWithTheAircraftDamage()
+    {
+        Boot();
+        var kind = SlotHandler.Instance.GetSlot(0).aircraftHolding.Value;
+        StartRun("Level1");
+        var gun = spawn.listPlayerUser[0].GetComponent<PlayerShotManager>().ubhShotCtrls[0];
+        Assert.False(gun.shooting);
+        Assert.True(EngineLoop.StepUntil(() => FiredBullets().Length > 0, 300));
+        Assert.True(gun.shooting);
+
+        var stats = new GameObject("Stats").AddComponent<PlayerStats>();
+        stats.kind = kind;
+        int damage = stats.GetHittingDamage()[0];
+        var enemy = new GameObject("Enemy").AddComponent<EnemyBehavior>();
+        enemy.startHP = 100000;
+        enemy.Restart();
+        var hitBox = new GameObject("HitBox");
+        hitBox.transform.SetParent(enemy.transform);
+        hitBox.AddComponent<EnemyHitDame>();
+        hitBox.SendMessage("OnTriggerEnter2D", FiredBullets()[0].GetComponent<Collider2D>());
+        Assert.Equal(100000 - damage, enemy.CurrentHP);
+
+        // Guns switched off stop firing.
+        spawn.listPlayerUser[0].GetComponent<PlayerShotManager>().StopShotControl();
+        Assert.False(gun.shooting);
+    }
+
     [Fact]
     public void PlaneAndEnemyCopiesOwnTheirShotsAndEditorValues()
     {
@@ -214,5 +248,20 @@ public class FlightTests : GameTest
 
         Assert.True(EngineLoop.StepUntil(() => turn.EnemyList.Count == 1, 300));
         Assert.NotSame(turn.enemyPrefab.GetComponent<EnemyBehavior>().powerEnemyEditor, ((EnemyBehavior)turn.EnemyList[0]).powerEnemyEditor);
+    }
+
+    [Fact]
+    public void BulletLeavingTheCameraViewGoesBackToThePool()
+    {
+        Boot();
+        StartRun("Level1");
+        var view = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        view.transform.position = new Vector3(0, 5, -10);
+        Assert.True(EngineLoop.StepUntil(() => FiredBullets().Length > 0, 300));
+        var bullet = FiredBullets()[0].gameObject;
+
+        Assert.True(EngineLoop.StepUntil(() => !bullet.activeSelf, 600));
+        Assert.True(view.WorldToViewportPoint(bullet.transform.position).y > 1f);
+        Assert.Same(UbhSingletonMonoBehavior<UbhObjectPool>.instance.transform, bullet.transform.parent);
     }
 }
