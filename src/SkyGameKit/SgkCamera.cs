@@ -3,11 +3,18 @@ using UnityEngine;
 namespace SkyGameKit
 {
     /// <summary>
-    /// The corners of the play area in world units, as the level's camera set-up gives them.
+    /// The corners of the play area in world units: the main camera's view.
     /// </summary>
     public static class SgkCamera
     {
-        public static Vector2 bottomLeft;
-        public static Vector2 topRight;
+        public static Vector2 bottomLeft
+        {
+            get { return Camera.main.ViewportToWorldPoint(Vector3.zero); }
+        }
+
+        public static Vector2 topRight
+        {
+            get { return Camera.main.ViewportToWorldPoint(Vector3.one); }
+        }
     }
 }

@@ -150,6 +150,7 @@ public class EnemyTests : GameTest
     public void BeecraftSkillPutsItsFourLasersInFourLanes()
     {
         Boot();
+        new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
         var laser = new GameObject("Laser");
         laser.SetActive(false);
         laser.AddComponent<LaserControlOnOff>();

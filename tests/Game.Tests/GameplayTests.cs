@@ -87,10 +87,8 @@ public class GameplayTests : GameTest
         var view = camera.AddComponent<Camera>();
         view.orthographicSize = 8f;
         view.aspect = 0.5f;
-        SgkCamera.bottomLeft = new Vector2(-3, -5);
-        SgkCamera.topRight = new Vector2(3, 5);
         var plane = new GameObject("Plane").AddComponent<PlayerController>();
-        plane.transform.position = new Vector3(0, -2, 0);
+        plane.transform.position = new Vector3(0, 3, 0);
         EngineLoop.Step();
 
         // The screen's middle is the world's origin; a quarter screen is 2 across and 4 up.
@@ -98,15 +96,14 @@ public class GameplayTests : GameTest
         EngineLoop.Step();
         Input.SetTouch(new Vector2(810, 1200), TouchPhase.Moved);
         EngineLoop.Step();
-        Assert.Equal(new Vector3(2, 0, 0), plane.transform.position);
+        Assert.Equal(new Vector3(2, 5, 0), plane.transform.position);
         Input.SetTouch(new Vector2(1080, 1920), TouchPhase.Moved);
         EngineLoop.Step();
-        Assert.Equal(new Vector3(3, 5, 0), plane.transform.position);
+        Assert.Equal(new Vector3(4, 8, 0), plane.transform.position);
 
         plane.LockMove = true;
         Input.SetTouch(new Vector2(540, 960), TouchPhase.Moved);
         EngineLoop.Step();
-        Assert.Equal(new Vector3(3, 5, 0), plane.transform.position);
-        SgkCamera.bottomLeft = SgkCamera.topRight = Vector2.zero;
+        Assert.Equal(new Vector3(4, 8, 0), plane.transform.position);
     }
 }
