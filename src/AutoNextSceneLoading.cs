@@ -36,6 +36,8 @@ public class AutoNextSceneLoading : MonoBehaviour
             {
                 nameScene = "Introduce";
                 SaveLoadHandler.Save("TimeFirstOpenGame", true);
+                // A new player starts with full energy.
+                GameUnitWrapper.Instance.AddEnergy(100);
             }
             else
             {

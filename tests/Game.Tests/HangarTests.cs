@@ -5,7 +5,7 @@ using Xunit;
 public class HangarTests : GameTest
 {
     [Fact]
-    public void WalletChargesOnlyWhatItHoldsAndKeepsItAcrossRuns()
+    public void WalletStartsWithFullEnergyChargesOnlyWhatItHoldsAndKeepsItAcrossRuns()
     {
         Boot();
         var changes = new List<int>();
@@ -21,6 +21,7 @@ public class HangarTests : GameTest
         Restart();
         Boot();
         Assert.Equal(60, GameUnitWrapper.Instance.Money);
+        Assert.Equal(100, GameUnitWrapper.Instance.Energy);
     }
 
     [Fact]

@@ -88,7 +88,7 @@ public class MenuTests : GameTest
     public void EnergyComesBackOverTimeUpToFullAndTheShopSellsPacks()
     {
         Boot();
-        GameUnitWrapper.Instance.AddEnergy(90);
+        GameUnitWrapper.Instance.MinusEnergy(10);
         SaveLoadHandler.Save("TheNextEnergy", DateTime1945.Now.AddMinutes(-12));
         var clock = Widget<ClockCountWithoutRestartNewDay>("Timer", null, false);
         clock.txtTime = Widget<TextMeshProUGUI>("TimerText");
