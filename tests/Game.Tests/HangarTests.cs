@@ -83,6 +83,32 @@ public class HangarTests : GameTest
     }
 
     [Fact]
+    public void WingmanTabShowsTheThreeStatsOfTheLevelReached()
+    {
+        Boot();
+        // The centred card of the wingman tab and the tab's stat widgets, as the tab lays them out.
+        var tab = new GameObject("UI-SelectWingman");
+        tab.SetActive(false);
+        var manager = tab.AddComponent<UISelectWingmanManager>();
+        manager.txtValueInfo1 = Widget<TMPro.TextMeshProUGUI>();
+        manager.txtValueInfo2 = Widget<TMPro.TextMeshProUGUI>();
+        manager.txtValueInfo3 = Widget<TMPro.TextMeshProUGUI>();
+        manager.txtValueUpgrade = Widget<TMPro.TextMeshProUGUI>();
+        manager.sliderBarStar = Widget<UnityEngine.UI.Slider>();
+        manager.sliderBarLevel = Widget<UnityEngine.UI.Slider>();
+        manager.uiSlotUpgrade = tab.AddComponent<UISlotUpgrade>();
+        manager.uiSlotUpgrade.particleUpgrade = Widget<ParticleSystem>();
+        var card = new GameObject("Item Wrap", typeof(RectTransform));
+        card.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(750, 0, 0);
+        card.AddComponent<ItemWingmanWrap>().uiSelectWingmanManager = manager;
+
+        GameUnitWrapper.Instance.AddMoney(200);
+        Assert.True(WingmanHandler.Instance.Upgrade(WingmanKind.P47Thunderbolt));
+        var stats = WingmanUpgradeInfoWrapper.GetDamagePerHitUpgradeInfoFake(WingmanKind.P47Thunderbolt, 1);
+        Assert.StartsWith(stats[2] + "<", manager.txtValueInfo2.text);
+    }
+
+    [Fact]
     public void DeviceUpgradesWithGoldThenGoldenModulesAndReportsWhatIsMissing()
     {
         Boot();
