@@ -14,6 +14,12 @@ public class ClockCountWithoutRestartNewDay : ClockSystem
     public int minutesPerEnergy = 5;
     public string textWhenFullEnergy;
 
+    // The base class defaults to three slots; this clock fills two. A screen may still set its own.
+    public ClockCountWithoutRestartNewDay()
+    {
+        textTimeFormat = "{0:00}:{1:00}";
+    }
+
     private void Awake()
     {
         keyLocalTime = "TheNextEnergy";

@@ -238,4 +238,17 @@ public class ShopTests : GameTest
         Assert.False(ads.IsShowSupplyAds());
         Assert.Equal(gem + sheet.maxTimeEachDay * sheet.gem, GameUnitWrapper.Instance.Gem);
     }
+
+    [Fact]
+    public void EnergyClockCountsInMinutesAndSecondsWhenNoScreenSetsItsFormat()
+    {
+        Boot();
+        Assert.True(GameUnitWrapper.Instance.MinusEnergy(5));
+        var clock = new GameObject("Timer");
+        clock.SetActive(false);
+        var timer = clock.AddComponent<ClockCountWithoutRestartNewDay>();
+        timer.txtTime = new GameObject("TimerText").AddComponent<TMPro.TextMeshProUGUI>();
+        clock.SetActive(true);
+        Assert.StartsWith("04:5", timer.txtTime.text);
+    }
 }
