@@ -971,6 +971,16 @@ public class UIOfferManager : Singleton<UIOfferManager>
             {
                 ZUIManager.Instance.EscIsBack = true;
                 ClosePopup(popupShowPurchaseComplete);
+
+                // The pack's chests are opened here, as the supply pack's close does.
+                ShopEquipmentOfferInitInfoSheet offer = ShopEquipmentOfferInitInfoSheet.Get(offerKind - OfferKind.FiveStarOffer_1);
+                ZUIManager.Instance.OpenPopup("Popup_UIPanelOpenShopContainer");
+                PopupReceiveRewardContainer inputPopupContainer = ZUIManager.Instance.CurActivePopup.GetComponent<PopupReceiveRewardContainer>();
+                inputPopupContainer.ForceOpenShop((int)Enum.Parse(typeof(ChestKind), offer.chestKind[0]), offer.amountChest[0]);
+                for (int i = 1; i < offer.chestKind.Length; i++)
+                {
+                    inputPopupContainer.AddStoreNextIndexContainer((int)Enum.Parse(typeof(ChestKind), offer.chestKind[i]), offer.amountChest[i]);
+                }
             });
         };
 
