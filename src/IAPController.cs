@@ -59,7 +59,10 @@ public class IAPController : Singleton<IAPController>
             return;
         }
 
-        GrantProduct(productId);
+        if (!GrantProduct(productId))
+        {
+            return;
+        }
 
         if (LanleFenClient.IsConnected)
         {
@@ -77,7 +80,7 @@ public class IAPController : Singleton<IAPController>
         }
     }
 
-    private void GrantProduct(string productId)
+    private bool GrantProduct(string productId)
     {
         // Gem packs, normal and sale-off.
         foreach (var item in ShopGemSheet.GetDictionary())
@@ -86,7 +89,7 @@ public class IAPController : Singleton<IAPController>
             {
                 GameUnitWrapper.Instance.AddGem(item.Value.gems);
                 LogForServer("Gem +" + item.Value.gems + " buy " + productId);
-                return;
+                return true;
             }
         }
 
@@ -96,7 +99,7 @@ public class IAPController : Singleton<IAPController>
             if (productId.Equals(item.Value.productID) || productId.Equals(item.Value.productIDSale))
             {
                 GrantOffer((OfferKind)Enum.Parse(typeof(OfferKind), item.Value.id));
-                return;
+                return true;
             }
         }
 
@@ -106,7 +109,7 @@ public class IAPController : Singleton<IAPController>
             if (productId.Equals(item.Value.packageOriginalID) || productId.Equals(item.Value.packageSaleID))
             {
                 GrantFiveStarOffer(item.Value);
-                return;
+                return true;
             }
         }
 
@@ -115,7 +118,7 @@ public class IAPController : Singleton<IAPController>
             if (productId.Equals(item.Value.productID))
             {
                 GrantXmasOffer((XmasIAPKind)Enum.Parse(typeof(XmasIAPKind), item.Value.ID), item.Value.number);
-                return;
+                return true;
             }
         }
 
@@ -124,11 +127,12 @@ public class IAPController : Singleton<IAPController>
             if (productId.Equals(item.Value.productID))
             {
                 GrantCombatEventOffer((CombatEventIAPKind)Enum.Parse(typeof(CombatEventIAPKind), item.Value.ID), item.Value.number);
-                return;
+                return true;
             }
         }
 
         Debug.LogError("IAP: paid product " + productId + " is in no shop sheet");
+        return false;
     }
 
     private void GrantOffer(OfferKind kind)

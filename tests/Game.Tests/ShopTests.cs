@@ -118,6 +118,8 @@ public class ShopTests : GameTest
 
         Store.AllowNextPurchase("package_gem_3");
         ShopHandler.Instance.BuyGem(2, Vector3.one, positions.Add);
+        Store.AllowNextPurchase("package_gem_in_no_sheet");
+        IAPController.Instance.Purchase("package_gem_in_no_sheet", null, Vector3.zero, positions.Add);
         Assert.Equal(1200, GameUnitWrapper.Instance.Gem);
         Assert.Equal(new[] { Vector3.one }, positions);
         Assert.Equal(string.Empty, IAPController.Instance.GetLocalizePrice("package_gem_3"));
