@@ -1,16 +1,28 @@
-// Stand-in for the game's IronSource ad wrapper (an ad service, not rebuilt): the video check and
-// the closed-ad listener. No rewarded video is ever available, so no ad opens or closes.
+// Stand-in for the game's IronSource ad wrapper (an ad service, not rebuilt): a shown rewarded
+// video completes on the next frame, calling the reward listener and then the closed listeners.
+using System.Collections;
 using MoreMountains.Tools;
 using UnityEngine.Events;
 
 public partial class IronSourceManager : Singleton<IronSourceManager>
 {
-    public bool IsVideoAdsAvailable()
+    public void ShowRewardedAds(UnityAction onRewarded)
     {
-        return false;
+        StartCoroutine(CompleteRewardedAds(onRewarded));
     }
 
-    public void AddRewardedClosedListenner(UnityAction onClosed)
+    private IEnumerator CompleteRewardedAds(UnityAction onRewarded)
     {
+        yield return null;
+        if (onRewarded != null)
+        {
+            onRewarded();
+        }
+        UnityAction onClosed = onRewardedClosed;
+        onRewardedClosed = null;
+        if (onClosed != null)
+        {
+            onClosed();
+        }
     }
 }

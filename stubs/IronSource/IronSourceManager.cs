@@ -1,12 +1,20 @@
-// Stand-in for the game's IronSource ad wrapper (an ad service, not rebuilt): no rewarded video is
-// ever available, so a reward callback is never called.
+// Stand-in for the game's IronSource ad wrapper (an ad service, not rebuilt): a rewarded video is
+// always available. Showing one completes on the next frame of the frame loop: its reward listener
+// is called, then the closed listeners added for it.
 using MoreMountains.Tools;
 using UnityEngine.Events;
 
 public partial class IronSourceManager : Singleton<IronSourceManager>
 {
-    public void ShowRewardedAds(UnityAction onRewarded)
+    private UnityAction onRewardedClosed;
+
+    public bool IsVideoAdsAvailable()
     {
-        UnityEngine.Debug.Log("No rewarded video available");
+        return true;
+    }
+
+    public void AddRewardedClosedListenner(UnityAction onClosed)
+    {
+        onRewardedClosed += onClosed;
     }
 }

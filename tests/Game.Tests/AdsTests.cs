@@ -5,6 +5,7 @@ using MoreMountains.Tools;
 using Spine.Unity;
 using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -21,6 +22,46 @@ public class AdsTests : GameTest
     private static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    /// <summary>A widget of the given type on its own object, its own widgets filled one level down.</summary>
+    private static object Part(Type type, string name, int depth)
+    {
+        if (type == typeof(GameObject)) return new GameObject(name, typeof(RectTransform));
+        if (type == typeof(Transform)) type = typeof(RectTransform);
+        if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
+        var go = new GameObject(name, typeof(RectTransform));
+        go.SetActive(false);
+        var part = type == typeof(RectTransform) ? go.GetComponent<RectTransform>() : go.AddComponent(type);
+        if (depth > 0 && type.Namespace == null) Fill(part, depth - 1);
+        go.SetActive(true);
+        return part;
+    }
+
+    /// <summary>A screen's serialized widgets, as its prefab holds them (arrays of ten).</summary>
+    private static T Fill<T>(T screen, int depth) where T : Component
+    {
+        for (Type t = screen.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+        {
+            foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
+                object value = field.GetValue(screen);
+                if (field.FieldType.IsArray && value is Array array && array.Length == 0)
+                {
+                    Type element = field.FieldType.GetElementType();
+                    var parts = Array.CreateInstance(element, 10);
+                    for (int i = 0; i < parts.Length; i++) parts.SetValue(Part(element, field.Name + i, depth), i);
+                    if (parts.GetValue(0) != null) field.SetValue(screen, parts);
+                }
+                else if (value == null || value is Component c && c == null)
+                {
+                    object part = Part(field.FieldType, field.Name, depth);
+                    if (part != null) field.SetValue(screen, part);
+                }
+            }
+        }
+        return screen;
     }
 
     // Moves the last claim back past the wait, as if the time had gone by.
@@ -107,19 +148,15 @@ public class AdsTests : GameTest
         Assert.False(redDot.activeSelf);
         Assert.Equal("50", popup.itemWheels[7].txtAmount.text);
         Assert.True(popup.btnShowAds.gameObject.activeSelf);
-        Assert.False(popup.btnShowAds.interactable);
-        Assert.True(popup.noAdsText.activeSelf);
+        Assert.True(popup.btnShowAds.interactable);
+        Assert.True(popup.showAdsText.activeSelf);
 
-        // No video is available, so asking for one spins nothing.
+        // The video completes on the frame loop and starts the spin; the wheel reports its slot.
         popup.StartWatchVideo();
-        for (int i = 0; i < 300; i++) EngineLoop.Step();
-        Assert.False(popup.onFinishWheelDone);
-
-        // A completed video starts the spin; the wheel reports its slot.
-        popup.StartSpinWheel();
+        Assert.False(popup.isRunningWheel);
         Assert.True(EngineLoop.StepUntil(() => popup.onFinishWheelDone));
-        Assert.False(ads.IsCanRetry());
-        Assert.False(popup.btnRetryAds.gameObject.activeSelf || popup.boxLoadingRetry.activeSelf);
+        Assert.True(ads.IsCanRetry());
+        Assert.True(popup.btnRetryAds.gameObject.activeSelf);
         int won = ads.GetListReward()[popup.indexRewardWheel].gem;
         int gem = GameUnitWrapper.Instance.Gem;
         popup.Back();
@@ -137,6 +174,108 @@ public class AdsTests : GameTest
         Assert.True(popup.btnShowAds.gameObject.activeSelf);
         Assert.False(popup.boxTimer.activeSelf);
         Assert.True(redDot.activeSelf);
+    }
+
+    [Fact]
+    public void SupplyNoticeAndAdCratePayOnceTheirVideoCompletes()
+    {
+        Boot();
+        for (int i = 1; i <= 4; i++) PlayerPrefs.SetInt("1945_TUTORIAL_" + i, 2);
+        for (int level = 0; level < 8; level++) CampainLevelManager.Instance.CompleteLevel(LevelKind.CampainNormal, DifficultKind.Easy, level);
+        EngineLoop.Step(120f);
+        var art = PersistentHumbleSingleton<ResourceChapter>.Instance;
+        art.sprIconContainer = new Sprite[5];
+        art.iconAircraftKinds = art.iconWingManKinds = art.iconDeviceKinds = art.iconBoostKinds = new Sprite[40];
+        var spawnItems = W<AnimationSpawnItemUI>("SpawnItems", null, false);
+        spawnItems.itemPools = new Transform[4];
+        for (int i = 0; i < 4; i++) spawnItems.itemPools[i] = new GameObject("Item" + i).transform;
+        spawnItems.nameSoundItemPools = new[] { "gold", "gem", "bell", "energy" };
+        spawnItems.gameObject.SetActive(true);
+        // The menu with its scroll menu hidden, its notices, the shop's ad crate (index 3) and the
+        // container popup.
+        var menu = W<UIMenuManager>("UIMenuManager", null, false);
+        menu.scrollRectMenu = W<ScrollRect>("Scroll");
+        menu.scrollRectMenu.gameObject.SetActive(false);
+        menu.scrollSnap = W<ScrollSnapExtension.ScrollSnapMenu>("Snap");
+        menu.gameObject.SetActive(true);
+        var ui = W<ZUIManager>("ZUI");
+        var news = W<UINotifyNews>("UINotifyNews");
+        news.popupNotifySupplyArrived = W<Popup>("PopupNotifySupplyArrived", ui.transform, false);
+        foreach (string label in new[] { "txtAmountGold", "txtAmountGem", "txtCountDown" }) W<TextMeshProUGUI>(label, news.popupNotifySupplyArrived.transform);
+        var watchAds = W<Button>("btnWatchAds", news.popupNotifySupplyArrived.transform);
+        var container = Fill(W<PopupReceiveRewardContainer>("Popup_UIPanelOpenShopContainer", ui.transform, false), 1);
+        var crate = Fill(W<PopupShopContainerSupply>("PopupShopContainerSupply", ui.transform, false), 1);
+        crate.indexShop = 3;
+        crate.popupReward = null;
+        ui.AllPopups = new Popup[] { news.popupNotifySupplyArrived, crate, container.gameObject.AddComponent<Popup>() };
+        var sheet = SupplyAdsMechanimSheet.Get(CampainLevelManager.Instance.CurrentChapter);
+        int gem = GameUnitWrapper.Instance.Gem;
+
+        news.SetupNotifyNewsToDay();
+        Assert.True(EngineLoop.StepUntil(() => news.popupNotifySupplyArrived.gameObject.activeSelf, 10));
+        watchAds.onClick.Invoke();
+        Assert.Equal(gem, GameUnitWrapper.Instance.Gem);
+        EngineLoop.Step();
+        Assert.Equal(gem + sheet.gem, GameUnitWrapper.Instance.Gem);
+        Assert.False(news.popupNotifySupplyArrived.gameObject.activeSelf);
+
+        ui.OpenPopup(crate);
+        EngineLoop.Step();
+        crate.btnOpenContainerSupply.onClick.Invoke();
+        Assert.False(container.gameObject.activeSelf);
+        EngineLoop.Step();
+        Assert.True(container.gameObject.activeSelf);
+        Assert.False(crate.gameObject.activeSelf);
+        Assert.Equal(gem + sheet.gem, GameUnitWrapper.Instance.Gem);
+    }
+
+    [Fact]
+    public void ReviveByAdBringsThePlaneBackOnceTheVideoCompletes()
+    {
+        Boot();
+        SceneManager.LoadScene("Level1");
+        Assert.True(EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name == "Level1", 10));
+        var enemy = new GameObject("Enemy").AddComponent<EnemyBehavior>();
+        enemy.gameObject.SetActive(false);
+        LevelWithTurn(enemy, 1);
+        var zui = W<ZUIManager>("ZUI");
+        var ui = W<UIStatePlayInGame>("UIStatePlayInGame");
+        ui.imgValueHearthBar = W<Image>("Hp");
+        ui.imgValueHearthBarEffect = W<Image>("HpFx");
+        ui.countDownUseSkill = W<Image>("SkillCd");
+        ui.countDownUseDevice = W<Image>("DeviceCd");
+        Set(ui, "btnSkill", W<Button>("BtnSkill"));
+        Set(ui, "btnDevice", W<Button>("BtnDevice"));
+        var spawn = W<SpawnPlayer>("SpawnPlayer", null, false);
+        spawn.pointSpawn = new[] { new GameObject("Point").transform };
+        spawn.playerSpawn = Array.ConvertAll(new GameObject[40], _ => new GameObject("Plane"));
+        spawn.gameObject.SetActive(true);
+        EngineLoop.Step();
+        // The revive popup as the level scene holds it.
+        var extra = W<ExtraAircraftController>("UIShowExtraLife", zui.transform, false);
+        zui.AllPopups = new[] { extra.gameObject.AddComponent<Popup>() };
+        var watchVideo = W<Button>("Video");
+        var state = W<TextMeshProUGUI>("State");
+        Set(extra, "btnFree", W<Button>("Free"));
+        Set(extra, "btnWatchVideo", watchVideo);
+        Set(extra, "btnUseGemWithVideo", W<Button>("GemWithVideo"));
+        Set(extra, "btnUseGemOnly", W<Button>("GemOnly"));
+        Set(extra, "txtStateOfButton", state);
+        Set(extra, "txtCountDown", new TextMeshProUGUI[0]);
+        spawn.DisableAirCraft();
+
+        zui.OpenPopup("UIShowExtraLife");
+        extra.InitExtra();
+        extra.StartShowingExtraLife();
+        Assert.True(watchVideo.interactable);
+        Assert.Equal("Watch Ads", state.text);
+        watchVideo.onClick.Invoke();
+        EngineLoop.Step();
+        Assert.Equal(1, ui.refillCounter);
+        // The popup's closing tween ends in CompleteShowExtraLife.
+        extra.CompleteShowExtraLife();
+        Assert.True(spawn.listPlayerUser[0].activeSelf);
+        Assert.NotEqual(LevelState.Defeat, LevelManager.Instance.State);
     }
 
     [Fact]
