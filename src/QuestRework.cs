@@ -80,16 +80,11 @@ public class QuestRework
     }
 
     /// <summary>
-    /// The chest can be claimed once the points reach the target, or once every quest of the round
-    /// has been handed out and claimed.
+    /// The chest can be claimed once the points reach the target.
     /// </summary>
     public bool IsCompleted()
     {
-        if (QuestPointProgess >= TargetQuestPoint)
-        {
-            return true;
-        }
-        return GetNumberOfNextQuests() == 0 && listQuest.Count == 0;
+        return QuestPointProgess >= TargetQuestPoint;
     }
 
     public void PlusQuestPoint(int amount)

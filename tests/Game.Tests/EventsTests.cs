@@ -58,6 +58,29 @@ public class EventsTests : GameTest
     }
 
     [Fact]
+    public void EachChestIsFilledByTheThreeQuestsOfItsRoundThatTheGameAdvances()
+    {
+        // The quests the game's DoTheQuest calls advance: hangar upgrades, modes, levels and the
+        // veteran quests of the planes flown.
+        var advanced = new[] { QuestName.PrepareForBattle, QuestName.MoreGunsMoreFun, QuestName.EngineeringSideJob, QuestName.CountOnMe, QuestName.GiftsFromTheSky, QuestName.ForFreedom };
+        Action heldAreAdvanced = () => Assert.All(QuestHandlerRework.Instance.QuestRework.listQuest, q => Assert.True(advanced.Contains(q.id) || q.id.ToString().EndsWith("Veteran")));
+        Boot();
+        var handler = QuestHandlerRework.Instance;
+        for (int round = 0; round < 3; round++)
+        {
+            heldAreAdvanced();
+            DoAndClaimAll();
+            Assert.False(handler.IsCompleteTotalQuest());
+            NextDay();
+            heldAreAdvanced();
+            DoAndClaimAll();
+            Assert.True(handler.QuestRework.QuestPointProgess >= handler.QuestRework.TargetQuestPoint);
+            Assert.True(handler.IsCompleteTotalQuest());
+            handler.ClaimLegendaryChest();
+        }
+    }
+
+    [Fact]
     public void ReplacingAQuestIsFreeOnceADayThenCostsGemsLoggedOnlyWhenPaid()
     {
         Boot();
