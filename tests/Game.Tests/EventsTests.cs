@@ -1,7 +1,11 @@
 using System;
 using System.Linq;
 using System.Reflection;
+using Billing;
+using TMPro;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 public class EventsTests : GameTest
@@ -177,6 +181,112 @@ public class EventsTests : GameTest
         Assert.Equal(EquipmentState.Bought, AircraftHandler.Instance.GetAircraftInfo(AircraftKind.XP55Ascender).state);
         Assert.Equal(5, GameUnitWrapper.Instance.ModuleGoldenAircraft);
         Assert.Equal(500, combat.NumberOfEventEnergy);
+    }
+
+    // An offer popup as its prefab lays it out: three packs with their amount and icon, three buy
+    // buttons with their price.
+    static Popup OfferPopup(string name)
+    {
+        var popup = new GameObject(name, typeof(RectTransform)).AddComponent<Popup>();
+        for (int i = 1; i <= 3; i++)
+        {
+            var pack = new GameObject("PackBell" + i, typeof(RectTransform));
+            pack.transform.SetParent(popup.transform);
+            new GameObject("txtAmount", typeof(RectTransform)).AddComponent<TextMeshProUGUI>().transform.SetParent(pack.transform);
+            new GameObject("IconItem", typeof(RectTransform)).AddComponent<Image>().transform.SetParent(pack.transform);
+            var buy = new GameObject("btnBuyBell" + i, typeof(RectTransform)).AddComponent<Button>();
+            buy.transform.SetParent(popup.transform);
+            new GameObject("txtPrice", typeof(RectTransform)).AddComponent<TextMeshProUGUI>().transform.SetParent(buy.transform);
+        }
+        popup.gameObject.SetActive(false);
+        return popup;
+    }
+
+    [Fact]
+    public void EventOffersShowTheirPacksAndAPaidPackGrantsIt()
+    {
+        Boot();
+        var combat = CombatEventManager.Instance;
+        // The event window is a code constant (2019); it is moved to start today.
+        typeof(CombatEventManager).GetMethod("SetStartDate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(combat, new object[] { DateTime1945.Now.Date });
+        typeof(CombatEventManager).GetField("endDate", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(combat, DateTime1945.Now.Date.AddDays(14));
+        var spawnItems = new GameObject("SpawnItems").AddComponent<AnimationSpawnItemUI>();
+        spawnItems.itemPools = new Transform[4];
+        for (int i = 0; i < 4; i++) spawnItems.itemPools[i] = new GameObject("Item" + i).transform;
+        spawnItems.nameSoundItemPools = new[] { "gold", "gem", "bell", "energy" };
+        var ui = new GameObject("ZUI").AddComponent<ZUIManager>();
+        var offersObject = new GameObject("UIOfferManager");
+        offersObject.SetActive(false);
+        var offers = offersObject.AddComponent<UIOfferManager>();
+        offers.popupHoliFestival = OfferPopup("PopupHoliFestival");
+        ui.AllPopups = new[] { offers.popupHoliFestival };
+
+        offers.ShowPopupOfferEventHoliFestival();
+        Assert.True(offers.popupHoliFestival.gameObject.activeSelf);
+        Assert.Equal("3000", offers.popupHoliFestival.transform.FindInChildren("PackBell2").FindInChildren("txtAmount").GetComponent<TextMeshProUGUI>().text);
+        int energy = combat.NumberOfEventEnergy;
+        Store.AllowNextPurchase("package_combat_energy_2");
+        offers.popupHoliFestival.transform.FindInChildren("btnBuyBell2").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(energy + 3000, combat.NumberOfEventEnergy);
+
+        // The Christmas shop sells its bells and the event's plane by their own products.
+        Store.AllowNextPurchase("package_xmas_bell_3");
+        ShopHandler.Instance.BuyXmasEventOffer(XmasIAPKind.Bell_3, null);
+        Assert.Equal(600, XmasEventManager.Instance.NumberOfBell);
+        Store.AllowNextPurchase("package_xmas_aircraft");
+        ShopHandler.Instance.BuyXmasEventOffer(XmasIAPKind.Aircraft, null);
+        Assert.Equal(EquipmentState.Bought, AircraftHandler.Instance.GetAircraftInfo(XmasEventManager.Instance.GetAircraftSellInOffer()).state);
+    }
+
+    [Fact]
+    public void CombatEventFightFliesTheEventPlaneWingmanAndDeviceWithTheEventStats()
+    {
+        Boot();
+        SceneManager.LoadScene("CombatBossEventA");
+        Assert.True(EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name == "CombatBossEventA", 10));
+        var enemy = new GameObject("Enemy").AddComponent<EnemyBehavior>();
+        enemy.gameObject.SetActive(false);
+        LevelWithTurn(enemy, 1);
+        new GameObject("ZUIManager").AddComponent<ZUIManager>();
+        new GameObject("UIStatePlayInGame").AddComponent<UIStatePlayInGame>().device = new GameObject("DeviceButton");
+        // The scene's spawner with a prefab per plane, wingman and device kind.
+        var spawnObject = new GameObject("SpawnPlayer");
+        spawnObject.SetActive(false);
+        var spawn = spawnObject.AddComponent<SpawnPlayer>();
+        spawn.pointSpawn = new[] { new GameObject("Point").transform };
+        spawn.playerSpawn = new GameObject[40];
+        spawn.wingmanSpawn = new GameObject[40];
+        spawn.deviceSpawn = new GameObject[40];
+        for (int i = 0; i < 40; i++)
+        {
+            spawn.playerSpawn[i] = new GameObject("Plane" + i);
+            spawn.playerSpawn[i].SetActive(false);
+            spawn.playerSpawn[i].AddComponent<PlayerStats>().kind = (AircraftKind)i;
+            spawn.playerSpawn[i].AddComponent<PlayerState>();
+            spawn.wingmanSpawn[i] = new GameObject("Wingman" + i);
+            spawn.wingmanSpawn[i].SetActive(false);
+            spawn.wingmanSpawn[i].AddComponent<WingmanController>();
+            spawn.wingmanSpawn[i].AddComponent<WingmanShotControl>();
+            spawn.deviceSpawn[i] = new GameObject("Device" + i);
+            spawn.deviceSpawn[i].AddComponent<BouncingShotController>().deviceKind = (DeviceKind)i;
+        }
+        spawnObject.SetActive(true);
+        // The wingman joins the plane two seconds into the fight.
+        Assert.True(EngineLoop.StepUntil(() => spawn.listWingmanUser[0].activeSelf, 200));
+        EngineLoop.Step();
+
+        var plane = spawn.listPlayerUser[0].GetComponent<PlayerStats>();
+        var row = CombatEventPlayerInfoSheet.Get(0);
+        Assert.Equal(AircraftKind.XP55Ascender, plane.kind);
+        Assert.Equal(row.HP, plane.GetHp());
+        Assert.Equal(row.hitDamage, plane.GetHittingDamage());
+        Assert.Equal(row.hpLostPerSecond, plane.GetRatioLostHpPerSecond());
+        float bonus = PilotRankSheet.Get(UserInfoDataWrapper.GetUserInfo().pilotRank).bonusDamageRatio;
+        int wingmanDamage = CombatEventWingmanInfoSheet.Get(0).damage;
+        Assert.Equal(wingmanDamage + (int)(wingmanDamage * bonus), spawn.listWingmanUser[0].GetComponent<WingmanShotControl>().damageWingman);
+        Assert.StartsWith("Wingman" + (int)WingmanKind.A10Warthog + "(", spawn.listWingmanUser[0].name);
+        Assert.StartsWith("Device" + (int)DeviceKind.BouncingShot + "(", spawn.listDeviceUser[0].name);
+        Assert.Equal(CombatEventDeviceInfoSheet.Get(0).damage, spawn.listDeviceUser[0].GetComponent<BouncingShotController>().power);
     }
 
     [Fact]
