@@ -4,10 +4,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Does the engine's part for the first scene, "LoadingData": the GameMasterController object
-/// (kept across loads) with one prefab per handler, and the AutoNextSceneLoading object pointing at
-/// it. The prefabs sit under an inactive holder, so they wake only as the copies that the
-/// GameMasterController instantiates.
+/// Does the engine's part for the first scene, "LoadingData": the launch services (FireBaseRemote
+/// and EasyMobileInit), the GameMasterController object (kept across loads) with one prefab per
+/// handler, and the AutoNextSceneLoading object pointing at it. The prefabs sit under an inactive
+/// holder, so they wake only as the copies that the GameMasterController instantiates.
 /// </summary>
 public static class LoadingDataScene
 {
@@ -51,6 +51,12 @@ public static class LoadingDataScene
             prefabs[i].transform.SetParent(holder.transform);
             prefabs[i].AddComponent(Handlers[i]);
         }
+
+        // The launch services the scene holds: remote config and the start event, and the mobile
+        // kit; FireBaseRemote keeps their object across loads.
+        var services = new GameObject("LaunchServices");
+        services.AddComponent<FireBaseRemote>();
+        services.AddComponent<EasyMobileInit>();
 
         var master = new GameObject("GameMasterController");
         master.SetActive(false);

@@ -26,9 +26,14 @@ public class AccountManager
     }
 
     /// <summary>
-    /// The account code the server assigns; 0 while no account has been received.
+    /// The account code the server assigns at the session start (SCInitSession), kept in the
+    /// saves; 0 while none has been received.
     /// </summary>
-    public int Code { get; private set; }
+    public int Code
+    {
+        get { return SaveLoadHandler.Exist("AccountCode") ? SaveLoadHandler.Load<int>("AccountCode") : 0; }
+        set { SaveLoadHandler.Save("AccountCode", value); }
+    }
 
     /// <summary>
     /// What changed, keyed by the sequence number of its update; SCUpdateAccountRsp removes an

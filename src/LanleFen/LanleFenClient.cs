@@ -46,7 +46,11 @@ namespace LanleFen
         public void Connect()
         {
             webSocket = new WebSocket(new Uri(ServerUrl));
-            webSocket.OnOpen = socket => OnConnected();
+            webSocket.OnOpen = socket =>
+            {
+                Send(new CSInitSession());
+                OnConnected();
+            };
             webSocket.OnMessage = (socket, message) => Dispatch(message);
             webSocket.OnClosed = (socket, code, message) => OnDisconnected();
             webSocket.OnError = (socket, ex) =>

@@ -1,5 +1,6 @@
 // The game-server stand-in's start: `dotnet run --project stubs/GameServer -- [port]` listens on
-// 127.0.0.1 (port 8090 by default) until stopped.
+// 127.0.0.1 (port 8090 by default) until stopped, and ends the league week each Monday at 00:00 by
+// its own clock.
 using System;
 using System.Threading;
 
@@ -10,9 +11,18 @@ namespace GameServer
         public static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8090;
-            Server.Start(port);
+            Server server = Server.Start(port);
             Console.WriteLine("Game server on 127.0.0.1:" + port);
-            Thread.Sleep(Timeout.Infinite);
+            DateTime weekEnd = DateTime.Now.Date.AddDays(7 - ((int)DateTime.Now.DayOfWeek + 6) % 7);
+            while (true)
+            {
+                Thread.Sleep(1000);
+                if (DateTime.Now >= weekEnd)
+                {
+                    server.EndWeek();
+                    weekEnd = weekEnd.AddDays(7);
+                }
+            }
         }
     }
 }

@@ -1,6 +1,7 @@
-// Stands in for the game server: answers the LanleFen messages the client sends (league top and own
-// league, league score, league reward check, account update, client config) over WebSocket on
-// 127.0.0.1, keeping what it is sent in memory. Messages are {"event": name, "data": {...}}.
+// Stands in for the game server: answers the LanleFen messages the client sends (session start with
+// the player's code and the client config, league top and own league, league score, league reward
+// check, account update) over WebSocket on 127.0.0.1, keeping what it is sent in memory. Messages are
+// {"event": name, "data": {...}}.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -27,6 +28,10 @@ namespace GameServer
         // The last account snapshot sent, by code.
         public readonly Dictionary<int, JsonObject> Accounts = new Dictionary<int, JsonObject>();
         private static readonly int[] RewardGems = { 100, 75, 50 };
+        // The client config sent at each session start.
+        private readonly JsonObject config = new JsonObject { ["configData"] = new JsonObject(), ["extConfigData"] = new JsonObject { ["minLevelShowInter"] = 5, ["percentShowInter"] = 20 } };
+        // The last code given to a new player.
+        private int lastCode;
 
         public int Port { get; private set; }
 
@@ -115,9 +120,10 @@ namespace GameServer
                     JsonObject request = JsonNode.Parse(Encoding.UTF8.GetString(message.ToArray())).AsObject();
                     message.Clear();
                     JsonObject data = request["data"] as JsonObject ?? new JsonObject();
-                    if (data["code"] != null)
+                    // The connection's player is the one its session start names.
+                    if ((string)request["event"] == "cs_init_session")
                     {
-                        code = (int)data["code"];
+                        code = Session((int?)data["code"] ?? 0);
                     }
                     foreach (JsonObject reply in Answer((string)request["event"], data, code))
                     {
@@ -127,6 +133,16 @@ namespace GameServer
             }
             catch (WebSocketException)
             {
+            }
+        }
+
+        // A first run holds no code: a new player gets the next one.
+        private int Session(int code)
+        {
+            lock (gate)
+            {
+                lastCode = Math.Max(lastCode, code);
+                return code == 0 ? ++lastCode : code;
             }
         }
 
@@ -159,7 +175,7 @@ namespace GameServer
                         Accounts[code] = (JsonObject)data.DeepClone();
                         return new[] { Reply("sc_update_account_rsp", new JsonObject { ["sequence"] = data["sequence"]?.DeepClone() ?? 0 }) };
                     case "cs_init_session":
-                        return new[] { Reply("sc_init_session", new JsonObject()), Reply("sc_client_config", new JsonObject { ["configData"] = new JsonObject(), ["extConfigData"] = new JsonObject() }) };
+                        return new[] { Reply("sc_init_session", new JsonObject { ["code"] = code }), Reply("sc_client_config", (JsonObject)config.DeepClone()) };
                     default:
                         return new JsonObject[0];
                 }
@@ -176,18 +192,26 @@ namespace GameServer
             return scores[type];
         }
 
-        // The league's rows by score; each row's rank change is counted from the last answer.
+        // The league's rows by score, the asking player's among them (with no score yet, last);
+        // each row's rank change is counted from the last answer, and its name, avatar, pilot rank
+        // and max level come from the player's last account snapshot.
         private JsonArray Rows(int type, int code)
         {
             var rows = new JsonArray();
             int rank = 0;
-            foreach (KeyValuePair<int, int> entry in League(type).OrderByDescending(x => x.Value))
+            Dictionary<int, int> league = League(type);
+            IEnumerable<KeyValuePair<int, int>> entries = league.ContainsKey(code) ? league : league.Append(new KeyValuePair<int, int>(code, 0));
+            foreach (KeyValuePair<int, int> entry in entries.OrderByDescending(x => x.Value))
             {
                 rank++;
                 int last;
                 int change = lastRanks[type].TryGetValue(entry.Key, out last) ? last - rank : 0;
                 lastRanks[type][entry.Key] = rank;
-                rows.Add(new JsonObject { ["code"] = entry.Key, ["name"] = "Pilot " + entry.Key, ["idAvatar"] = 0, ["maxLevel"] = 0, ["pilotRank"] = 0, ["rankChange"] = change, ["score"] = entry.Value, ["rank"] = rank });
+                JsonObject account;
+                Accounts.TryGetValue(entry.Key, out account);
+                JsonNode client = account?["clientData"];
+                JsonNode user = client?["extClientData"]?["data"];
+                rows.Add(new JsonObject { ["code"] = entry.Key, ["name"] = (string)client?["name"] ?? "Pilot " + entry.Key, ["idAvatar"] = (int?)user?["userInfo"]?["idAvatar"] ?? 0, ["maxLevel"] = (int?)user?["maxLevel"] ?? 0, ["pilotRank"] = (int?)user?["userInfo"]?["pilotRank"] ?? 0, ["rankChange"] = change, ["score"] = entry.Value, ["rank"] = rank });
             }
             return rows;
         }
