@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading;
@@ -87,6 +88,38 @@ public class AccountTests : GameTest
             Assert.Equal((int)AircraftKind.BoeingP26Peashooter, (int)data["slots"][0]["aircraftHoldingByInt"]);
             Assert.Equal(AircraftHandler.Instance.listAircraftsInfoServer.Count, data["aircraftsInfo"].AsArray().Count);
             Assert.Equal(FalconFirebaseLogger.MaxLevel, (int)data["maxLevel"]);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    // Boots the start on the current saves and waits for the session's answer and the config.
+    private static int StartSession()
+    {
+        ConfigManager.Instance.ExtData = new ExtConfigData { minLevelShowInter = 0 };
+        Boot();
+        StepUntilReply(() => ConfigManager.Instance.ExtData.minLevelShowInter == 5);
+        return AccountManager.Instance.Code;
+    }
+
+    [Fact]
+    public void EachPlayerGetsItsOwnCodeKeptAcrossARestartAndTheConfig()
+    {
+        GameServer.Server server = StartServer();
+        try
+        {
+            int first = StartSession();
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(saveFolder, "second"));
+            Restart();
+            int second = StartSession();
+            Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", saveFolder);
+            Restart();
+            Assert.Equal(first, StartSession());
+            Assert.NotEqual(0, first);
+            Assert.NotEqual(0, second);
+            Assert.NotEqual(first, second);
         }
         finally
         {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class LeaguesTests : GameTest
@@ -145,6 +146,80 @@ public class LeaguesTests : GameTest
             leagues.CheckYourLeagueReward();
             StepUntilReply(() => rewards != null);
             Assert.Empty(rewards);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    private static T Widget<T>(Transform parent) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name, typeof(RectTransform));
+        go.transform.SetParent(parent);
+        return go.AddComponent<T>();
+    }
+
+    // A rect under the row; the engine stand-in's RectTransform keeps its own parent.
+    private static RectTransform Rect(Transform row)
+    {
+        RectTransform rect = Widget<Image>(row).rectTransform;
+        rect.SetParent(row);
+        return rect;
+    }
+
+    // The leagues screen as its scene holds it: one row per league kind, under the row's button.
+    private static UILeaderboard LeaguesScreen()
+    {
+        var go = new GameObject("UI-Leaderboard", typeof(RectTransform));
+        go.SetActive(false);
+        var screen = go.AddComponent<UILeaderboard>();
+        screen.statisLeaderboardUsers = new UILeaderboard.StatisLeaderboardUser[5];
+        for (int i = 0; i < 5; i++)
+        {
+            Transform row = Widget<Button>(go.transform).transform;
+            screen.statisLeaderboardUsers[i] = new UILeaderboard.StatisLeaderboardUser
+            {
+                groupInfoLeaderboard = Rect(row),
+                imgIconTop3 = Widget<Image>(row),
+                txtCurrentRank = Widget<TMPro.TextMeshProUGUI>(row),
+                imgIconUpOrDownRank = Widget<Image>(row),
+                txtOffsetLB = Widget<TMPro.TextMeshProUGUI>(row),
+                objectLoadingData = Rect(row)
+            };
+        }
+        screen.txtAmountPrizes = new TMPro.TextMeshProUGUI[0];
+        screen.sprIconSTTs = new Sprite[3];
+        screen.sprIconLeaderboardUpOrDowns = new Sprite[3];
+        go.SetActive(true);
+        return screen;
+    }
+
+    [Fact]
+    public void TheLeaguesScreenWhileConnectedShowsThePlayersOwnRowUnderItsSnapshotName()
+    {
+        GameServer.Server server = StartServer();
+        try
+        {
+            Boot();
+            StepUntilReply(() => AccountManager.Instance.Code != 0);
+            // As the profile screen renames the pilot: the snapshot goes to the server.
+            UserInfoHandler.Instance.UserInfo.ChangeAvatar(3);
+            UserInfoHandler.Instance.UserInfo.ChangeUserName("Ace");
+            PersistentSingleton<GameStatistic>.Instance.UpdateToServer();
+            int sequence = AccountManager.Instance.DictWhatChanged.Keys.Max();
+            StepUntilReply(() => !AccountManager.Instance.DictWhatChanged.ContainsKey(sequence));
+            List<FakeUserLeaderboardInfo> got = null;
+            FakeLeaderboardHandler.Instance.OnGotYourLeague += (kind, list) => got = kind == LeaderboardKind.Protect ? list : got;
+
+            UILeaderboard screen = LeaguesScreen();
+            UILeaderboard.StatisLeaderboardUser protect = screen.statisLeaderboardUsers[(int)LeaderboardKind.Protect];
+            StepUntilReply(() => !protect.objectLoadingData.gameObject.activeSelf);
+            Assert.True(protect.imgIconTop3.gameObject.activeSelf);
+            FakeUserLeaderboardInfo user = got.Single(x => x.isUser);
+            Assert.Equal(0, user.score);
+            Assert.Equal("Ace", user.name);
+            Assert.Equal(3, user.avatarIndex);
         }
         finally
         {

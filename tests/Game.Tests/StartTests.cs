@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -63,5 +65,28 @@ public class StartTests : GameTest
         Restart();
         Boot();
         Assert.Equal(quests + 1, QuestHandlerRework.Instance.QuestRework.listQuest.Count);
+    }
+
+    [Fact]
+    public void TheStartCreatesTheLaunchServicesAndLogsTheRemoteConfigFetch()
+    {
+        TextWriter console = Console.Out;
+        var text = new StringWriter();
+        TextWriter log = TextWriter.Synchronized(text);
+        Console.SetOut(log);
+        try
+        {
+            Boot();
+            SpinWait.SpinUntil(() => { lock (log) return text.ToString().Contains("Fetch failed"); }, 5000);
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.Contains("Analytics event EventStartGame", text.ToString());
+        Assert.Contains("Fetching data...", text.ToString());
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<FireBaseRemote>());
+        Assert.NotNull(UnityEngine.Object.FindObjectOfType<EasyMobileInit>());
+        Assert.True(EasyMobile.RuntimeManager.IsInitialized());
     }
 }
