@@ -89,7 +89,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
         /// <summary>Size of the drawn art; nothing is loaded, so it is what was set.</summary>
         public Vector3 size;
         public Material material = new Material();
@@ -104,8 +103,6 @@ namespace UnityEngine
     {
         public Sprite sprite;
         public Color color = new Color(1f, 1f, 1f, 1f);
-        public bool flipX;
-        public bool flipY;
     }
 
     public partial class LineRenderer : Renderer
@@ -158,7 +155,6 @@ namespace UnityEngine
     public partial class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         public Bounds bounds
         {
@@ -233,7 +229,6 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        public float gravityScale = 1f;
         public bool simulated = true;
     }
 
@@ -286,7 +281,6 @@ namespace UnityEngine
 
     public partial struct ParticleCollisionEvent
     {
-        public Vector3 intersection;
         public Vector3 normal;
         public Vector3 velocity;
     }
