@@ -10,7 +10,7 @@ using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
-    public static partial class EngineLoop
+    public static class EngineLoop
     {
         private class InvokeEntry
         {
@@ -121,6 +121,11 @@ namespace UnityEngine
         internal static IEnumerable<GameObject> RootObjects()
         {
             return objects.Where(go => !go.destroyed && go.transform.parentValue == null);
+        }
+
+        internal static IEnumerable<GameObject> LiveObjects()
+        {
+            return objects.Where(go => !go.destroyed).ToList();
         }
 
         internal static IEnumerable<Transform> Hierarchy(Transform root)
@@ -455,6 +460,44 @@ namespace UnityEngine
         internal static bool IsInvoking(MonoBehaviour owner, string method)
         {
             return invokes.Any(i => i.owner == owner && i.method == method);
+        }
+
+        // As the engine's serializer does, a new component gets an empty value in each serialized field
+        // that can hold one (arrays and lists empty, strings "", and [Serializable] classes such as
+        // UnityEvent newly made), so scene-set fields are never null.
+        internal static void FillSerializedFields(Component component)
+        {
+            for (Type t = component.GetType(); IsScriptType(t); t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (JsonUtility.IsSerialized(field) && field.GetValue(component) == null)
+                        field.SetValue(component, EmptyValue(field.FieldType));
+                }
+            }
+        }
+
+        // The types whose fields are a script's or widget's own, below the engine's base classes.
+        private static bool IsScriptType(Type type)
+        {
+            return type != null && type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component)
+                && type != typeof(Transform) && type != typeof(Object) && type != typeof(object);
+        }
+
+        private static object EmptyValue(Type type)
+        {
+            if (type == typeof(string)) return "";
+            if (type.IsArray && IsSerializable(type.GetElementType())) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) && IsSerializable(type.GetGenericArguments()[0]))
+                return Activator.CreateInstance(type);
+            if (type.IsClass && !typeof(Object).IsAssignableFrom(type) && type.IsSerializable && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+                return Activator.CreateInstance(type);
+            return null;
+        }
+
+        private static bool IsSerializable(Type type)
+        {
+            return type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type) || type.IsSerializable;
         }
     }
 }

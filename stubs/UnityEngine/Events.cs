@@ -1,10 +1,15 @@
-// Stand-in for UnityEngine.Events.UnityEvent: a list of listeners that Invoke calls in order.
+// Stand-in for UnityEngine.Events: the UnityAction delegates, and UnityEvent, a list of listeners
+// that Invoke calls in order.
 using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
+    public delegate void UnityAction();
+    public delegate void UnityAction<T0>(T0 arg0);
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+
     [System.Serializable]
-    public partial class UnityEvent
+    public class UnityEvent
     {
         private readonly List<UnityAction> listeners = new List<UnityAction>();
 
@@ -25,7 +30,7 @@ namespace UnityEngine.Events
     }
 
     [System.Serializable]
-    public partial class UnityEvent<T0>
+    public class UnityEvent<T0>
     {
         private readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 

@@ -16,7 +16,22 @@ namespace UnityEngine
         Mouse2 = 325
     }
 
-    public static partial class Input
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public Vector2 position;
+        public TouchPhase phase;
+    }
+
+    public static class Input
     {
         private static Vector2 position;
         private static TouchPhase phase = TouchPhase.Canceled;
@@ -74,6 +89,20 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int button)
         {
             return button == 0 && IsPhaseFrame && !IsDown;
+        }
+
+        public static int touchCount
+        {
+            get { return IsDown || IsPhaseFrame ? 1 : 0; }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            if (index >= touchCount)
+            {
+                throw new System.ArgumentException("Index out of bounds.");
+            }
+            return new Touch { position = position, phase = IsPhaseFrame || !IsDown ? phase : TouchPhase.Stationary };
         }
     }
 }

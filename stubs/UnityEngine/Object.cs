@@ -9,7 +9,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public partial class Object
+    public class Object
     {
         private string objectName = "";
         internal bool destroyed;
@@ -113,11 +113,11 @@ namespace UnityEngine
         }
     }
 
-    public partial class ScriptableObject : Object
+    public class ScriptableObject : Object
     {
     }
 
-    public partial class GameObject : Object
+    public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelfValue = true;
@@ -243,6 +243,10 @@ namespace UnityEngine
             foreach (Transform t in EngineLoop.Hierarchy(transform)) EngineLoop.Send(t.gameObject, methodName, value);
         }
 
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return EngineLoop.LiveObjects().Where(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray();
+        }
     }
 
     public enum SendMessageOptions
@@ -251,7 +255,7 @@ namespace UnityEngine
         DontRequireReceiver
     }
 
-    public partial class Component : Object
+    public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
 
@@ -312,7 +316,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class Behaviour : Component
+    public class Behaviour : Component
     {
         internal bool enabledValue = true;
 
@@ -341,7 +345,7 @@ namespace UnityEngine
         }
     }
 
-    public partial class MonoBehaviour : Behaviour
+    public class MonoBehaviour : Behaviour
     {
         internal bool awoken;
         internal bool started;

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public partial class Transform : Component, IEnumerable
+    public class Transform : Component, IEnumerable
     {
         internal Transform parentValue;
         internal readonly List<Transform> children = new List<Transform>();
@@ -175,5 +175,18 @@ namespace UnityEngine
         {
             Rotate(new Vector3(x, y, z));
         }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
+        {
+            Quaternion turn = Quaternion.Euler(xAngle, yAngle, zAngle);
+            if (relativeTo == Space.Self) localRotation = localRotation * turn;
+            else rotation = turn * rotation;
+        }
+    }
+
+    public enum Space
+    {
+        World,
+        Self
     }
 }

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Serializable]
-    public partial struct Vector2
+    public struct Vector2
     {
         public float x;
         public float y;
@@ -52,10 +52,22 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Vector2 v && x == v.x && y == v.y; }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
         public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ")"; }
+
+        public void Normalize()
+        {
+            Vector2 n = normalized;
+            x = n.x;
+            y = n.y;
+        }
+
+        public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal)
+        {
+            return inDirection - 2f * Dot(inNormal, inDirection) * inNormal;
+        }
     }
 
     [Serializable]
-    public partial struct Vector3
+    public struct Vector3
     {
         public float x;
         public float y;
@@ -129,10 +141,15 @@ namespace UnityEngine
         public override bool Equals(object other) { return other is Vector3 v && x == v.x && y == v.y && z == v.z; }
         public override int GetHashCode() { return HashCode.Combine(x, y, z); }
         public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ")"; }
+
+        public static Vector3 Normalize(Vector3 value)
+        {
+            return value.normalized;
+        }
     }
 
     [Serializable]
-    public partial struct Quaternion
+    public struct Quaternion
     {
         public float x;
         public float y;
@@ -223,9 +240,79 @@ namespace UnityEngine
         public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
         public override bool Equals(object other) { return other is Quaternion q && this == q; }
         public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
+
+        /// <summary>The rotation whose forward (z) is the given direction and whose up is as near upwards as it can be.</summary>
+        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
+        {
+            if (forward.sqrMagnitude == 0f) return identity;
+            Vector3 f = forward.normalized;
+            Vector3 r = Vector3.Cross(upwards, f);
+            if (r.sqrMagnitude < 1e-12f) return FromToRotation(Vector3.forward, f);
+            r = r.normalized;
+            Vector3 u = Vector3.Cross(f, r);
+            float m00 = r.x, m01 = u.x, m02 = f.x;
+            float m10 = r.y, m11 = u.y, m12 = f.y;
+            float m20 = r.z, m21 = u.z, m22 = f.z;
+            float trace = m00 + m11 + m22;
+            Quaternion q;
+            if (trace > 0f)
+            {
+                float s = (float)Math.Sqrt(trace + 1f) * 2f;
+                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
+            }
+            else if (m00 > m11 && m00 > m22)
+            {
+                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
+                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
+            }
+            else if (m11 > m22)
+            {
+                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
+                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
+            }
+            else
+            {
+                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
+                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
+            }
+            return q;
+        }
+
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            return SlerpUnclamped(a, b, Mathf.Clamp01(t));
+        }
+
+        private static Quaternion SlerpUnclamped(Quaternion a, Quaternion b, float t)
+        {
+            float dot = a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+            if (dot < 0f)
+            {
+                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
+                dot = -dot;
+            }
+            if (dot > 0.9995f) return Lerp(a, b, t);
+            double theta = Math.Acos(Math.Min(dot, 1f));
+            float wa = (float)(Math.Sin((1 - t) * theta) / Math.Sin(theta));
+            float wb = (float)(Math.Sin(t * theta) / Math.Sin(theta));
+            return new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb);
+        }
+
+        public static float Angle(Quaternion a, Quaternion b)
+        {
+            float dot = Math.Min(Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w), 1f);
+            return (float)(Math.Acos(dot) * 2.0 * 180.0 / Math.PI);
+        }
+
+        public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
+        {
+            float angle = Angle(from, to);
+            if (angle == 0f) return to;
+            return SlerpUnclamped(from, to, Math.Min(1f, maxDegreesDelta / angle));
+        }
     }
 
-    public static partial class Mathf
+    public static class Mathf
     {
         public const float PI = (float)Math.PI;
         public const float Deg2Rad = PI / 180f;
@@ -253,7 +340,7 @@ namespace UnityEngine
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
     }
 
-    public static partial class Random
+    public static class Random
     {
         private static System.Random random = new System.Random();
 
@@ -271,10 +358,21 @@ namespace UnityEngine
         {
             get { return (float)random.NextDouble(); }
         }
+
+        // A uniformly random point inside the circle of radius 1.
+        public static Vector2 insideUnitCircle
+        {
+            get
+            {
+                double angle = random.NextDouble() * 2.0 * Math.PI;
+                double radius = Math.Sqrt(random.NextDouble());
+                return new Vector2((float)(radius * Math.Cos(angle)), (float)(radius * Math.Sin(angle)));
+            }
+        }
     }
 
     [Serializable]
-    public partial struct Color
+    public struct Color
     {
         public float r;
         public float g;
@@ -292,5 +390,7 @@ namespace UnityEngine
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color red { get { return new Color(1, 0, 0); } }
         public static Color green { get { return new Color(0, 1, 0); } }
+
+        public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f); } }
     }
 }

@@ -35,6 +35,11 @@ namespace UnityEngine.UI
         }
     }
 
+    public class RawImage : MaskableGraphic
+    {
+        public Texture2D texture;
+    }
+
     public class Text : MaskableGraphic
     {
         public string text;

@@ -1,7 +1,0 @@
-// Stand-in for Unity's art assets: blank placeholder objects that nothing draws.
-namespace UnityEngine
-{
-    public partial class Sprite : Object
-    {
-    }
-}
