@@ -104,5 +104,10 @@ namespace UnityEngine
             }
             return new Touch { position = position, phase = IsPhaseFrame || !IsDown ? phase : TouchPhase.Stationary };
         }
+
+        public static Touch[] touches
+        {
+            get { return touchCount == 0 ? new Touch[0] : new[] { GetTouch(0) }; }
+        }
     }
 }
