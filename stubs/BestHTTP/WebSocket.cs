@@ -11,7 +11,7 @@ using UnityEngine;
 
 namespace BestHTTP
 {
-    public static partial class HTTPManager
+    public static class HTTPManager
     {
         private static readonly ConcurrentQueue<Action> callbacks = new ConcurrentQueue<Action>();
         private static HTTPUpdateDelegator delegator;
@@ -41,7 +41,7 @@ namespace BestHTTP
         }
     }
 
-    public partial class HTTPUpdateDelegator : MonoBehaviour
+    public class HTTPUpdateDelegator : MonoBehaviour
     {
         private void Update()
         {
@@ -52,7 +52,7 @@ namespace BestHTTP
 
 namespace BestHTTP.WebSocket.Frames
 {
-    public partial class WebSocketFrameReader
+    public class WebSocketFrameReader
     {
     }
 }
@@ -67,7 +67,7 @@ namespace BestHTTP.Extensions
 
 namespace BestHTTP.WebSocket
 {
-    public partial class WebSocket
+    public class WebSocket
     {
         public OnWebSocketOpenDelegate OnOpen;
         public OnWebSocketMessageDelegate OnMessage;

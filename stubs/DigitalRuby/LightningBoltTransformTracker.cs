@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace DigitalRuby.ThunderAndLightning
 {
-    public partial class LightningBoltPrefabScript : MonoBehaviour
+    public class LightningBoltPrefabScript : MonoBehaviour
     {
         public GameObject Source;
         public GameObject Destination;
@@ -25,7 +25,7 @@ namespace DigitalRuby.ThunderAndLightning
     }
 
     /// <summary>Each frame puts the bolt's source and destination on StartTarget and EndTarget.</summary>
-    public partial class LightningBoltTransformTrackerScript : MonoBehaviour
+    public class LightningBoltTransformTrackerScript : MonoBehaviour
     {
         public LightningBoltPrefabScript LightningScript;
         public Transform StartTarget;

@@ -2,7 +2,7 @@
 // started; its services are the other stand-ins (ads, billing, sign-in).
 namespace EasyMobile
 {
-    public static partial class RuntimeManager
+    public static class RuntimeManager
     {
         private static bool isInitialized;
 

@@ -18,7 +18,7 @@ namespace Firebase
         UnavailableOther
     }
 
-    public partial class FirebaseApp
+    public class FirebaseApp
     {
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
         {
@@ -43,7 +43,7 @@ namespace Firebase.RemoteConfig
         Error
     }
 
-    public partial class ConfigInfo
+    public class ConfigInfo
     {
         public LastFetchStatus LastFetchStatus { get; internal set; }
         public FetchFailureReason LastFetchFailureReason { get; internal set; }
@@ -51,7 +51,7 @@ namespace Firebase.RemoteConfig
         public DateTime ThrottledEndTime { get; internal set; }
     }
 
-    public static partial class FirebaseRemoteConfig
+    public static class FirebaseRemoteConfig
     {
         private static readonly ConfigInfo info = new ConfigInfo { LastFetchStatus = LastFetchStatus.Pending };
 

@@ -6,14 +6,14 @@ using System.Collections.Generic;
 using UnityEngine;
 
 [System.Serializable]
-public partial class FreeParallaxElement
+public class FreeParallaxElement
 {
     public List<GameObject> GameObjects = new List<GameObject>();
     public float SpeedRatio = 1f;
     public FreeParallaxElementRepositionLogicFunction RepositionLogicFunction;
 }
 
-public partial class FreeParallax : MonoBehaviour
+public class FreeParallax : MonoBehaviour
 {
     public List<FreeParallaxElement> Elements = new List<FreeParallaxElement>();
     public float Speed;

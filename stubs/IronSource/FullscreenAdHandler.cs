@@ -2,7 +2,7 @@
 // rebuilt: an interstitial does nothing.
 using UnityEngine;
 
-public partial class FullscreenAdHandler : MonoBehaviour
+public class FullscreenAdHandler : MonoBehaviour
 {
     public void ShowFullScreen()
     {

@@ -2,7 +2,7 @@
 // reports that no ad network is integrated.
 using UnityEngine;
 
-public partial class IronSource
+public class IronSource
 {
     private static IronSource agent;
 

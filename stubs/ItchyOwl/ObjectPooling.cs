@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace ItchyOwl.ObjectPooling
 {
-    public static partial class GameObjectPooler
+    public static class GameObjectPooler
     {
         private static readonly Dictionary<GameObject, List<GameObject>> free = new Dictionary<GameObject, List<GameObject>>();
         private static readonly Dictionary<GameObject, GameObject> prefabOf = new Dictionary<GameObject, GameObject>();

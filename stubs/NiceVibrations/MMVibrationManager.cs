@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace MoreMountains.NiceVibrations
 {
-    public static partial class MMVibrationManager
+    public static class MMVibrationManager
     {
         public static void Vibrate()
         {

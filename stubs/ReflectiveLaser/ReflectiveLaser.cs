@@ -3,13 +3,13 @@
 using System;
 using UnityEngine;
 
-public partial class LaserHitInfo
+public class LaserHitInfo
 {
     public Collider2D collider;
     public Vector2 point;
 }
 
-public partial class ReflectiveLaser : MonoBehaviour
+public class ReflectiveLaser : MonoBehaviour
 {
     public float maxLength = 20f;
 

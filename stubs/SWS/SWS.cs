@@ -9,7 +9,7 @@ using UnityEngine.Events;
 namespace SWS
 {
     /// <summary>A path through its waypoint transforms.</summary>
-    public partial class PathManager : MonoBehaviour
+    public class PathManager : MonoBehaviour
     {
         public Transform[] waypoints = new Transform[0];
 
@@ -25,7 +25,7 @@ namespace SWS
     }
 
     [System.Serializable]
-    public partial class BezierPoint
+    public class BezierPoint
     {
         public Transform wp;
         /// <summary>The control points: cp[0] before the waypoint, cp[1] after it.</summary>
@@ -33,7 +33,7 @@ namespace SWS
     }
 
     /// <summary>A bezier path; each segment between two points is sampled as 10 points.</summary>
-    public partial class BezierPathManager : PathManager
+    public class BezierPathManager : PathManager
     {
         public const int PointsPerSegment = 10;
 
@@ -83,7 +83,7 @@ namespace SWS
     /// on reaching point i. At the end it stops (none), starts over (loop; along the closing segment
     /// when closeLoop) or turns back (pingPong, yoyo).
     /// </summary>
-    public partial class splineMove : MonoBehaviour
+    public class splineMove : MonoBehaviour
     {
         public enum LoopType
         {

@@ -7,7 +7,7 @@ namespace ScrollSnapExtension
 {
     // Shared by both views: the ScrollRect on the same object, one page per content cell laid out
     // left to right, and the content moved a little towards its target on each UpdateLerp.
-    public abstract partial class ScrollSnapBase : MonoBehaviour
+    public abstract class ScrollSnapBase : MonoBehaviour
     {
         public float lerpSpeed = 10f;
 
@@ -62,7 +62,7 @@ namespace ScrollSnapExtension
     }
 
     // Pages 0 to the content's child count minus one; actualIndex is the page snapped to.
-    public partial class ScrollSnapMenu : ScrollSnapBase
+    public class ScrollSnapMenu : ScrollSnapBase
     {
         public int startingIndex;
         public int actualIndex;
@@ -98,7 +98,7 @@ namespace ScrollSnapExtension
 
     // An endless carousel over countElementChilds panels (the content's child count when 0):
     // the content keeps moving one page per snap while CurrentIndex wraps round the panels.
-    public partial class ScrollSnapWrap : ScrollSnapBase
+    public class ScrollSnapWrap : ScrollSnapBase
     {
         public int countElementChilds;
         private int page;

@@ -9,12 +9,12 @@ using UnityEngine.UI;
 namespace SuperScrollView
 {
     [Serializable]
-    public partial class ItemPrefabConfData
+    public class ItemPrefabConfData
     {
         public GameObject mItemPrefab;
     }
 
-    public partial class LoopListView2 : MonoBehaviour
+    public class LoopListView2 : MonoBehaviour
     {
         [SerializeField] private List<ItemPrefabConfData> mItemPrefabDataList = new List<ItemPrefabConfData>();
 
@@ -123,7 +123,7 @@ namespace SuperScrollView
         }
     }
 
-    public partial class LoopListViewItem2 : MonoBehaviour
+    public class LoopListViewItem2 : MonoBehaviour
     {
         public int ItemIndex { get; set; } = -1;
         public string ItemPrefabName { get; set; }

@@ -2,7 +2,7 @@
 // the {0}, {1}, {2} slots the way TextMeshPro does (numbers, with :N decimals).
 namespace TMPro
 {
-    public partial class TMP_Text : UnityEngine.UI.MaskableGraphic
+    public class TMP_Text : UnityEngine.UI.MaskableGraphic
     {
         public string text;
 
@@ -33,11 +33,11 @@ namespace TMPro
         }
     }
 
-    public partial class TextMeshProUGUI : TMP_Text
+    public class TextMeshProUGUI : TMP_Text
     {
     }
 
-    public partial class TextMeshPro : TMP_Text
+    public class TextMeshPro : TMP_Text
     {
     }
 }

@@ -6,7 +6,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI.Extensions
 {
-    public partial class HorizontalScrollSnap : MonoBehaviour
+    public class HorizontalScrollSnap : MonoBehaviour
     {
         public int CurrentPage;
 
@@ -16,7 +16,7 @@ namespace UnityEngine.UI.Extensions
         }
     }
 
-    public partial class ScrollPositionController : MonoBehaviour
+    public class ScrollPositionController : MonoBehaviour
     {
         [System.Serializable]
         public class UpdatePositionEvent : UnityEvent<float>
@@ -32,7 +32,7 @@ namespace UnityEngine.UI.Extensions
         }
     }
 
-    public partial class FancyScrollView<TData> : MonoBehaviour
+    public class FancyScrollView<TData> : MonoBehaviour
     {
         protected List<TData> cellData = new List<TData>();
         protected float currentPosition;
@@ -52,13 +52,13 @@ namespace UnityEngine.UI.Extensions
         }
     }
 
-    public partial class CooldownButton : MonoBehaviour
+    public class CooldownButton : MonoBehaviour
     {
         public float CooldownTimeout;
         public float CooldownTimeElapsed;
     }
 
-    public partial class SoftMaskScript : MonoBehaviour
+    public class SoftMaskScript : MonoBehaviour
     {
         public float CutOff;
     }

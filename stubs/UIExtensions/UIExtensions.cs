@@ -2,7 +2,7 @@
 // values; nothing is drawn.
 namespace UnityEngine.UI.Extensions
 {
-    public partial class UILineRenderer : MaskableGraphic
+    public class UILineRenderer : MaskableGraphic
     {
         // The line's points in the rect's space; Points hands out this same array.
         public Vector2[] m_points = new Vector2[0];
@@ -32,7 +32,7 @@ namespace UnityEngine.UI.Extensions
 
 namespace Coffee.UIExtensions
 {
-    public partial class UIEffect : UnityEngine.UI.MaskableGraphic
+    public class UIEffect : UnityEngine.UI.MaskableGraphic
     {
         private float tone = 1f;
 

@@ -12,7 +12,7 @@ namespace UbhUtils
 }
 
 /// <summary>The one live instance of T: the one in the scene, else a new object holding it.</summary>
-public partial class UbhSingletonMonoBehavior<T> : MonoBehaviour where T : MonoBehaviour
+public class UbhSingletonMonoBehavior<T> : MonoBehaviour where T : MonoBehaviour
 {
     private static T m_instance;
 
@@ -30,7 +30,7 @@ public partial class UbhSingletonMonoBehavior<T> : MonoBehaviour where T : MonoB
     }
 }
 
-public static partial class UbhUtil
+public static class UbhUtil
 {
     public enum AXIS
     {
@@ -63,7 +63,7 @@ public static partial class UbhUtil
 
 /// <summary>A shot: fires m_bulletNum bullets from the pool, spread evenly over m_spreadAngle around its facing,
 /// each dealing m_bullet_damage.</summary>
-public partial class UbhBaseShot : MonoBehaviour
+public class UbhBaseShot : MonoBehaviour
 {
     public GameObject m_bulletPrefab;
     public int m_bulletNum = 1;
@@ -89,7 +89,7 @@ public partial class UbhBaseShot : MonoBehaviour
 }
 
 /// <summary>Moves a fired bullet along its facing each frame; one that has left the main camera's view goes back to the pool.</summary>
-public partial class UbhBullet : MonoBehaviour
+public class UbhBullet : MonoBehaviour
 {
     public float speed;
 
@@ -105,7 +105,7 @@ public partial class UbhBullet : MonoBehaviour
 
 /// <summary>Fires each shot of the list in turn, waiting its after-delay; again from the top while m_loop.
 /// Starts when enabled (m_startOnAwake) and stops when disabled.</summary>
-public partial class UbhShotCtrl : MonoBehaviour
+public class UbhShotCtrl : MonoBehaviour
 {
     [Serializable]
     public class ShotInfo
@@ -170,7 +170,7 @@ public partial class UbhShotCtrl : MonoBehaviour
 }
 
 /// <summary>Bullets by prefab: made ahead from m_initializePoolList, handed out active, taken back inactive.</summary>
-public partial class UbhObjectPool : UbhSingletonMonoBehavior<UbhObjectPool>
+public class UbhObjectPool : UbhSingletonMonoBehavior<UbhObjectPool>
 {
     [Serializable]
     public class InitializePool
