@@ -1,6 +1,6 @@
 // Stand-in for the Unity player loop. The host and the tests call EngineLoop.Step() once a frame:
-// pending scene loads, Start, Update, coroutines, Invoke, LateUpdate, end-of-frame coroutines,
-// then the destroys of the frame. Time moves by the step, not by the wall clock.
+// pending scene loads, Start, the trigger contacts, Update, coroutines, Invoke, LateUpdate,
+// end-of-frame coroutines, then the destroys of the frame. Time moves by the step, not by the wall clock.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -27,6 +27,7 @@ namespace UnityEngine
         private static readonly List<Object> destroyQueue = new List<Object>();
         private static readonly List<KeyValuePair<float, Object>> timedDestroys = new List<KeyValuePair<float, Object>>();
         private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static HashSet<KeyValuePair<Collider2D, Collider2D>> contacts = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
 
         public const float DefaultStep = 1f / 60f;
 
@@ -42,6 +43,7 @@ namespace UnityEngine
                 behaviour.started = true;
                 if (Call(behaviour, "Start") is IEnumerator routine) behaviour.StartCoroutine(routine);
             }
+            TriggerContacts();
             foreach (MonoBehaviour behaviour in LiveBehaviours()) Call(behaviour, "Update");
             RunCoroutines(false);
             foreach (InvokeEntry entry in invokes.ToList())
@@ -61,6 +63,32 @@ namespace UnityEngine
             }
             foreach (Object obj in destroyQueue.ToList()) DestroyNow(obj);
             destroyQueue.Clear();
+        }
+
+        /// <summary>The 2D physics step: two enabled colliders that start to overlap (bounds), one a trigger and
+        /// one on a Rigidbody2D, send OnTriggerEnter2D to each other while both are active.</summary>
+        private static void TriggerContacts()
+        {
+            List<Collider2D> colliders = FindObjects(typeof(Collider2D)).Cast<Collider2D>().ToList();
+            List<bool> bodies = colliders.Select(c => c.GetComponentInParent<Rigidbody2D>() != null).ToList();
+            var touching = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
+            for (int i = 0; i < colliders.Count; i++)
+            {
+                for (int j = i + 1; j < colliders.Count; j++)
+                {
+                    Bounds a = colliders[i].bounds, b = colliders[j].bounds;
+                    if ((colliders[i].isTrigger || colliders[j].isTrigger) && (bodies[i] || bodies[j])
+                        && Math.Abs(a.center.x - b.center.x) <= (a.size.x + b.size.x) / 2f && Math.Abs(a.center.y - b.center.y) <= (a.size.y + b.size.y) / 2f)
+                        touching.Add(new KeyValuePair<Collider2D, Collider2D>(colliders[i], colliders[j]));
+                }
+            }
+            foreach (KeyValuePair<Collider2D, Collider2D> pair in touching.Where(p => !contacts.Contains(p)).ToList())
+            {
+                if (!pair.Key.gameObject.activeInHierarchy || !pair.Value.gameObject.activeInHierarchy) continue;
+                Send(pair.Key.gameObject, "OnTriggerEnter2D", pair.Value);
+                Send(pair.Value.gameObject, "OnTriggerEnter2D", pair.Key);
+            }
+            contacts = touching;
         }
 
         /// <summary>Steps frames until the condition holds; false when maxFrames pass first.</summary>
@@ -94,6 +122,7 @@ namespace UnityEngine
             invokes.Clear();
             destroyQueue.Clear();
             timedDestroys.Clear();
+            contacts.Clear();
             Time.Reset();
             SceneManager.Reset();
             PlayerPrefs.Reset();

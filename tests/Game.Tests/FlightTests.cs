@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using MoreMountains.Tools;
 using SkyGameKit;
+using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -24,7 +26,8 @@ public class FlightTests : GameTest
         ctrl.transform.SetParent(parent);
         var shot = ctrl.gameObject.AddComponent<UbhBaseShot>();
         shot.m_bulletPrefab = bullet;
-        ctrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_shotObj = shot, m_afterDelay = 0.5f });
+        shot.m_bulletSpeed = 20f;
+        ctrl.m_shotList.Add(new UbhShotCtrl.ShotInfo { m_shotObj = shot, m_afterDelay = 0.1f });
         return ctrl;
     }
 
@@ -35,9 +38,12 @@ public class FlightTests : GameTest
         plane.SetActive(false);
         plane.AddComponent<PlayerController>();
         plane.AddComponent<PlayerStats>().kind = kind;
+        // The body, tagged Player, holds the plane's collider and health.
+        var body = new GameObject("Body") { tag = "Player" };
+        body.transform.SetParent(plane.transform);
         var bullet = new GameObject("Bullet") { tag = "PlayerBullet" };
         bullet.SetActive(false);
-        bullet.AddComponent<BoxCollider2D>();
+        bullet.AddComponent<BoxCollider2D>().isTrigger = true;
         bullet.AddComponent<BulletBehavior>();
         var shot = plane.AddComponent<PlayerShotManager>();
         shot.totalGunPlayer = new[] { new GameObject("Guns"), new GameObject("Skill") };
@@ -47,14 +53,17 @@ public class FlightTests : GameTest
         var state = plane.AddComponent<PlayerState>();
         state.shieldObj = new GameObject("Shield");
         state.skillEffect = new GameObject("SkillFx");
-        var health = plane.AddComponent<PlayerHealth>();
+        state.winEffect = new GameObject("WinFx");
+        plane.AddComponent<Rigidbody2D>();
+        body.AddComponent<BoxCollider2D>().isTrigger = true;
+        var health = body.AddComponent<PlayerHealth>();
         health.playerTransform = plane.transform;
         health.explosionPrefab = new GameObject("Explosion");
         health.Nhaydu = new GameObject("Nhaydu");
         return plane;
     }
 
-    /// <summary>Loads a level scene and builds its level manager, in-level screen and spawner.</summary>
+    /// <summary>Loads a level scene and builds its level manager (one plain enemy), in-level screen and spawner.</summary>
     private void StartRun(string scene)
     {
         SceneManager.LoadScene(scene);
@@ -64,7 +73,12 @@ public class FlightTests : GameTest
         enemy.startHP = 10;
         enemy.gameObject.SetActive(false);
         turn = LevelWithTurn(enemy, 1);
+        BuildRun();
+    }
 
+    /// <summary>The level scene's in-level screen and spawner.</summary>
+    private void BuildRun()
+    {
         new GameObject("ZUIManager").AddComponent<ZUIManager>();
         ui = new GameObject("UIStatePlayInGame").AddComponent<UIStatePlayInGame>();
         ui.imgValueHearthBar = new GameObject("Hp").AddComponent<Image>();
@@ -75,6 +89,9 @@ public class FlightTests : GameTest
         ui.Nhaydo = new GameObject("Nhaydo").transform;
         Set(ui, "btnSkill", new GameObject("BtnSkill").AddComponent<Button>());
         Set(ui, "btnDevice", new GameObject("BtnDevice").AddComponent<Button>());
+        Set(ui, "prefabSkillEffect", new GameObject("SkillEffect"));
+        ui.txtVictory = new GameObject("Victory");
+        ui.txtDefeat = new GameObject("Defeat");
 
         var prefabs = new List<GameObject>();
         foreach (AircraftKind kind in System.Enum.GetValues(typeof(AircraftKind))) prefabs.Add(PlanePrefab(kind));
@@ -116,7 +133,7 @@ public class FlightTests : GameTest
         int boosted = hit + (int)(hit * (ammo.value / 100f));
         // Both shot controllers get the ammo bonus once, not once per controller.
         Assert.All(shot.ubhShotCtrls, c => Assert.Equal(boosted, c.m_shotList[0].m_shotObj.m_bullet_damage));
-        var health = plane.GetComponent<PlayerHealth>();
+        var health = plane.GetComponentInChildren<PlayerHealth>();
         Assert.Equal(stats.GetHp() + (int)(stats.GetHp() * (fuel.value / 100f)), health.maxHP);
         Assert.Equal(0, ammo.numberOfBoost);
         Assert.Equal(0, fuel.numberOfBoost);
@@ -136,17 +153,17 @@ public class FlightTests : GameTest
         ui.playerDieEnd += () => dieEnd++;
         Assert.Equal(2, spawn.totalPlayerUser);
 
-        var first = spawn.listPlayerUser[0].GetComponent<PlayerHealth>();
+        var first = spawn.listPlayerUser[0].GetComponentInChildren<PlayerHealth>();
         Assert.True(EngineLoop.StepUntil(() => first.playerCanTakeDamage, 200));
         first.HitDamage(first.maxHP - 1);
         Assert.Equal(1, first.CurrentHP);
-        Assert.True(first.gameObject.activeSelf);
+        Assert.True(first.gameObject.activeInHierarchy);
         EngineLoop.StepUntil(() => first.playerCanTakeDamage, 100);
         first.HitDamage(5);
 
         // The spare plane comes from slot 2 (slot 1 is empty), and the device icon reads that slot.
         var next = spawn.listPlayerUser[1];
-        Assert.False(first.gameObject.activeSelf);
+        Assert.False(first.gameObject.activeInHierarchy);
         Assert.True(next.activeSelf);
         Assert.Equal(second, next.GetComponent<PlayerStats>().kind);
         Assert.Equal(new[] { 2 }, slots);
@@ -162,7 +179,7 @@ public class FlightTests : GameTest
         ui.useSkill();
         Assert.Equal(children + 1, revived.transform.childCount);
 
-        var health = revived.GetComponent<PlayerHealth>();
+        var health = revived.GetComponentInChildren<PlayerHealth>();
         ui.refillCounter = 2;
         Assert.True(EngineLoop.StepUntil(() => health.playerCanTakeDamage, 200));
         health.HitDamage(health.CurrentHP);
@@ -176,7 +193,7 @@ public class FlightTests : GameTest
     {
         Boot();
         StartRun("Level1");
-        var health = spawn.listPlayerUser[0].GetComponent<PlayerHealth>();
+        var health = spawn.listPlayerUser[0].GetComponentInChildren<PlayerHealth>();
         ui.refillCounter = 2;
         Assert.True(EngineLoop.StepUntil(() => health.playerCanTakeDamage, 200));
         var log = new System.IO.StringWriter();
@@ -263,5 +280,175 @@ public class FlightTests : GameTest
         Assert.True(EngineLoop.StepUntil(() => !bullet.activeSelf, 600));
         Assert.True(view.WorldToViewportPoint(bullet.transform.position).y > 1f);
         Assert.Same(UbhSingletonMonoBehavior<UbhObjectPool>.instance.transform, bullet.transform.parent);
+    }
+
+    /// <summary>In the menu, the first level's button and the play popup as ItemChapterWrap and the Menu scene
+    /// wire them; Play takes the level's energy and loads its scene.</summary>
+    private static void PlayFirstLevelFromTheMenu()
+    {
+        SceneManager.LoadScene("Menu");
+        EngineLoop.Step();
+        var zui = new GameObject("ZUIManager").AddComponent<ZUIManager>();
+        var loading = new GameObject("LoadingManager").AddComponent<LoadingManager>();
+        loading.rootLoading = new GameObject("Root");
+        loading.sliderLoading = new GameObject("Slider").AddComponent<Slider>();
+        loading.txtProgressLoading = new GameObject("Progress").AddComponent<TextMeshProUGUI>();
+        var popupObject = new GameObject("UIRoot_SelectModeGameManager");
+        popupObject.SetActive(false);
+        var popup = popupObject.AddComponent<UISelectModeGameManager>();
+        popup.difficultyLevelManager = popupObject.AddComponent<DifficultyLevelManager>();
+        popup.txtNameLevel = new GameObject("Title").AddComponent<TextMeshProUGUI>();
+        popup.txtEnergyNeedToPlay = new GameObject("Energy").AddComponent<TextMeshProUGUI>();
+        popup.txtBtnPlayGame = new GameObject("PlayText").AddComponent<TextMeshProUGUI>();
+        popup.btnPlayGame = new GameObject("Play").AddComponent<Button>();
+        zui.AllPopups = new Popup[] { popup };
+
+        int energy = GameUnitWrapper.Instance.Energy;
+        CampainLevelManager.Instance.OpenLevel(0, 0);
+        ZUIManager.Instance.OpenPopup("UIRoot_SelectModeGameManager");
+        popup.btnPlayGame.onClick.Invoke();
+        Assert.True(EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name == "Level1", 600));
+        Assert.Equal(energy - EnergyInfoSheet.Get(1).numberUse_Easy, GameUnitWrapper.Instance.Energy);
+    }
+
+    /// <summary>An enemy prefab as the level scenes hold it: path mover, body, a trigger hit box and a gun
+    /// firing down, its sheet row named by IDEnemyChapter.</summary>
+    private static T EnemyPrefab<T>(int bulletDamage) where T : EnemyBehavior
+    {
+        var prefab = new GameObject(typeof(T).Name);
+        prefab.SetActive(false);
+        prefab.AddComponent<SgkSplineMove>().speed = 10f;
+        prefab.AddComponent<Rigidbody2D>();
+        var enemy = prefab.AddComponent<T>();
+        enemy.powerEnemyEditor.IDEnemyChapter = typeof(T).Name;
+        var hitBox = new GameObject("HitBox") { tag = "Enemy" };
+        hitBox.transform.SetParent(prefab.transform);
+        hitBox.AddComponent<BoxCollider2D>().isTrigger = true;
+        hitBox.AddComponent<EnemyHitDame>();
+        var bullet = new GameObject("EnemyBullet") { tag = "EnemyBullet" };
+        bullet.SetActive(false);
+        bullet.AddComponent<BoxCollider2D>().isTrigger = true;
+        bullet.AddComponent<BulletCore>();
+        var gun = ShotCtrl(prefab.transform, bullet);
+        gun.m_startOnAwake = false;
+        gun.transform.rotation = Quaternion.Euler(0f, 0f, 180f);
+        gun.m_shotList[0].m_shotObj.m_bullet_damage = bulletDamage;
+        return enemy;
+    }
+
+    /// <summary>A level as its scene holds it: the main camera over the spawned plane, a wave of two EnemyEx
+    /// walking down into the view and firing, then a wave with a BossShip doing the same; then the in-level screen and spawner.</summary>
+    private SpawnByNumber BuildLevel(int enemyBulletDamage)
+    {
+        var view = new GameObject("Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+        view.transform.position = new Vector3(0, 11, -10);
+        view.orthographicSize = 8f;
+        view.aspect = 0.5f;
+        var path = new GameObject("Path").AddComponent<SWS.PathManager>();
+        path.waypoints = new[] { new Vector3(2, 20, 0), new Vector3(2, 15, 0) }.Select(p =>
+        {
+            var point = new GameObject("Waypoint").transform;
+            point.SetParent(path.transform);
+            point.position = p;
+            return point;
+        }).ToArray();
+
+        var enemy = EnemyPrefab<EnemyEx>(enemyBulletDamage);
+        enemy.ubhShotCtrl = enemy.GetComponentInChildren<UbhShotCtrl>(true);
+        turn = LevelWithTurn(enemy, 2);
+        turn.transform.position = path.waypoints[0].position;
+        turn.timeBetween = 1f;
+        turn.enemyActions.Add(new TurnManager.EnemyMember { name = "PoolPathAndMove", reference = path });
+        turn.enemyActions.Add(new TurnManager.EnemyMember { name = "ShotBullet" });
+
+        var boss = EnemyPrefab<BossShip>(enemyBulletDamage);
+        boss.ubh_ShotCtrl = new[] { boss.GetComponentInChildren<UbhShotCtrl>(true) };
+        var bossSequence = new GameObject("BossSequence").AddComponent<SequenceWave>();
+        bossSequence.transform.SetParent(turn.GetComponentInParent<LevelManager>().transform);
+        var bossWave = new GameObject("BossWave").AddComponent<WaveManager>();
+        bossWave.transform.SetParent(bossSequence.transform);
+        var bossTurn = new GameObject("BossTurn").AddComponent<SpawnByNumber>();
+        bossTurn.transform.SetParent(bossWave.transform);
+        bossTurn.enemyPrefab = boss;
+        bossTurn.transform.position = path.waypoints[0].position;
+        bossTurn.enemyActions.Add(new TurnManager.EnemyMember { name = "PoolPathAndMove", reference = path });
+        bossTurn.enemyActions.Add(new TurnManager.EnemyMember { name = "ShotBulletbyId", values = { "1", "0" } });
+        BuildRun();
+        return bossTurn;
+    }
+
+    /// <summary>A finger drags across the screen by the given number of pixels.</summary>
+    private static void Drag(float dx)
+    {
+        Input.SetTouch(new Vector2(540, 960), TouchPhase.Began);
+        EngineLoop.Step();
+        Input.SetTouch(new Vector2(540 + dx, 960), TouchPhase.Moved);
+        EngineLoop.Step();
+        Input.SetTouch(new Vector2(540 + dx, 960), TouchPhase.Ended);
+        EngineLoop.Step();
+    }
+
+    [Fact]
+    public void LevelPlayedFromTheMenuIsWonByThePlaneDraggedUnderItsWavesAndBoss()
+    {
+        Boot();
+        var kind = SlotHandler.Instance.GetSlot(0).aircraftHolding.Value;
+        PlayFirstLevelFromTheMenu();
+        var bossTurn = BuildLevel(0);
+        var level = LevelManager.Instance;
+        var plane = spawn.listPlayerUser[0];
+        Assert.True(EngineLoop.StepUntil(() => !plane.GetComponent<PlayerController>().LockMove, 300));
+
+        // The enemies walk their path and fire as their turn tells them; they have their sheet HP.
+        Assert.True(EngineLoop.StepUntil(() => turn.EnemyList.Count == 2, 300));
+        var first = (EnemyEx)turn.EnemyList[0];
+        Assert.Equal(EnemyInfoWrapper.GetEnemyHP("EnemyEx", 1, 0), first.CurrentHP);
+        Assert.True(first.ubhShotCtrl.shooting);
+        Assert.True(EngineLoop.StepUntil(() => first.transform.position == new Vector3(2, 15, 0), 300));
+
+        // The guns fire with the aircraft's damage, but miss until a drag brings the plane under them.
+        var stats = new GameObject("Stats").AddComponent<PlayerStats>();
+        stats.kind = kind;
+        int damage = stats.GetHittingDamage()[0];
+        Assert.Contains(FiredBullets(), b => b.CompareTag("PlayerBullet") && b.power == damage);
+        Assert.Contains(FiredBullets(), b => b.CompareTag("EnemyBullet"));
+        Assert.Equal(EnemyInfoWrapper.GetEnemyHP("EnemyEx", 1, 0), first.CurrentHP);
+        Assert.Equal(0f, plane.transform.position.x);
+        Drag(270);
+        Assert.Equal(2f, plane.transform.position.x);
+
+        // The bullets kill the wave, then the boss with its sheet HP; every wave cleared is a victory.
+        Assert.True(EngineLoop.StepUntil(() => turn.IsEnd, 2000));
+        Assert.All(turn.EnemyList, e => Assert.Equal(EnemyState.Killed, e.State));
+        Assert.True(EngineLoop.StepUntil(() => bossTurn.EnemyList.Count == 1, 300));
+        var boss = bossTurn.EnemyList[0];
+        Assert.Equal(EnemyInfoWrapper.GetEnemyHP("BossShip", 1, 0), boss.CurrentHP);
+        Assert.True(EngineLoop.StepUntil(() => level.State != LevelState.Playing, 20000));
+        Assert.Equal(LevelState.Victory, level.State);
+        Assert.Equal(EnemyState.Killed, boss.State);
+
+        // The end screen follows, and the level is recorded as passed.
+        Assert.True(EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name == "EndGame", 600));
+        Assert.True(EndGame.win);
+        Assert.Equal(LevelStateData.Passed, CampainLevelManager.Instance.totalNormalLevel[0].state);
+    }
+
+    [Fact]
+    public void LevelPlayedFromTheMenuIsLostWhenTheEnemyBulletsKillThePlane()
+    {
+        Boot();
+        PlayFirstLevelFromTheMenu();
+        BuildLevel(100000);
+        ui.refillCounter = 2;
+        var plane = spawn.listPlayerUser[0];
+        Assert.True(EngineLoop.StepUntil(() => !plane.GetComponent<PlayerController>().LockMove, 300));
+        Drag(270);
+
+        Assert.True(EngineLoop.StepUntil(() => LevelManager.Instance.State != LevelState.Playing, 5000));
+        Assert.Equal(LevelState.Defeat, LevelManager.Instance.State);
+        Assert.False(plane.activeSelf);
+        Assert.True(EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name == "EndGame", 600));
+        Assert.False(EndGame.win);
+        Assert.Equal(LevelStateData.Unlocked, CampainLevelManager.Instance.totalNormalLevel[0].state);
     }
 }
