@@ -8,6 +8,7 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
+        public bool isTrigger;
 
         public Bounds bounds
         {
