@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
-using System.Threading;
 using MoreMountains.Tools;
 using TMPro;
 using UnityEngine;
@@ -11,28 +10,6 @@ using Xunit;
 
 public class AccountTests : GameTest
 {
-    // Steps frames until the server's reply has been handled, for at most five seconds.
-    private static void StepUntilReply(Func<bool> condition)
-    {
-        var watch = System.Diagnostics.Stopwatch.StartNew();
-        while (!condition() && watch.ElapsedMilliseconds < 5000)
-        {
-            EngineLoop.Step();
-            Thread.Sleep(1);
-        }
-        Assert.True(condition());
-    }
-
-    private static T Widget<T>(string name) where T : Component
-    {
-        return new GameObject(name, typeof(RectTransform)).AddComponent<T>();
-    }
-
-    private static T[] Widgets<T>(string name, int count) where T : Component
-    {
-        return Enumerable.Range(0, count).Select(i => Widget<T>(name + i)).ToArray();
-    }
-
     // The community popup as its scene builds it: rewards [0..4] coins, [5..8] gems.
     private static UICommunityFollow CommunityPopup()
     {

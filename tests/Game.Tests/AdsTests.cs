@@ -11,59 +11,6 @@ using Xunit;
 
 public class AdsTests : GameTest
 {
-    private static T W<T>(string name, Transform parent = null, bool active = true) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(active);
-        if (parent != null) go.transform.SetParent(parent);
-        return go.AddComponent<T>();
-    }
-
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-    }
-
-    /// <summary>A widget of the given type on its own object, its own widgets filled one level down.</summary>
-    private static object Part(Type type, string name, int depth)
-    {
-        if (type == typeof(GameObject)) return new GameObject(name, typeof(RectTransform));
-        if (type == typeof(Transform)) type = typeof(RectTransform);
-        if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(false);
-        var part = type == typeof(RectTransform) ? go.GetComponent<RectTransform>() : go.AddComponent(type);
-        if (depth > 0 && type.Namespace == null) Fill(part, depth - 1);
-        go.SetActive(true);
-        return part;
-    }
-
-    /// <summary>A screen's serialized widgets, as its prefab holds them (arrays of ten).</summary>
-    private static T Fill<T>(T screen, int depth) where T : Component
-    {
-        for (Type t = screen.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-        {
-            foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            {
-                if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
-                object value = field.GetValue(screen);
-                if (field.FieldType.IsArray && value is Array array && array.Length == 0)
-                {
-                    Type element = field.FieldType.GetElementType();
-                    var parts = Array.CreateInstance(element, 10);
-                    for (int i = 0; i < parts.Length; i++) parts.SetValue(Part(element, field.Name + i, depth), i);
-                    if (parts.GetValue(0) != null) field.SetValue(screen, parts);
-                }
-                else if (value == null || value is Component c && c == null)
-                {
-                    object part = Part(field.FieldType, field.Name, depth);
-                    if (part != null) field.SetValue(screen, part);
-                }
-            }
-        }
-        return screen;
-    }
-
     // Moves the last claim back past the wait, as if the time had gone by.
     private static void WaitPasses(GemAdsController ads)
     {
@@ -78,15 +25,15 @@ public class AdsTests : GameTest
         art.sprIconRankUnlockAircraft = new Sprite[22];
         art.spriteAvatarPilots = new Sprite[20];
         art.iconAircraftKinds = new Sprite[40];
-        var bar = W<UIBarProfiler>("BarProfiler", null, false);
-        bar.iconAvatarPilot = W<Image>("Avatar", bar.transform);
-        bar.txtName = W<Text>("Name", bar.transform);
-        bar.txtValueRank = W<TextMeshProUGUI>("Rank", bar.transform);
-        bar.sliderProgressRank = W<Image>("Progress", bar.transform);
-        bar.iconCurrentRank = W<Image>("CurrentRank", bar.transform);
-        bar.iconNextRank = W<Image>("NextRank", bar.transform);
+        var bar = Widget<UIBarProfiler>("BarProfiler", null, false);
+        bar.iconAvatarPilot = Widget<Image>("Avatar", bar.transform);
+        bar.txtName = Widget<Text>("Name", bar.transform);
+        bar.txtValueRank = Widget<TextMeshProUGUI>("Rank", bar.transform);
+        bar.sliderProgressRank = Widget<Image>("Progress", bar.transform);
+        bar.iconCurrentRank = Widget<Image>("CurrentRank", bar.transform);
+        bar.iconNextRank = Widget<Image>("NextRank", bar.transform);
         bar.redDotNotify = new GameObject("RedDot");
-        bar.txtTimerLeaderboard = W<ClockCountDownToTargetDay>("Timer", bar.transform);
+        bar.txtTimerLeaderboard = Widget<ClockCountDownToTargetDay>("Timer", bar.transform);
         redDotGemAds = new GameObject("RedDotGemAds");
         Set(bar, "gemAdsController", ads);
         Set(bar, "redDotGemAds", redDotGemAds);
@@ -96,33 +43,33 @@ public class AdsTests : GameTest
 
     private static AdSpineRewardGem WheelPopup(GemAdsController ads, ZUIManager ui)
     {
-        var popup = W<AdSpineRewardGem>("UI-AdSpinRewardGem", ui.transform, false);
+        var popup = Widget<AdSpineRewardGem>("UI-AdSpinRewardGem", ui.transform, false);
         popup.gemAdsController = ads;
-        popup.wheelController = W<PrizeWheel>("Wheel", popup.transform);
+        popup.wheelController = Widget<PrizeWheel>("Wheel", popup.transform);
         popup.wheelController._Selector = new GameObject("Selector").transform;
         popup.wheelController.OnFinishSpinning.AddListener(popup.OnFinishWheel);
-        popup.spineSysWheel = W<SkeletonGraphic>("SysWheel", popup.transform);
-        popup.spineWheel = W<SkeletonGraphic>("SpineWheel", popup.transform);
-        popup.spineLightButtonClaim = W<SkeletonGraphic>("Light", popup.transform);
-        popup.spineWindowClaim = W<SkeletonGraphic>("WindowClaim", popup.transform);
+        popup.spineSysWheel = Widget<SkeletonGraphic>("SysWheel", popup.transform);
+        popup.spineWheel = Widget<SkeletonGraphic>("SpineWheel", popup.transform);
+        popup.spineLightButtonClaim = Widget<SkeletonGraphic>("Light", popup.transform);
+        popup.spineWindowClaim = Widget<SkeletonGraphic>("WindowClaim", popup.transform);
         popup.boxTimer = new GameObject("BoxTimer");
         popup.showAdsText = new GameObject("ShowAds");
         popup.noAdsText = new GameObject("NoAds");
         popup.boxLoadingRetry = new GameObject("LoadingRetry");
-        popup.btnShowAds = W<Button>("BtnShowAds", popup.transform);
-        popup.btnClaimReward = W<Button>("BtnClaim", popup.transform);
-        popup.btnRetryAds = W<Button>("BtnRetry", popup.transform);
-        W<Image>("Icon", popup.btnRetryAds.transform);
-        W<TextMeshProUGUI>("Label", popup.btnRetryAds.transform);
+        popup.btnShowAds = Widget<Button>("BtnShowAds", popup.transform);
+        popup.btnClaimReward = Widget<Button>("BtnClaim", popup.transform);
+        popup.btnRetryAds = Widget<Button>("BtnRetry", popup.transform);
+        Widget<Image>("Icon", popup.btnRetryAds.transform);
+        Widget<TextMeshProUGUI>("Label", popup.btnRetryAds.transform);
         popup.itemWheels = new AdSpineRewardGem.ItemWheel[8];
         for (int i = 0; i < 8; i++)
         {
             popup.itemWheels[i] = new AdSpineRewardGem.ItemWheel
             {
-                element = W<PrizeWheel_Reward>("Slot" + i, popup.wheelController.transform),
-                icon = W<Image>("Icon" + i, popup.transform),
-                txtAmount = W<TextMeshProUGUI>("Amount" + i, popup.transform),
-                iconElementSelector = W<Image>("Selector" + i, popup.transform)
+                element = Widget<PrizeWheel_Reward>("Slot" + i, popup.wheelController.transform),
+                icon = Widget<Image>("Icon" + i, popup.transform),
+                txtAmount = Widget<TextMeshProUGUI>("Amount" + i, popup.transform),
+                iconElementSelector = Widget<Image>("Selector" + i, popup.transform)
             };
         }
         return popup;
@@ -132,10 +79,10 @@ public class AdsTests : GameTest
     public void WheelPaysTheSpunGemsOnCloseThenWaitsBeforeTheNextVideo()
     {
         Boot();
-        var ui = W<ZUIManager>("ZUI");
-        var ads = W<GemAdsController>("GemAds");
+        var ui = Widget<ZUIManager>("ZUI");
+        var ads = Widget<GemAdsController>("GemAds");
         var popup = WheelPopup(ads, ui);
-        var spawnItems = W<AnimationSpawnItemUI>("SpawnItems", null, false);
+        var spawnItems = Widget<AnimationSpawnItemUI>("SpawnItems", null, false);
         spawnItems.itemPools = new Transform[4];
         for (int i = 0; i < 4; i++) spawnItems.itemPools[i] = new GameObject("Item" + i).transform;
         spawnItems.nameSoundItemPools = new[] { "gold", "gem", "bell", "energy" };
@@ -186,25 +133,25 @@ public class AdsTests : GameTest
         var art = PersistentHumbleSingleton<ResourceChapter>.Instance;
         art.sprIconContainer = new Sprite[5];
         art.iconAircraftKinds = art.iconWingManKinds = art.iconDeviceKinds = art.iconBoostKinds = new Sprite[40];
-        var spawnItems = W<AnimationSpawnItemUI>("SpawnItems", null, false);
+        var spawnItems = Widget<AnimationSpawnItemUI>("SpawnItems", null, false);
         spawnItems.itemPools = new Transform[4];
         for (int i = 0; i < 4; i++) spawnItems.itemPools[i] = new GameObject("Item" + i).transform;
         spawnItems.nameSoundItemPools = new[] { "gold", "gem", "bell", "energy" };
         spawnItems.gameObject.SetActive(true);
         // The menu with its scroll menu hidden, its notices, the shop's ad crate (index 3) and the
         // container popup.
-        var menu = W<UIMenuManager>("UIMenuManager", null, false);
-        menu.scrollRectMenu = W<ScrollRect>("Scroll");
+        var menu = Widget<UIMenuManager>("UIMenuManager", null, false);
+        menu.scrollRectMenu = Widget<ScrollRect>("Scroll");
         menu.scrollRectMenu.gameObject.SetActive(false);
-        menu.scrollSnap = W<ScrollSnapExtension.ScrollSnapMenu>("Snap");
+        menu.scrollSnap = Widget<ScrollSnapExtension.ScrollSnapMenu>("Snap");
         menu.gameObject.SetActive(true);
-        var ui = W<ZUIManager>("ZUI");
-        var news = W<UINotifyNews>("UINotifyNews");
-        news.popupNotifySupplyArrived = W<Popup>("PopupNotifySupplyArrived", ui.transform, false);
-        foreach (string label in new[] { "txtAmountGold", "txtAmountGem", "txtCountDown" }) W<TextMeshProUGUI>(label, news.popupNotifySupplyArrived.transform);
-        var watchAds = W<Button>("btnWatchAds", news.popupNotifySupplyArrived.transform);
-        var container = Fill(W<PopupReceiveRewardContainer>("Popup_UIPanelOpenShopContainer", ui.transform, false), 1);
-        var crate = Fill(W<PopupShopContainerSupply>("PopupShopContainerSupply", ui.transform, false), 1);
+        var ui = Widget<ZUIManager>("ZUI");
+        var news = Widget<UINotifyNews>("UINotifyNews");
+        news.popupNotifySupplyArrived = Widget<Popup>("PopupNotifySupplyArrived", ui.transform, false);
+        foreach (string label in new[] { "txtAmountGold", "txtAmountGem", "txtCountDown" }) Widget<TextMeshProUGUI>(label, news.popupNotifySupplyArrived.transform);
+        var watchAds = Widget<Button>("btnWatchAds", news.popupNotifySupplyArrived.transform);
+        var container = Fill(Widget<PopupReceiveRewardContainer>("Popup_UIPanelOpenShopContainer", ui.transform, false), 1);
+        var crate = Fill(Widget<PopupShopContainerSupply>("PopupShopContainerSupply", ui.transform, false), 1);
         crate.indexShop = 3;
         crate.popupReward = null;
         ui.AllPopups = new Popup[] { news.popupNotifySupplyArrived, crate, container.gameObject.AddComponent<Popup>() };
@@ -238,28 +185,28 @@ public class AdsTests : GameTest
         var enemy = new GameObject("Enemy").AddComponent<EnemyBehavior>();
         enemy.gameObject.SetActive(false);
         LevelWithTurn(enemy, 1);
-        var zui = W<ZUIManager>("ZUI");
-        var ui = W<UIStatePlayInGame>("UIStatePlayInGame");
-        ui.imgValueHearthBar = W<Image>("Hp");
-        ui.imgValueHearthBarEffect = W<Image>("HpFx");
-        ui.countDownUseSkill = W<Image>("SkillCd");
-        ui.countDownUseDevice = W<Image>("DeviceCd");
-        Set(ui, "btnSkill", W<Button>("BtnSkill"));
-        Set(ui, "btnDevice", W<Button>("BtnDevice"));
-        var spawn = W<SpawnPlayer>("SpawnPlayer", null, false);
+        var zui = Widget<ZUIManager>("ZUI");
+        var ui = Widget<UIStatePlayInGame>("UIStatePlayInGame");
+        ui.imgValueHearthBar = Widget<Image>("Hp");
+        ui.imgValueHearthBarEffect = Widget<Image>("HpFx");
+        ui.countDownUseSkill = Widget<Image>("SkillCd");
+        ui.countDownUseDevice = Widget<Image>("DeviceCd");
+        Set(ui, "btnSkill", Widget<Button>("BtnSkill"));
+        Set(ui, "btnDevice", Widget<Button>("BtnDevice"));
+        var spawn = Widget<SpawnPlayer>("SpawnPlayer", null, false);
         spawn.pointSpawn = new[] { new GameObject("Point").transform };
         spawn.playerSpawn = Array.ConvertAll(new GameObject[40], _ => new GameObject("Plane"));
         spawn.gameObject.SetActive(true);
         EngineLoop.Step();
         // The revive popup as the level scene holds it.
-        var extra = W<ExtraAircraftController>("UIShowExtraLife", zui.transform, false);
+        var extra = Widget<ExtraAircraftController>("UIShowExtraLife", zui.transform, false);
         zui.AllPopups = new[] { extra.gameObject.AddComponent<Popup>() };
-        var watchVideo = W<Button>("Video");
-        var state = W<TextMeshProUGUI>("State");
-        Set(extra, "btnFree", W<Button>("Free"));
+        var watchVideo = Widget<Button>("Video");
+        var state = Widget<TextMeshProUGUI>("State");
+        Set(extra, "btnFree", Widget<Button>("Free"));
         Set(extra, "btnWatchVideo", watchVideo);
-        Set(extra, "btnUseGemWithVideo", W<Button>("GemWithVideo"));
-        Set(extra, "btnUseGemOnly", W<Button>("GemOnly"));
+        Set(extra, "btnUseGemWithVideo", Widget<Button>("GemWithVideo"));
+        Set(extra, "btnUseGemOnly", Widget<Button>("GemOnly"));
         Set(extra, "txtStateOfButton", state);
         Set(extra, "txtCountDown", new TextMeshProUGUI[0]);
         spawn.DisableAirCraft();
@@ -282,7 +229,7 @@ public class AdsTests : GameTest
     public void GemClaimsStopAtTheDailyLimitUntilTheNextDay()
     {
         Boot();
-        var ads = W<GemAdsController>("GemAds");
+        var ads = Widget<GemAdsController>("GemAds");
         int gem = GameUnitWrapper.Instance.Gem;
         for (int i = 0; i < 5; i++)
         {
@@ -297,11 +244,11 @@ public class AdsTests : GameTest
 
         Restart();
         Boot();
-        Assert.False(W<GemAdsController>("GemAds").IsCanWatchVideo());
+        Assert.False(Widget<GemAdsController>("GemAds").IsCanWatchVideo());
         var saved = SaveLoadHandler.Load<GemAdsController.GemAdsImp>("GemAds");
         saved.currentDate = DateTime1945.Now.AddDays(-1);
         SaveLoadHandler.Save("GemAds", saved);
-        Assert.True(W<GemAdsController>("GemAds").IsCanWatchVideo());
+        Assert.True(Widget<GemAdsController>("GemAds").IsCanWatchVideo());
     }
 
     [Fact]
@@ -311,25 +258,25 @@ public class AdsTests : GameTest
         Boot();
         FakeLeaderboardHandler.Instance.CheckYourLeagueReward();
         Assert.True(EngineLoop.StepUntil(() => FakeLeaderboardHandler.Instance.BombardingAchievement.numberOfGoldAchievement == 1));
-        var ui = W<ZUIManager>("ZUI");
-        var profile = W<UIProfiler>("UI-Profiler", ui.transform, false);
+        var ui = Widget<ZUIManager>("ZUI");
+        var profile = Widget<UIProfiler>("UI-Profiler", ui.transform, false);
         profile.groupBtnShowNameAvatarCarrer = new GameObject("Buttons");
-        profile.iconAvatarPilot = W<Image>("Avatar", profile.transform);
-        profile.txtName = W<Text>("Name", profile.transform);
+        profile.iconAvatarPilot = Widget<Image>("Avatar", profile.transform);
+        profile.txtName = Widget<Text>("Name", profile.transform);
         var nameField = profile.txtName.gameObject.AddComponent<InputField>();
-        profile.txtNameRank = W<TextMeshProUGUI>("RankName", profile.transform);
-        profile.iconCurrentRank = W<Image>("Rank", profile.transform);
-        profile.txtIDUser = W<TextMeshProUGUI>("ID", profile.transform);
+        profile.txtNameRank = Widget<TextMeshProUGUI>("RankName", profile.transform);
+        profile.iconCurrentRank = Widget<Image>("Rank", profile.transform);
+        profile.txtIDUser = Widget<TextMeshProUGUI>("ID", profile.transform);
         profile.iconSlotAircrafts = new Image[4];
-        for (int i = 0; i < 4; i++) profile.iconSlotAircrafts[i] = W<Image>("Slot" + i, profile.transform);
+        for (int i = 0; i < 4; i++) profile.iconSlotAircrafts[i] = Widget<Image>("Slot" + i, profile.transform);
         profile.uIAchievementInfos = new UIProfiler.UIAchievementInfo[5];
         for (int row = 0; row < 5; row++)
         {
             profile.uIAchievementInfos[row] = new UIProfiler.UIAchievementInfo { txtValueAchievements = new TextMeshProUGUI[3] };
-            for (int medal = 0; medal < 3; medal++) profile.uIAchievementInfos[row].txtValueAchievements[medal] = W<TextMeshProUGUI>("Medal" + row + medal, profile.transform);
+            for (int medal = 0; medal < 3; medal++) profile.uIAchievementInfos[row].txtValueAchievements[medal] = Widget<TextMeshProUGUI>("Medal" + row + medal, profile.transform);
         }
         ui.AllPopups = new Popup[] { profile };
-        var bar = Bar(W<GemAdsController>("GemAds"), out _);
+        var bar = Bar(Widget<GemAdsController>("GemAds"), out _);
 
         bar.OpenUIProfiler();
         Assert.True(profile.isProfilePlayer);

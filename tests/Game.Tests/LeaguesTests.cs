@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -103,18 +102,6 @@ public class LeaguesTests : GameTest
         Assert.Equal(2, top[0].offset);
     }
 
-    // Steps frames until the server's reply has been handled, for at most five seconds.
-    private static void StepUntilReply(Func<bool> condition)
-    {
-        var watch = System.Diagnostics.Stopwatch.StartNew();
-        while (!condition() && watch.ElapsedMilliseconds < 5000)
-        {
-            EngineLoop.Step();
-            Thread.Sleep(1);
-        }
-        Assert.True(condition());
-    }
-
     [Fact]
     public void LeaguesRoundTripThroughTheGameServer()
     {
@@ -153,17 +140,10 @@ public class LeaguesTests : GameTest
         }
     }
 
-    private static T Widget<T>(Transform parent) where T : Component
-    {
-        var go = new GameObject(typeof(T).Name, typeof(RectTransform));
-        go.transform.SetParent(parent);
-        return go.AddComponent<T>();
-    }
-
     // A rect under the row; the engine stand-in's RectTransform keeps its own parent.
     private static RectTransform Rect(Transform row)
     {
-        RectTransform rect = Widget<Image>(row).rectTransform;
+        RectTransform rect = Widget<Image>("Image", row).rectTransform;
         rect.SetParent(row);
         return rect;
     }
@@ -177,14 +157,14 @@ public class LeaguesTests : GameTest
         screen.statisLeaderboardUsers = new UILeaderboard.StatisLeaderboardUser[5];
         for (int i = 0; i < 5; i++)
         {
-            Transform row = Widget<Button>(go.transform).transform;
+            Transform row = Widget<Button>("Button", go.transform).transform;
             screen.statisLeaderboardUsers[i] = new UILeaderboard.StatisLeaderboardUser
             {
                 groupInfoLeaderboard = Rect(row),
-                imgIconTop3 = Widget<Image>(row),
-                txtCurrentRank = Widget<TMPro.TextMeshProUGUI>(row),
-                imgIconUpOrDownRank = Widget<Image>(row),
-                txtOffsetLB = Widget<TMPro.TextMeshProUGUI>(row),
+                imgIconTop3 = Widget<Image>("Image", row),
+                txtCurrentRank = Widget<TMPro.TextMeshProUGUI>("TextMeshProUGUI", row),
+                imgIconUpOrDownRank = Widget<Image>("Image", row),
+                txtOffsetLB = Widget<TMPro.TextMeshProUGUI>("TextMeshProUGUI", row),
                 objectLoadingData = Rect(row)
             };
         }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using MoreMountains.Tools;
 using SkyGameKit;
 using UnityEngine;
@@ -14,11 +13,6 @@ using Xunit;
 public class MendTests : GameTest
 {
     private UIStatePlayInGame ui;
-
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
 
     private static T Inactive<T>(string name) where T : Component
     {

@@ -8,15 +8,6 @@ using Xunit;
 
 public class MenuTests : GameTest
 {
-    // A widget on its own object with a rect, as the scenes build them.
-    private static T Widget<T>(string name, Transform parent = null, bool active = true) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(active);
-        if (parent != null) go.transform.SetParent(parent);
-        return go.AddComponent<T>();
-    }
-
     private static void StepSeconds(float seconds)
     {
         for (float t = 0; t < seconds; t += EngineLoop.DefaultStep) EngineLoop.Step();

@@ -91,10 +91,7 @@ public class ModesTests : GameTest
     public void ABombardingRunPaysTheRewardsOfTheTiersReachedAndRaisesTheLeague()
     {
         Boot();
-        var screen = ModeScreen();
-        screen.SetupUIGameMode(UIModeGame.GameModeKind.Bombarding);
-        ChooseDifficulty(screen, 1);
-        Assert.True(Play(screen, "Bombarding"));
+        StartRun(UIModeGame.GameModeKind.Bombarding, "Bombarding");
 
         // Two bases of the third kind and one of the first: 7 points, past the thresholds 2, 4, 6.
         BombardingLevelManager.Instance.PlusDestroyedBaseNumber(3);
@@ -122,10 +119,7 @@ public class ModesTests : GameTest
     public void AProtectionRunPaysByHealthLeftAndAFailPaysNothing()
     {
         Boot();
-        var screen = ModeScreen();
-        screen.SetupUIGameMode(UIModeGame.GameModeKind.Protect);
-        ChooseDifficulty(screen, 1);
-        Assert.True(Play(screen, "Protect"));
+        var screen = StartRun(UIModeGame.GameModeKind.Protect, "Protect");
 
         // 60 of 200 HP left at victory: 30 percent, the first two tiers (10 and 30).
         ProtectionLevelManager.Instance.SetRemainHp(60);
@@ -150,13 +144,6 @@ public class ModesTests : GameTest
         Assert.Equal(money, GameUnitWrapper.Instance.Money);
         Assert.Equal("key_mission_fail", end.txtTitle.text);
         Assert.Equal(60, FakeLeaderboardHandler.Instance.GetUserLeaderboardScore(LeaderboardKind.Protect).score);
-    }
-
-    private static T Widget<T>(string name, Transform parent = null) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent);
-        return go.AddComponent<T>();
     }
 
     // The menu's mode panel and the loading screen, wired as the Menu scene wires them.
@@ -205,6 +192,16 @@ public class ModesTests : GameTest
         EngineLoop.Step();
         var screen = ModeScreen();
         screen.SetupUIGameMode(mode);
+        return screen;
+    }
+
+    // The mode panel opened on the mode, the middle difficulty picked and played: the run starts.
+    private static UIModeGame StartRun(UIModeGame.GameModeKind mode, string scene)
+    {
+        var screen = ModeScreen();
+        screen.SetupUIGameMode(mode);
+        ChooseDifficulty(screen, 1);
+        Assert.True(Play(screen, scene));
         return screen;
     }
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using Billing;
 using MoreMountains.Tools;
 using UnityEngine;
@@ -13,85 +12,10 @@ using Xunit;
 /// </summary>
 public class ScreenTests : GameTest
 {
-    private const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-    private static object Get(object target, string field)
-    {
-        return target.GetType().GetField(field, Fields).GetValue(target);
-    }
-
-    /// <summary>A widget of the given type on its own object, its own widgets filled one level down.</summary>
-    private static object Part(Type type, string name, int depth)
-    {
-        if (type == typeof(GameObject)) return new GameObject(name, typeof(RectTransform));
-        if (type == typeof(Transform)) type = typeof(RectTransform);
-        if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(false);
-        var part = type == typeof(RectTransform) ? go.GetComponent<RectTransform>() : go.AddComponent(type);
-        if (depth > 0 && type.Namespace == null) Fill(part, depth - 1);
-        go.SetActive(true);
-        return part;
-    }
-
-    private static void Fill(Component screen, int depth)
-    {
-        for (Type t = screen.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
-        {
-            foreach (FieldInfo field in t.GetFields(Fields | BindingFlags.DeclaredOnly))
-            {
-                if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
-                object value = field.GetValue(screen);
-                if (field.FieldType.IsArray && value is Array array && array.Length == 0)
-                {
-                    Type element = field.FieldType.GetElementType();
-                    var parts = Array.CreateInstance(element, 10);
-                    for (int i = 0; i < parts.Length; i++) parts.SetValue(Part(element, field.Name + i, depth), i);
-                    if (parts.GetValue(0) != null) field.SetValue(screen, parts);
-                }
-                else if (value == null || value is Component c && c == null)
-                {
-                    object part = Part(field.FieldType, field.Name, depth);
-                    if (part != null) field.SetValue(screen, part);
-                }
-            }
-        }
-    }
-
-    /// <summary>A screen or popup as its prefab holds it, inactive until it is opened.</summary>
-    private static T Screen<T>(string name) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(false);
-        var screen = go.AddComponent<T>();
-        Fill(screen, 1);
-        return screen;
-    }
-
-    /// <summary>The menu's popup manager with the container popup "Popup_UIPanelOpenShopContainer".</summary>
-    private static PopupReceiveRewardContainer ContainerPopup()
-    {
-        var art = PersistentHumbleSingleton<ResourceChapter>.Instance;
-        art.sprIconContainer = new Sprite[5];
-        art.iconAircraftKinds = art.iconWingManKinds = art.iconDeviceKinds = art.iconBoostKinds = new Sprite[40];
-        var ui = new GameObject("ZUI", typeof(RectTransform)).AddComponent<ZUIManager>();
-        var container = Screen<PopupReceiveRewardContainer>("Popup_UIPanelOpenShopContainer");
-        ui.AllPopups = new[] { container.gameObject.AddComponent<Popup>() };
-        return container;
-    }
-
     /// <summary>The box skin the popup opened with: "open2" green (Iron), "open4" red (Steel), "open5" gold.</summary>
     private static string Box(PopupReceiveRewardContainer container)
     {
         return container.skeBoxSpine.AnimationState.GetCurrent(0).Animation;
-    }
-
-    /// <summary>A child object of parent holding a component T, named as the prefab names it.</summary>
-    private static T Child<T>(Component parent, string name) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent.transform);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
     }
 
     /// <summary>
@@ -123,16 +47,7 @@ public class ScreenTests : GameTest
             Child<TMPro.TextMeshProUGUI>(pack, "txtReward");
             for (int i = 9; i < 13; i++) Child<UnityEngine.UI.Image>(pack, "Part" + i);
         }
-        offers.boxItemPurchaseCompletes = new UIOfferManager.BoxItemPurchaseComplete[8];
-        for (int i = 0; i < 8; i++)
-        {
-            var box = Child<RectTransform>(offers.popupShowPurchaseComplete, "Box");
-            offers.boxItemPurchaseCompletes[i] = new UIOfferManager.BoxItemPurchaseComplete
-            {
-                imgIcon = Child<UnityEngine.UI.Image>(box, "Icon"),
-                txtAmount = Child<TMPro.TextMeshProUGUI>(box, "Amount"),
-            };
-        }
+        PurchaseCompleteBoxes(offers, 8);
         offers.gameObject.SetActive(true);
         return offers;
     }

@@ -1,60 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Billing;
-using MoreMountains.Tools;
 using UnityEngine;
 using Xunit;
 
 public class ShopTests : GameTest
 {
-    private const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-
-    /// <summary>A screen as its prefab holds it, inactive, each widget it points at there one level down.</summary>
-    private static T Screen<T>(string name) where T : Component
-    {
-        return (T)Part(typeof(T), name, 2, false);
-    }
-
-    private static object Part(Type type, string name, int depth, bool active = true)
-    {
-        if (type == typeof(GameObject)) return new GameObject(name, typeof(RectTransform));
-        if (type == typeof(Transform)) type = typeof(RectTransform);
-        if (!typeof(Component).IsAssignableFrom(type) || type.IsAbstract) return null;
-        var go = new GameObject(name, typeof(RectTransform));
-        go.SetActive(false);
-        var part = type == typeof(RectTransform) ? go.GetComponent<RectTransform>() : go.AddComponent(type);
-        for (Type t = type; depth > 0 && type.Namespace == null && t != typeof(MonoBehaviour); t = t.BaseType)
-        {
-            foreach (FieldInfo field in t.GetFields(Fields | BindingFlags.DeclaredOnly))
-            {
-                if (!field.IsPublic && field.GetCustomAttribute<SerializeField>() == null) continue;
-                object value = field.GetValue(part);
-                if (field.FieldType.IsArray && value is Array array && array.Length == 0)
-                {
-                    var parts = Array.CreateInstance(field.FieldType.GetElementType(), 10);
-                    for (int i = 0; i < parts.Length; i++) parts.SetValue(Part(field.FieldType.GetElementType(), field.Name + i, depth - 1), i);
-                    if (parts.GetValue(0) != null) field.SetValue(part, parts);
-                }
-                else if (value == null || value is Component c && c == null)
-                {
-                    object child = Part(field.FieldType, field.Name, depth - 1);
-                    if (child != null) field.SetValue(part, child);
-                }
-            }
-        }
-        go.SetActive(active);
-        return part;
-    }
-
-    private static T Child<T>(Component parent, string name) where T : Component
-    {
-        var go = new GameObject(name, typeof(RectTransform));
-        go.transform.SetParent(parent.transform);
-        return go.GetComponent<T>() ?? go.AddComponent<T>();
-    }
-
     [Fact]
     public void DailyModuleIsBoughtWithGoldOnceAndANewDayRollsFreshStock()
     {
@@ -306,12 +258,7 @@ public class ShopTests : GameTest
     public void FiveStarPackCompleteScreenOpensItsGoldenChestOnClose()
     {
         Boot();
-        var art = PersistentHumbleSingleton<ResourceChapter>.Instance;
-        art.sprIconContainer = new Sprite[5];
-        art.iconAircraftKinds = art.iconWingManKinds = art.iconDeviceKinds = art.iconBoostKinds = new Sprite[40];
-        var ui = new GameObject("ZUI", typeof(RectTransform)).AddComponent<ZUIManager>();
-        var container = Screen<PopupReceiveRewardContainer>("Popup_UIPanelOpenShopContainer");
-        ui.AllPopups = new[] { container.gameObject.AddComponent<Popup>() };
+        var container = ContainerPopup();
         // The five-star popup as its prefab lays it out: prices, the five content children from
         // child 2, the buy button; the complete screen's reward boxes, each icon in its own box.
         var offers = Screen<UIOfferManager>("UIOfferManager");
@@ -320,16 +267,7 @@ public class ShopTests : GameTest
         Child<TMPro.TextMeshProUGUI>(pack, "txtPriceSale");
         for (int i = 2; i < 7; i++) Child<RectTransform>(pack, "Content" + i);
         var buy = Child<UnityEngine.UI.Button>(pack, "btnBuyOffer");
-        offers.boxItemPurchaseCompletes = new UIOfferManager.BoxItemPurchaseComplete[3];
-        for (int i = 0; i < 3; i++)
-        {
-            var box = Child<RectTransform>(offers.popupShowPurchaseComplete, "Box");
-            offers.boxItemPurchaseCompletes[i] = new UIOfferManager.BoxItemPurchaseComplete
-            {
-                imgIcon = Child<UnityEngine.UI.Image>(box, "Icon"),
-                txtAmount = Child<TMPro.TextMeshProUGUI>(box, "Amount"),
-            };
-        }
+        PurchaseCompleteBoxes(offers, 3);
         offers.gameObject.SetActive(true);
 
         // As the shop's five-star button, then the popup's buy button and the complete screen's close.
