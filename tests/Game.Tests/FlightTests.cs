@@ -15,11 +15,6 @@ public class FlightTests : GameTest
     private SpawnPlayer spawn;
     private SpawnByNumber turn;
 
-    private static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
-
     private static UbhShotCtrl ShotCtrl(Transform parent, GameObject bullet)
     {
         var ctrl = new GameObject("Gun").AddComponent<UbhShotCtrl>();
