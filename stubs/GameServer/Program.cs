@@ -13,15 +13,10 @@ namespace GameServer
             int port = args.Length > 0 ? int.Parse(args[0]) : 8090;
             Server server = Server.Start(port);
             Console.WriteLine("Game server on 127.0.0.1:" + port);
-            DateTime weekEnd = DateTime.Now.Date.AddDays(7 - ((int)DateTime.Now.DayOfWeek + 6) % 7);
             while (true)
             {
                 Thread.Sleep(1000);
-                if (DateTime.Now >= weekEnd)
-                {
-                    server.EndWeek();
-                    weekEnd = weekEnd.AddDays(7);
-                }
+                server.Tick(DateTime.Now);
             }
         }
     }

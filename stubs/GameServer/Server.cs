@@ -32,6 +32,8 @@ namespace GameServer
         private readonly JsonObject config = new JsonObject { ["configData"] = new JsonObject(), ["extConfigData"] = new JsonObject { ["minLevelShowInter"] = 5, ["percentShowInter"] = 20 } };
         // The last code given to a new player.
         private int lastCode;
+        // Monday 00:00 after the server's start, by its clock: when the week ends.
+        private DateTime weekEnd = NextMonday(DateTime.Now);
 
         public int Port { get; private set; }
 
@@ -47,6 +49,23 @@ namespace GameServer
         public void Stop()
         {
             listener.Close();
+        }
+
+        /// <summary>
+        /// Ends the week once its Monday 00:00 has passed on the server's clock.
+        /// </summary>
+        public void Tick(DateTime now)
+        {
+            if (now >= weekEnd)
+            {
+                EndWeek();
+                weekEnd = NextMonday(now);
+            }
+        }
+
+        private static DateTime NextMonday(DateTime now)
+        {
+            return now.Date.AddDays(7 - ((int)now.DayOfWeek + 6) % 7);
         }
 
         /// <summary>

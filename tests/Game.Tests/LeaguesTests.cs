@@ -123,7 +123,13 @@ public class LeaguesTests : GameTest
             Assert.Equal(120, got.Single(x => x.isUser).score);
             Assert.Equal(1, got.Single(x => x.isUser).leaderboardRank);
 
-            server.EndWeek();
+            // Nothing is paid before the week's Monday; a week later it has passed.
+            server.Tick(DateTime.Now);
+            leagues.CheckYourLeagueReward();
+            StepUntilReply(() => rewards != null);
+            Assert.Empty(rewards);
+            rewards = null;
+            server.Tick(DateTime.Now.AddDays(7));
             leagues.CheckYourLeagueReward();
             StepUntilReply(() => rewards != null);
             Assert.Equal(new[] { Tuple.Create(LeaderboardKind.Protect, LeaderboardMedal.Gold) }, rewards);
