@@ -1,5 +1,9 @@
-// Stand-in for the UI Extensions line renderer and the Coffee UIEffect component: they keep their
-// values; nothing is drawn.
+// Stand-in for UI Extensions components: the UI line renderer, the paged horizontal scroll snap,
+// the fancy scroll view and its position controller, the cooldown button and the soft alpha mask.
+// They keep their state; nothing is drawn.
+using System.Collections.Generic;
+using UnityEngine.Events;
+
 namespace UnityEngine.UI.Extensions
 {
     public class UILineRenderer : MaskableGraphic
@@ -28,19 +32,61 @@ namespace UnityEngine.UI.Extensions
             set { useNativeSize = value; }
         }
     }
-}
 
-namespace Coffee.UIExtensions
-{
-    public class UIEffect : UnityEngine.UI.MaskableGraphic
+    public class HorizontalScrollSnap : MonoBehaviour
     {
-        private float tone = 1f;
+        public int CurrentPage;
 
-        // How strongly the tone filter applies, 0 to 1.
-        public float toneLevel
+        public void GoToScreen(int screenIndex)
         {
-            get { return tone; }
-            set { tone = UnityEngine.Mathf.Clamp01(value); }
+            CurrentPage = screenIndex;
         }
+    }
+
+    public class ScrollPositionController : MonoBehaviour
+    {
+        [System.Serializable]
+        public class UpdatePositionEvent : UnityEvent<float>
+        {
+        }
+
+        public UpdatePositionEvent OnUpdatePosition = new UpdatePositionEvent();
+        public int DataCount;
+
+        public void SetDataCount(int dataCount)
+        {
+            DataCount = dataCount;
+        }
+    }
+
+    public class FancyScrollView<TData> : MonoBehaviour
+    {
+        protected List<TData> cellData = new List<TData>();
+        protected float currentPosition;
+
+        protected virtual void Awake()
+        {
+        }
+
+        protected void UpdateContents()
+        {
+            UpdatePosition(currentPosition);
+        }
+
+        protected void UpdatePosition(float position)
+        {
+            currentPosition = position;
+        }
+    }
+
+    public class CooldownButton : MonoBehaviour
+    {
+        public float CooldownTimeout;
+        public float CooldownTimeElapsed;
+    }
+
+    public class SoftMaskScript : MonoBehaviour
+    {
+        public float CutOff;
     }
 }
