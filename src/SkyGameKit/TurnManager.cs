@@ -10,8 +10,8 @@ namespace SkyGameKit
     /// <summary>
     /// A group of enemies from one prefab. StartTurn waits timeToBegin, then Spawn schedules the
     /// enemies and returns how many it will spawn; the turn ends once that many have spawned and
-    /// none is alive. Each enemy it starts gets the turn's enemyFields set and its enemyActions
-    /// called, in order, after its Restart.
+    /// none is alive. Each enemy it starts gets the turn's enemyFields set, its enemyEvents hooked
+    /// and its enemyActions called, in order, after its Restart.
     /// </summary>
     public abstract class TurnManager : MonoBehaviour
     {
@@ -29,10 +29,24 @@ namespace SkyGameKit
             public UnityEngine.Object reference;
         }
 
+        /// <summary>
+        /// The level designer's hook on an [EnemyEventCustom] field, by name: the [EnemyAction]s to run
+        /// on the same enemy when it fires. For an EnemyEvent&lt;T&gt; each hook is one entry, value
+        /// holding its param as text.
+        /// </summary>
+        [Serializable]
+        public class EnemyEventHook
+        {
+            public string name;
+            public string value;
+            public List<EnemyMember> actions = new List<EnemyMember>();
+        }
+
         public BaseEnemy enemyPrefab;
         public float timeToBegin;
         public List<EnemyMember> enemyFields = new List<EnemyMember>();
         public List<EnemyMember> enemyActions = new List<EnemyMember>();
+        public List<EnemyEventHook> enemyEvents = new List<EnemyEventHook>();
 
         /// <summary>
         /// Raised once when the turn ends.
@@ -123,9 +137,38 @@ namespace SkyGameKit
                 FieldInfo info = type.GetField(field.name);
                 info.SetValue(enemy, typeof(UnityEngine.Object).IsAssignableFrom(info.FieldType) ? field.reference : ToValue(field.values[0], info.FieldType));
             }
-            foreach (EnemyMember action in enemyActions)
+            // A named event is hooked afresh on each spawn; the others keep what the code gave them.
+            HashSet<string> hooked = new HashSet<string>();
+            foreach (EnemyEventHook hook in enemyEvents)
             {
-                MethodInfo method = type.GetMethod(action.name);
+                FieldInfo info = type.GetField(hook.name);
+                List<EnemyMember> actions = hook.actions;
+                Action run = () => CallActions(enemy, actions);
+                if (info.FieldType == typeof(EnemyEvent))
+                {
+                    EnemyEvent current = hooked.Add(hook.name) ? null : (EnemyEvent)info.GetValue(enemy);
+                    info.SetValue(enemy, current + new EnemyEvent(run));
+                    continue;
+                }
+                if (hooked.Add(hook.name))
+                {
+                    info.SetValue(enemy, Activator.CreateInstance(info.FieldType));
+                }
+                Type paramType = info.FieldType.GetGenericArguments()[0];
+                Type unitType = typeof(EnemyEventUnit<>).MakeGenericType(paramType);
+                object unit = Activator.CreateInstance(unitType);
+                unitType.GetField("param").SetValue(unit, ToValue(hook.value, paramType));
+                unitType.GetField("action").SetValue(unit, run);
+                ((IList)info.FieldType.GetField("units").GetValue(info.GetValue(enemy))).Add(unit);
+            }
+            CallActions(enemy, enemyActions);
+        }
+
+        private static void CallActions(BaseEnemy enemy, List<EnemyMember> actions)
+        {
+            foreach (EnemyMember action in actions)
+            {
+                MethodInfo method = enemy.GetType().GetMethod(action.name);
                 ParameterInfo[] parameters = method.GetParameters();
                 object[] args = new object[parameters.Length];
                 int next = 0;

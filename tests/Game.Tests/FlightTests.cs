@@ -371,6 +371,70 @@ public class FlightTests : GameTest
         return bossTurn;
     }
 
+    /// <summary>Level 1 with a turn spawning the level's prefab out of the plane's line of fire, the designer
+    /// having hooked one of its events to an action; returns the spawned enemy.</summary>
+    private T SpawnHooked<T>(System.Func<T> prefab, string eventName, string value, TurnManager.EnemyMember action) where T : EnemyBehavior
+    {
+        Boot();
+        SceneManager.LoadScene("Level1");
+        Assert.True(EngineLoop.StepUntil(() => SceneManager.GetActiveScene().name == "Level1", 10));
+        turn = LevelWithTurn(prefab(), 1);
+        turn.transform.position = new Vector3(100, 100, 0);
+        turn.enemyEvents.Add(new TurnManager.EnemyEventHook { name = eventName, value = value, actions = { action } });
+        BuildRun();
+        Assert.True(EngineLoop.StepUntil(() => turn.EnemyList.Count == 1, 300));
+        return (T)turn.EnemyList[0];
+    }
+
+    [Fact]
+    public void BossWhoseTurnHooksItsZeroHpToItsSecondGunRefillsFromItsSecondLifeThenDies()
+    {
+        System.Func<BossMultiHealth> prefab = () =>
+        {
+            var boss = EnemyPrefab<BossMultiHealth>(0);
+            boss.gun1 = new GameObject("Gun1");
+            boss.gun1.transform.SetParent(boss.transform);
+            return boss;
+        };
+        var boss = SpawnHooked(prefab, "CheckHetHp", null, new TurnManager.EnemyMember { name = "ActiveGun2" });
+        Assert.Equal(EnemyInfoWrapper.GetEnemyHP("BossMultiHealth", 1, 0), boss.CurrentHP);
+        Assert.True(boss.gun1.activeSelf);
+
+        boss.CurrentHP = 0;
+        Assert.Equal(EnemyInfoWrapper.GetEnemyHP("BossMultiHealth", 1, 1), boss.CurrentHP);
+        Assert.False(boss.gun1.activeSelf);
+        Assert.Equal(EnemyState.Started, boss.State);
+        boss.CurrentHP = 0;
+        Assert.Equal(EnemyState.Killed, boss.State);
+    }
+
+    [Fact]
+    public void EnemyWhoseTurnHooksAnHpRatioFiresItsActionOnceAtThatRatioAndAgainOnARerun()
+    {
+        var drop = new TurnManager.EnemyMember { name = "DropItem", values = { "1" } };
+        var enemy = SpawnHooked(() =>
+        {
+            drop.reference = new GameObject("HalfHpItem");
+            return EnemyPrefab<EnemyEx>(0);
+        }, "checkHPEnemy", "0.5", drop);
+        System.Func<int> drops = () => Object.FindObjectsOfType<Transform>().Count(t => t.name == "HalfHpItem(Clone)");
+
+        enemy.CurrentHP = enemy.startHP / 2 + 1;
+        Assert.Equal(0, drops());
+        enemy.CurrentHP = enemy.startHP / 2;
+        Assert.Equal(1, drops());
+        enemy.CurrentHP = enemy.startHP / 4;
+        Assert.Equal(1, drops());
+
+        enemy.CurrentHP = 0;
+        Assert.True(EngineLoop.StepUntil(() => turn.IsEnd, 10));
+        turn.StartTurn();
+        Assert.True(EngineLoop.StepUntil(() => enemy.State == EnemyState.Started, 300));
+        enemy.CurrentHP = enemy.startHP / 2;
+        enemy.CurrentHP = enemy.startHP / 4;
+        Assert.Equal(2, drops());
+    }
+
     /// <summary>A finger drags across the screen by the given number of pixels.</summary>
     private static void Drag(float dx)
     {
