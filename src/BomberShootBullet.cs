@@ -15,6 +15,7 @@ public class BomberShootBullet : EnemyEx
         }
         set
         {
+            long previousHP = this._currentHP;
             this._currentHP = value;
             // Assigning HP while State is 0 only stores the value; the bar and death handling run
             // only after that.
@@ -22,6 +23,10 @@ public class BomberShootBullet : EnemyEx
             {
                 if (this.CurrentHP <= 0L)
                 {
+                    if (previousHP <= 0L)
+                    {
+                        return;
+                    }
                     if (this.BarHp != null)
                     {
                         this.BarHp.SetActive(false);
