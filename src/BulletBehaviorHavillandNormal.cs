@@ -30,7 +30,9 @@ public class BulletBehaviorHavillandNormal : BulletBehavior
     {
         if (collision.tag == "Enemy")
         {
-            enemyBehavior = collision.GetComponent<EnemyHitDame>().enemyBehavior;
+            EnemyHitDame enemyHitDame = collision.GetComponent<EnemyHitDame>();
+            if (enemyHitDame == null) return;
+            enemyBehavior = enemyHitDame.enemyBehavior;
             HitDame(enemyBehavior.CurrentHP);
         }
     }
