@@ -562,8 +562,8 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
             totalChapter[highestChapter].UnlockChapter();
             OnUnlockNewChapter(highestChapter);
 
-            UpdateCampaignChapterServer(highestChapter - 1);
-            UpdateCampaignChapterServer(highestChapter);
+            SaveCampainChapter(highestChapter - 1);
+            SaveCampainChapter(highestChapter);
 
         }
     }
@@ -653,12 +653,12 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
     }
 
     /// <summary>
-    /// The bounds use 1 and totalNumberOfChapter, which differs from the 0-based chapter indices
+    /// The bounds use 0 and totalNumberOfChapter - 1, matching the 0-based chapter indices
     /// used elsewhere.
     /// </summary>
     public void NextChapter()
     {
-        if (currentChapter == totalNumberOfChapter)
+        if (currentChapter >= totalNumberOfChapter - 1)
         {
             return;
         }
@@ -668,7 +668,7 @@ public class CampainLevelManager : Singleton<CampainLevelManager>
 
     public void PreChapter()
     {
-        if (currentChapter == 1)
+        if (currentChapter <= 0)
         {
             return;
         }
