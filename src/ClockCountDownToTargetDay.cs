@@ -103,6 +103,10 @@ public class ClockCountDownToTargetDay : MonoBehaviour
     }
     private void Update()
     {
+        if (targetDate == DateTime.MinValue)
+        {
+            return;
+        }
         if (TimeToTarget > TimeSpan.Zero)
         {
             if (TimeToTarget.Days > maxDayToShowHour)
