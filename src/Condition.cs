@@ -96,8 +96,8 @@ public class Condition
             case ConditionKind.NumberLevelPass:
             case ConditionKind.NumberChapterPass:
                 valueType = Condition.ValueType.INT;
-                // Default compare for counts is GREATERTHAN, which passes when the configured
-                // value exceeds the game's value.
+                // Default compare for counts is GREATERTHAN, which passes when the game's value
+                // exceeds the configured value.
                 compareType = Condition.CompareType.GREATERTHAN;
                 isIntKind = true;
                 break;
@@ -167,11 +167,11 @@ public class Condition
             case CompareType.EQUALS:
                 return valueInt == value;
             case CompareType.GREATERTHAN:
-                // The configured number is on the left, so GREATERTHAN with valueInt 5 passes only
-                // for game values up to 4.
-                return valueInt > value;
+                // The game value is on the left, so GREATERTHAN with valueInt 5 passes only
+                // for game values from 6.
+                return value > valueInt;
             case CompareType.LESSTHAN:
-                return valueInt < value;
+                return value < valueInt;
         }
 
         return false;
