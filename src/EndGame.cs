@@ -238,6 +238,7 @@ public class EndGame : MonoBehaviour
 				ske.state.AddAnimation(0, "idle", true, 0);
 				DOTween.Play("FadeOutVictory");
 
+				mySequence = DOTween.Sequence();
 				mySequence.Append(DOTween.To(delegate (float x)
 				{
 					txtScore.text = string.Format("{0}", (int)x);
@@ -261,6 +262,7 @@ public class EndGame : MonoBehaviour
 				ske.state.AddAnimation(0, "idle", true, 0);
 				DOTween.Play("FadeOutDefeat");
 				
+				mySequence = DOTween.Sequence();
 				mySequence.Append(DOTween.To(delegate(float x)
 				{
 					txtScore.text = string.Format("{0}", (int)x);
@@ -394,6 +396,7 @@ public class EndGame : MonoBehaviour
 							{
 								premiumOffer.SetActive(true);
                             }
+							mySequence = DOTween.Sequence();
 							mySequence.Append(uiGruopSlotRewards1[0].txtAmountItem.DOText(rateMoneyResult.ToString(), 1F, true));
 						});
 					}
