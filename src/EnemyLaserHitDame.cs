@@ -20,6 +20,7 @@ public class EnemyLaserHitDame : EnemyHitDame
     public GameObject ProgessHp;
     protected override void Awake()
     {
+        base.Awake();
         if (childEnemyLaser == null)
         {
             childEnemyLaser = GetComponentInParent<ChildEnemyMultipleLaser>();
