@@ -196,7 +196,7 @@ public class EnemyNewBehavior : BaseEnemy
     private void PoolPathAndMove(BezierPathManager path, int startPoint)
     {
         newPathTransform = PoolManager.Pools["PathPool"].Spawn(path.transform, transform.position, path.transform.rotation);
-        m_splineMove.pathContainer = path.GetComponent<BezierPathManager>();
+        m_splineMove.pathContainer = newPathTransform.GetComponent<BezierPathManager>();
         m_splineMove.StartMove();
         // The start waypoint is scaled by 10 before it is passed on; TeleportWaypointPath applies
         // the same scaling when pathBezier is true, so keep the two in step.
@@ -348,7 +348,7 @@ public class EnemyNewBehavior : BaseEnemy
         m_splineMove.Stop();
         m_splineMove.events.Clear();
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOMove(point, duration).SetAs(paramTween);
 
         // OnStart runs after the tween's delay has passed, so the start event follows the
@@ -375,7 +375,7 @@ public class EnemyNewBehavior : BaseEnemy
         m_splineMove.Stop();
         m_splineMove.events.Clear();
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOMoveX(positionX, duration).SetAs(paramTween);
 
         tweenerMove.OnStart(() =>
@@ -395,7 +395,7 @@ public class EnemyNewBehavior : BaseEnemy
         m_splineMove.Stop();
         m_splineMove.events.Clear();
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOMoveY(positionY, duration).SetAs(paramTween);
 
         tweenerMove.OnStart(() =>
@@ -429,7 +429,7 @@ public class EnemyNewBehavior : BaseEnemy
             paramTween = new TweenParams().SetDelay(delay).SetSpeedBased(speedBase).SetRelative(isRelative).SetEase(easeType);
         }
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOMove(point, duration).SetAs(paramTween);
 
         tweenerMove.OnStart(() =>
@@ -458,7 +458,7 @@ public class EnemyNewBehavior : BaseEnemy
             paramTween = new TweenParams().SetDelay(delay).SetSpeedBased(speedBase).SetRelative(isRelative).SetEase(easeType);
         }
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOMoveX(positionX, duration).SetAs(paramTween);
 
         tweenerMove.OnStart(() =>
@@ -487,7 +487,7 @@ public class EnemyNewBehavior : BaseEnemy
             paramTween = new TweenParams().SetDelay(delay).SetSpeedBased(speedBase).SetRelative(isRelative).SetEase(easeType);
         }
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOMoveY(positionY, duration).SetAs(paramTween);
 
         tweenerMove.OnStart(() =>
@@ -520,7 +520,7 @@ public class EnemyNewBehavior : BaseEnemy
         g_waypointRandoms[1] = g_waypointRandoms[0] + middlePoint;
         g_waypointRandoms[2] = g_waypointRandoms[0] + endPoint;
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOPath(g_waypointRandoms, duration, PathType.CatmullRom, PathMode.Full3D, 10).SetAs(paramTween);
 
         tweenerMove.OnStart(() =>
@@ -556,7 +556,7 @@ public class EnemyNewBehavior : BaseEnemy
             paramTween = new TweenParams().SetDelay(delay).SetSpeedBased(speedBase).SetEase(easeType).SetRelative(isRelative);
         }
 
-        tweenerMove.ForceInit();
+        if (tweenerMove != null) tweenerMove.Kill();
         tweenerMove = transform.DOPath(g_waypointRandoms, duration, PathType.CatmullRom, PathMode.Full3D, 10).SetAs(paramTween);
 
         tweenerMove.OnStart(() =>
