@@ -25,16 +25,18 @@ public class EventCameraShake : MonoBehaviour
     /// </summary>
     private static Tween tweenShakeCamera;
 
+    private float cameraDepth;
+
     private void Awake()
     {
-        // The shake's z is the camera's own depth, reused to put the camera back at x 0, y 0 once
+        // The camera's own depth, reused to put the camera back at x 0, y 0 once
         // done.
-        strenght.z = Camera.main.transform.position.z;
+        cameraDepth = Camera.main.transform.position.z;
     }
 
     public void OnSpawned()
     {
-        // Skips if a shake is already running; the field is cleared in OnComplete.
+        // Skips if a shake is already running; the field is cleared when the tween completes or is killed.
         if (onShakeEnable && tweenShakeCamera == null)
         {
             tweenShakeCamera.ForceInit();
@@ -43,9 +45,10 @@ public class EventCameraShake : MonoBehaviour
                 .SetEase(curve)
                 .OnComplete(() =>
                 {
-                    Camera.main.transform.DOMove(new Vector3(0, 0, strenght.z), 0.1f);
+                    Camera.main.transform.DOMove(new Vector3(0, 0, cameraDepth), 0.1f);
                     tweenShakeCamera = null;
-                });
+                })
+                .OnKill(() => tweenShakeCamera = null);
         }
     }
 }

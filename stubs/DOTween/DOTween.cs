@@ -72,6 +72,7 @@ namespace DG.Tweening
         public object target;
         public TweenCallback onStart;
         public TweenCallback onComplete;
+        public TweenCallback onKill;
 
         internal float duration;
         internal float delay;
@@ -500,6 +501,7 @@ namespace DG.Tweening
         {
             tween.active = false;
             tweens.Remove(tween);
+            tween.onKill?.Invoke();
         }
 
         internal static void Step()
@@ -680,6 +682,13 @@ namespace DG.Tweening
         public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
         {
             if (t != null) t.onComplete = action;
+            return t;
+        }
+
+        /// <summary>Called when the tween is killed, after it completes too.</summary>
+        public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
+        {
+            if (t != null) t.onKill = action;
             return t;
         }
 
