@@ -122,7 +122,7 @@ public class EventSpineManager : MonoBehaviour
         // event.
         for (int i = 0; i < lenghtEvent; i++)
         {
-            var isComparisonName = eventDatas[i].Equals(e.Data);
+            var isComparisonName = eventDatas[i] != null && eventDatas[i].Equals(e.Data);
             if (isComparisonName)
             {
                 signEvents[i].lstEvent.Invoke();
