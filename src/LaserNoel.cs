@@ -35,7 +35,8 @@ public class LaserNoel : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if (transform.position.x >= topRight.x || transform.position.x <= bottomLeft.x)
+        float vx = (directV ? 1 : -1) * transform.up.x;
+        if ((transform.position.x >= topRight.x && vx > 0) || (transform.position.x <= bottomLeft.x && vx < 0))
         {
             directV = !directV;
         }
