@@ -41,6 +41,8 @@ public class LockOnTarget : MonoBehaviour
 	{
 		// Clearing the target on disable means Update does nothing until FindTarget runs again.
 		m_targetTransform = null;
+		if (UIStatePlayInGame.Instance != null)
+			UIStatePlayInGame.Instance.playerDie -= FindTarget;
 	}
 
 	void Update()
@@ -78,13 +80,14 @@ public class LockOnTarget : MonoBehaviour
                 last_m_angle = m_angle;
 			}
 		}
+        else if( m_targetTransform == null ) return;
         else if( !m_targetTransform.gameObject.activeInHierarchy )
         {
             m_targetTransform = UbhUtil.GetTransformFromTagName(m_targetTagName, false);
         } else 
         {
             m_angle = UbhUtil.GetAngleFromTwoPosition(transform, m_targetTransform, UbhUtil.AXIS.X_AND_Y);
-            last_m_angle = m_angle;
+            if( m_angle >= m_angle_max.x && m_angle < m_angle_max.y ) last_m_angle = m_angle;
         }
     }
 	#endregion // UNITY
