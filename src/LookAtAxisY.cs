@@ -24,6 +24,13 @@ public class LookAtAxisY : MonoBehaviour
             UIStatePlayInGame.Instance.playerDie += FindTargetToTag;
         }
     }
+    private void OnDisable()
+    {
+        if (UIStatePlayInGame.Instance != null)
+        {
+            UIStatePlayInGame.Instance.playerDie -= FindTargetToTag;
+        }
+    }
     void Update()
     {
         if (m_targetTransform != null && isFindTarget)
