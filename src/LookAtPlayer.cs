@@ -21,6 +21,13 @@ public class LookAtPlayer : MonoBehaviour
             UIStatePlayInGame.Instance.playerDie += FindTarget;
         }
     }
+    private void OnDisable()
+    {
+        if (UIStatePlayInGame.Instance != null)
+        {
+            UIStatePlayInGame.Instance.playerDie -= FindTarget;
+        }
+    }
     void Start()
     {
         thisTrans = this.transform;
