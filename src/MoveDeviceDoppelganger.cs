@@ -70,6 +70,7 @@ public class MoveDeviceDoppelganger : MonoBehaviour
     private void OnDisable()
     {
         KillTween();
+        transform.DOKill();
     }
 
    

@@ -68,6 +68,12 @@ namespace DG.Tweening
             }, endValue, duration, snapping);
         }
 
+        /// <summary>Kills the tweens whose target is this component; returns how many.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
         {
             return VectorTween(target, () => target.localScale, v => target.localScale = v, endValue, duration, false);
