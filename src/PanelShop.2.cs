@@ -528,11 +528,11 @@ public class PanelShop : MonoBehaviour
                 cacheFunctionShowPopupOffer[indexOfferAirmanSupplyPack]();
             });
 
-            // The percentage shown is sale over original times 100; for example 300 sale gems
-            // against 1000 original displays "-30%". Both gem getters are integers, so the float
+            // The percentage shown is one minus sale over original, times 100; for example 300 sale gems
+            // against 1000 original displays "-70%". Both gem getters are integers, so the float
             // cast stops the division truncating to 0.
             uiOffer.btnPriceOffer.transform.parent.Find("TextValueSale").GetComponent<TextMeshProUGUI>()
-                .SetText("-{0}%", (float)UserRankOfferWrapper.GetGemSaleOff(rankOffer) / UserRankOfferWrapper.GetGemOriginal(rankOffer) * 100);
+                .SetText("-{0}%", (1f - (float)UserRankOfferWrapper.GetGemSaleOff(rankOffer) / UserRankOfferWrapper.GetGemOriginal(rankOffer)) * 100);
         }
     }
 
