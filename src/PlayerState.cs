@@ -137,6 +137,7 @@ public class PlayerState : APlayerState
     #region Magnet
 
     private float activeMagnet;
+    private Coroutine magnetRoutine;
 
     private IEnumerator WaitActiveMagnet(float timer)
     {
@@ -148,8 +149,8 @@ public class PlayerState : APlayerState
             box.radius = radiusBox;
         }
 
-        // A new pickup restarts a second coroutine; both share activeMagnet, so the timer is reset
-        // to the new value and both end together.
+        // A new pickup stops the running coroutine and starts another, so the timer is reset
+        // to the new value.
         while (activeMagnet > 0)
         {
             activeMagnet -= Time.deltaTime;
@@ -167,7 +168,11 @@ public class PlayerState : APlayerState
 
     public void SetMagnetActive(float activeTime = 5f)
     {
-        StartCoroutine(WaitActiveMagnet(activeTime));
+        if (magnetRoutine != null)
+        {
+            StopCoroutine(magnetRoutine);
+        }
+        magnetRoutine = StartCoroutine(WaitActiveMagnet(activeTime));
     }
 
     #endregion
@@ -175,6 +180,7 @@ public class PlayerState : APlayerState
     #region Shield
 
     private float activeShield;
+    private Coroutine shieldRoutine;
 
     private IEnumerator WaitActiveShield(float timer)
     {
@@ -197,7 +203,11 @@ public class PlayerState : APlayerState
 
     public override void SetShieldActive(float activeTime = 8f)
     {
-        StartCoroutine(WaitActiveShield(activeTime));
+        if (shieldRoutine != null)
+        {
+            StopCoroutine(shieldRoutine);
+        }
+        shieldRoutine = StartCoroutine(WaitActiveShield(activeTime));
     }
 
     #endregion
