@@ -357,6 +357,7 @@ public class PopupReceiveRewardContainer : MonoBehaviour {
 				cacheParticleBox = GameObjectPooler.Spawn (particleMoneyBox.gameObject, null);
 				iconCardReward.rectTransform.sizeDelta *= 2.0f;
 				break;
+			case GameUnit.Energy:
 			case GameUnit.Gem:
 				cacheParticleBox = GameObjectPooler.Spawn (particleGemBox.gameObject, null);
 				break;
@@ -438,6 +439,7 @@ public class PopupReceiveRewardContainer : MonoBehaviour {
 				cacheParticleCardBack = GameObjectPooler.Spawn (particleMoneyCardBack.gameObject, null);
 				cacheParticleCardFront = GameObjectPooler.Spawn (particleMoneyCardFront.gameObject, null);
 				break;
+			case GameUnit.Energy:
 			case GameUnit.Gem:
 				cacheParticleCardBack = GameObjectPooler.Spawn (particleGemCardBack.gameObject, null);
 				cacheParticleCardFront = GameObjectPooler.Spawn (particleGemCardFront.gameObject, null);
