@@ -60,7 +60,9 @@ public class ProtectHitDame : MonoBehaviour
         if (CoroutineCanTakeDamage != null)
         {
             StopCoroutine(CoroutineCanTakeDamage);
+            CoroutineCanTakeDamage = null;
         }
+        protectCanTakeDamage = true;
     }
 
     private void StateLevel()
