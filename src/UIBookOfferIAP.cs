@@ -108,7 +108,7 @@ public class UIBookOfferIAP : Popup
                 // Scale is reset after reparenting so the new parent's scale is not applied to the
                 // page.
                 lstAnimatorBookOffer[temp].transform.localScale = Vector3.one;
-            }, true);
+            }, true).SetId(lstAnimatorBookOffer[temp]);
             currentPage++;
         }      
     }
@@ -119,6 +119,7 @@ public class UIBookOfferIAP : Popup
         {
             // Decrements first, so the page flipped back is the one just behind the current page.
             currentPage--;
+            DOTween.Kill(lstAnimatorBookOffer[currentPage]);
             lstAnimatorBookOffer[currentPage].Play("FlipNext");
             lstAnimatorBookOffer[currentPage].transform.SetParent(orderFront);
             lstAnimatorBookOffer[currentPage].transform.localScale = Vector3.one;

@@ -692,6 +692,13 @@ namespace DG.Tweening
             return t;
         }
 
+        /// <summary>The id that DOTween.Kill, Play and Restart find it by.</summary>
+        public static T SetId<T>(this T t, object id) where T : Tween
+        {
+            if (t != null) t.id = id;
+            return t;
+        }
+
         /// <summary>A custom curve is not sampled here: the tween runs linear.</summary>
         public static T SetEase<T>(this T t, AnimationCurve animCurve) where T : Tween
         {
