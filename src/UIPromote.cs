@@ -70,9 +70,12 @@ public class UIPromote : Popup {
 
         cacheRefreshSliderModule = null;
 
-        // The success animation scales slot 1 up to 1.4. This puts it back to the resting 0.9 so
-        // the next open starts from the same layout.
+        // The success animation scales slot 1 up to 1.4 and moves it up. This puts it back to the
+        // resting 0.9 scale and mirrored position so the next open starts from the same layout.
+        itemInfoPromotes[1].transform.DOKill();
         itemInfoPromotes[1].transform.localScale = Vector3.one * 0.9f;
+        itemInfoPromotes[1].transform.localPosition = new Vector3(-itemInfoPromotes[0].transform.localPosition.x, itemInfoPromotes[0].transform.localPosition.y,
+            itemInfoPromotes[0].transform.localPosition.z);
         popupShowcasePromote.gameObject.SetActive(false);
 
         // Must be assigned before Close runs, otherwise this line throws and the upgrade list
