@@ -427,7 +427,7 @@ public class UISlotUpgrade : MonoBehaviour
         cameraWatchPreview.SetActive(false);
         // The scene is unloaded only once loaded; asyncPreviewSpreadAttack is null if no preview
         // was started.
-        if (asyncPreviewSpreadAttack.isDone)
+        if (asyncPreviewSpreadAttack != null && asyncPreviewSpreadAttack.isDone)
         {
             SceneManager.UnloadSceneAsync("PreivewSpreadAttack");
         }
