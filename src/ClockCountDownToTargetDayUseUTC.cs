@@ -92,6 +92,10 @@ public class ClockCountDownToTargetDayUseUTC : MonoBehaviour
     }
     private void Update()
     {
+        if (targetDate == DateTime.MinValue)
+        {
+            return;
+        }
         if (TimeToTarget > TimeSpan.Zero)
         {
             if (TimeToTarget.Days > maxDayToShowHour)
