@@ -30,13 +30,15 @@ public class DeadZone : MonoBehaviour
 
 	/// <summary>
 	/// An Enemy-tagged collider that leaves the zone dies only if its pivot lies outside this
-	/// collider's bounds. The collider must carry EnemyHitDame.
+	/// collider's bounds. A collider without EnemyHitDame is passed over.
 	/// </summary>
 	private void OnTriggerExit2D(Collider2D collision)
 	{
 		if (collision.tag == "Enemy")
 		{
-			enemyBehavior = collision.GetComponent<EnemyHitDame>().enemyBehavior;
+			EnemyHitDame enemyHitDame = collision.GetComponent<EnemyHitDame>();
+			if (enemyHitDame == null) return;
+			enemyBehavior = enemyHitDame.enemyBehavior;
 			if (!isContains2(collision.transform.position))
 			{
 				enemyBehavior.Die(EnemyKilledBy.DeadZone);
