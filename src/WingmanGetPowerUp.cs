@@ -17,7 +17,7 @@ public class WingmanGetPowerUp : MonoBehaviour
 
     /// <summary>
     /// Both gun sets start off, and the normal guns come on after 1 s. The event is subscribed on
-    /// every enable and never removed here, so the handler can be added more than once.
+    /// every enable and removed on disable.
     /// </summary>
     private void OnEnable()
     {
@@ -46,6 +46,14 @@ public class WingmanGetPowerUp : MonoBehaviour
                     GunNormal[i].SetActive(true);
                 }
             });
+        }
+    }
+
+    private void OnDisable()
+    {
+        if (SgkSingleton<UIStatePlayInGame>.Instance != null)
+        {
+            SgkSingleton<UIStatePlayInGame>.Instance.getPowerUp -= GetPowerUp;
         }
     }
 
