@@ -116,6 +116,24 @@ public class CampaignTests : GameTest
         Assert.Equal(1, Campaign.GetCampainChapter(0).GetNumberOfBoxOpened());
         Assert.Equal(1, Campaign.HighestChapter);
         Assert.Equal(LevelStateData.Unlocked, Campaign.totalNormalLevel[10].state);
+        Assert.Equal(LevelStateData.Unlocked, Campaign.GetCampainChapter(1).state);
+    }
+
+    [Fact]
+    public void ChapterArrowsStopAtTheFirstAndTheLastChapter()
+    {
+        Boot();
+        var switched = new List<int>();
+        System.Action<int> onSwitch = switched.Add;
+        CampainLevelManager.OnSwitchChapter += onSwitch;
+        Campaign.SetChapter(1);
+        Campaign.PreChapter();
+        Campaign.PreChapter();
+        Campaign.SetChapter(Campaign.totalNumberOfChapter - 2);
+        Campaign.NextChapter();
+        Campaign.NextChapter();
+        CampainLevelManager.OnSwitchChapter -= onSwitch;
+        Assert.Equal(new[] { 0, Campaign.totalNumberOfChapter - 1 }, switched);
     }
 
     [Fact]

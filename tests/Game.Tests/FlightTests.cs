@@ -205,6 +205,31 @@ public class FlightTests : GameTest
         Assert.Matches(@"Analytics event PlayerDied \{Difficult=\w+, Level=1, Wave=", log.ToString());
     }
 
+    [Fact]
+    public void ShieldOrMagnetPickedUpAgainLastsItsFullTimeFromTheSecondPickup()
+    {
+        Boot();
+        StartRun("Level1");
+        var plane = spawn.listPlayerUser[0];
+        var state = plane.GetComponent<PlayerState>();
+        state.box = plane.AddComponent<CircleCollider2D>();
+        var health = plane.GetComponentInChildren<PlayerHealth>();
+        Assert.True(EngineLoop.StepUntil(() => health.playerCanTakeDamage, 200));
+
+        float start = Time.time;
+        state.SetShieldActive(2f);
+        state.SetMagnetActive(2f);
+        Assert.True(EngineLoop.StepUntil(() => Time.time >= start + 1f, 200));
+        state.SetShieldActive(2f);
+        state.SetMagnetActive(2f);
+        Assert.True(EngineLoop.StepUntil(() => Time.time >= start + 2.5f, 200));
+        Assert.False(health.playerCanTakeDamage);
+        Assert.True(state.shieldObj.activeSelf);
+        Assert.Equal(10f, state.box.radius);
+        Assert.True(EngineLoop.StepUntil(() => health.playerCanTakeDamage, 200));
+        Assert.Equal(2f, state.box.radius);
+    }
+
     /// <summary>The active bullets of the bullet pool.</summary>
     private static BulletCore[] FiredBullets()
     {

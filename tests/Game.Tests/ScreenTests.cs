@@ -230,6 +230,9 @@ public class ScreenTests : GameTest
         Assert.Same(news.popupNotifyLevelUpRankLocal, ZUIManager.Instance.CurActivePopup);
         news.ClosePopup();
         Assert.Equal(1, opened);
+        // The shop's Airman row shows the share taken off: 100 sale gems against 300 is 67% off.
+        var offer = UIMenuManager.Instance.uiShop.GetComponent<PanelShop>().uiOffers[5];
+        Assert.StartsWith("-66.6", offer.btnPriceOffer.transform.parent.Find("TextValueSale").GetComponent<TMPro.TextMeshProUGUI>().text);
         // The next rank is noticed again by the same screen.
         RewardConverter.ClaimReward(GameUnit.HonorPoint, 0, 20);
         news.SetupNotifyNewsToDay();
