@@ -1,12 +1,8 @@
 using SkyGameKit;
 using UnityEngine;
 
-// Token: 0x02000178 RID: 376
 public class BomberShootBullet : EnemyEx
 {
-    // Token: 0x1700014E RID: 334
-    // (get) Token: 0x06000B4F RID: 2895 RVA: 0x000528E2 File Offset: 0x00050AE2
-    // (set) Token: 0x06000B50 RID: 2896 RVA: 0x000528EA File Offset: 0x00050AEA
     public override long CurrentHP
     {
         get

@@ -3,17 +3,14 @@ using PathologicalGames;
 using SkyGameKit;
 using UnityEngine;
 
-// Token: 0x020001FC RID: 508
 public class BurnTank : MonoBehaviour
 {
-    // Token: 0x060010DD RID: 4317 RVA: 0x000735C2 File Offset: 0x000717C2
     private void Awake()
     {
         this.bottomLeftCamera = SgkCamera.bottomLeft;
         this.topRightCamera = SgkCamera.topRight;
     }
 
-    // Token: 0x060010DE RID: 4318 RVA: 0x000735DC File Offset: 0x000717DC
     protected virtual void Update()
     {
         this.deltaTime = Time.deltaTime;
@@ -30,16 +27,12 @@ public class BurnTank : MonoBehaviour
         }
     }
 
-    // Token: 0x04001153 RID: 4435
     [Header("Offset Camera Deactive Bullet X-Y")]
     public float offsetDeactive;
 
-    // Token: 0x04001154 RID: 4436
     public Vector3 bottomLeftCamera;
 
-    // Token: 0x04001155 RID: 4437
     public Vector3 topRightCamera;
 
-    // Token: 0x04001156 RID: 4438
     public float deltaTime;
 }

@@ -1,10 +1,8 @@
 using SkyGameKit;
 using UnityEngine;
 
-// Token: 0x020001E4 RID: 484
 public class EnemyBomberCarry : EnemyEx
 {
-    // Token: 0x06001081 RID: 4225 RVA: 0x0006F5ED File Offset: 0x0006D7ED
     private void OnDisable()
     {
         // Only bom2 is null-checked explicitly; both bombs are shown again when disabled, so a
@@ -16,7 +14,6 @@ public class EnemyBomberCarry : EnemyEx
         }
     }
 
-    // Token: 0x06001082 RID: 4226 RVA: 0x0006F626 File Offset: 0x0006D826
     [EnemyAction]
     public void ShotHoming()
     {
@@ -30,9 +27,7 @@ public class EnemyBomberCarry : EnemyEx
         }
     }
 
-    // Token: 0x04000CCC RID: 3276
     public GameObject bom1;
 
-    // Token: 0x04000CCD RID: 3277
     public GameObject bom2;
 }

@@ -1,10 +1,8 @@
 using System.Collections;
 using UnityEngine;
 
-// Token: 0x0200019F RID: 415
 public class EnemyCircleCheck : MonoBehaviour
 {
-    // Token: 0x06000EB1 RID: 3761 RVA: 0x000666DB File Offset: 0x000648DB
     private void OnEnable()
     {
         // Resets every piece on enable so a pooled enemy starts in its idle look with the trigger
@@ -15,7 +13,6 @@ public class EnemyCircleCheck : MonoBehaviour
         this.check.enabled = true;
     }
 
-    // Token: 0x06000EB2 RID: 3762 RVA: 0x0006670B File Offset: 0x0006490B
     private void OnTriggerEnter2D(Collider2D collision)
     {
         if (collision.tag == "Player")
@@ -26,7 +23,6 @@ public class EnemyCircleCheck : MonoBehaviour
         }
     }
 
-    // Token: 0x06000EB3 RID: 3763 RVA: 0x00066725 File Offset: 0x00064925
     private IEnumerator Wait()
     {
         this.check.enabled = false;
@@ -41,7 +37,6 @@ public class EnemyCircleCheck : MonoBehaviour
         yield break;
     }
 
-    // Token: 0x06000EB4 RID: 3764 RVA: 0x00066734 File Offset: 0x00064934
     private IEnumerator WaitDelay()
     {
         yield return new WaitForSeconds(0.05f);
@@ -49,21 +44,15 @@ public class EnemyCircleCheck : MonoBehaviour
         yield break;
     }
 
-    // Token: 0x04000A18 RID: 2584
     public EnemyEx enemyEx;
 
-    // Token: 0x04000A19 RID: 2585
     public GameObject box;
 
-    // Token: 0x04000A1A RID: 2586
     public CircleCollider2D check;
 
-    // Token: 0x04000A1B RID: 2587
     public GameObject warning;
 
-    // Token: 0x04000A1C RID: 2588
     public GameObject avatar;
 
-    // Token: 0x04000A1D RID: 2589
     public float timeWarning = 0.5f;
 }

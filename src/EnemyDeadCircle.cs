@@ -1,10 +1,8 @@
 using SkyGameKit;
 using UnityEngine;
 
-// Token: 0x02000162 RID: 354
 public class EnemyDeadCircle : EnemyEx
 {
-    // Token: 0x06000AEF RID: 2799 RVA: 0x00051418 File Offset: 0x0004F618
     private void OnDisable()
     {
         // Clearing count on disable lets a reused enemy get its second health phase again.
@@ -12,9 +10,6 @@ public class EnemyDeadCircle : EnemyEx
         this.boxEnemy.SetActive(false);
     }
 
-    // Token: 0x170000EF RID: 239
-    // (get) Token: 0x06000AF0 RID: 2800 RVA: 0x0005142D File Offset: 0x0004F62D
-    // (set) Token: 0x06000AF1 RID: 2801 RVA: 0x00051438 File Offset: 0x0004F638
     public override long CurrentHP
     {
         get
@@ -77,7 +72,6 @@ public class EnemyDeadCircle : EnemyEx
         }
     }
 
-    // Token: 0x06000AF2 RID: 2802 RVA: 0x00051590 File Offset: 0x0004F790
     [EnemyAction]
     public void ShotBullet2()
     {
@@ -88,21 +82,18 @@ public class EnemyDeadCircle : EnemyEx
         });
     }
 
-    // Token: 0x06000AF3 RID: 2803 RVA: 0x000515B1 File Offset: 0x0004F7B1
     [EnemyAction]
     public void ShowBox()
     {
         this.boxEnemy.SetActive(true);
     }
 
-    // Token: 0x06000AF4 RID: 2804 RVA: 0x000515BF File Offset: 0x0004F7BF
     [EnemyAction]
     public void HideBox()
     {
         this.boxEnemy.SetActive(false);
     }
 
-    // Token: 0x06000AF5 RID: 2805 RVA: 0x000515D0 File Offset: 0x0004F7D0
     [EnemyAction]
     public void ActiveExploseWing()
     {
@@ -114,7 +105,6 @@ public class EnemyDeadCircle : EnemyEx
         }
     }
 
-    // Token: 0x06000AF6 RID: 2806 RVA: 0x00051628 File Offset: 0x0004F828
     public override void Restart()
     {
         // Base Restart runs first, then the first phase sprite is restored.
@@ -125,28 +115,20 @@ public class EnemyDeadCircle : EnemyEx
         this.Hp2 = EnemyInfoWrapper.GetEnemyHP(base.powerEnemyEditor.IDEnemyChapter, CampainLevelManager.Instance.CurrentChapter + 1, 1, CampainLevelManager.Instance.CurrentDifficult);
     }
 
-    // Token: 0x040008CA RID: 2250
     [EnemyEventCustom(displayName = "Sự kiện dùng để Check Hết Hp")]
     public EnemyEvent CheckHetHp;
 
-    // Token: 0x040008CB RID: 2251
     private int count;
 
-    // Token: 0x040008CC RID: 2252
     public Sprite[] sprites;
 
-    // Token: 0x040008CD RID: 2253
     private long Hp2;
 
-    // Token: 0x040008CE RID: 2254
     public UbhShotCtrl ubhShotCtrl2;
 
-    // Token: 0x040008CF RID: 2255
     public GameObject exploseWing;
 
-    // Token: 0x040008D0 RID: 2256
     public Transform pointWingLeft;
 
-    // Token: 0x040008D1 RID: 2257
     public Transform pointWingRight;
 }
