@@ -31,7 +31,7 @@ public class BouncingShotController : MonoBehaviour
 			power = DeviceUpgradeInfoWrapper.GetUpgradeInfo(deviceKind, GetLevel()).damage;
 			bonusDameRatio = PilotRankSheet.Get(UserInfoDataWrapper.GetUserInfo().pilotRank).bonusDamageRatio;
 			// Example: damage 100 with ratio 0.25 gives 125; any fraction is truncated.
-			power += (int)((float)power * bonusDameRatio);
+			power += (int)(power * bonusDameRatio);
 		}
 		else if (text.Contains("CombatBossEventA"))
 		{

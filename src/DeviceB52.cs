@@ -27,7 +27,7 @@ public class DeviceB52 : DeviceStats
 		duration = DeviceUpgradeInfoWrapper.GetUpgradeInfo(deviceKind, GetLevel()).duration;
 		power = DeviceUpgradeInfoWrapper.GetUpgradeInfo(deviceKind, GetLevel()).damage;
 		bonusDameRatio = PilotRankSheet.Get(UserInfoDataWrapper.GetUserInfo().pilotRank).bonusDamageRatio;
-		power += (int)((float)power * bonusDameRatio);
+		power += (int)(power * bonusDameRatio);
 	}
 
 	private void OnEnable()

@@ -19,7 +19,7 @@ public class DeviceCoilOverload : DeviceStats
 		// Final power is upgrade damage plus the pilot-rank bonus, truncated to int.
 		power = DeviceUpgradeInfoWrapper.GetUpgradeInfo(deviceKind, GetLevel()).damage;
 		bonusDameRatio = PilotRankSheet.Get(UserInfoDataWrapper.GetUserInfo().pilotRank).bonusDamageRatio;
-		power += (int)((float)power * bonusDameRatio);
+		power += (int)(power * bonusDameRatio);
 	}
 
 	private void OnEnable()

@@ -36,7 +36,7 @@ public class DeviceController : MonoBehaviour
 
         if (activeSceneName.Contains("TryEquipment") && PersistentSingleton<GameStatistic>.Instance.equipmentKind == TryEquipment.TryDevice)
         {
-            SetIconDevice((int)PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
+            SetIconDevice(PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
         }
 
         if (activeSceneName.Contains("CombatBossEventA"))

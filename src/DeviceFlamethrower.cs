@@ -25,9 +25,9 @@ public class DeviceFlamethrower : DeviceStats
 		duration = DeviceUpgradeInfoWrapper.GetUpgradeInfo(deviceKind, GetLevel()).duration;
 		power = DeviceUpgradeInfoWrapper.GetUpgradeInfo(deviceKind, GetLevel()).damage;
 		bonusDameRatio = PilotRankSheet.Get(UserInfoDataWrapper.GetUserInfo().pilotRank).bonusDamageRatio;
-		power += (int)((float)power * bonusDameRatio);
+		power += (int)(power * bonusDameRatio);
 		// bonusPower is 20% of final power by default, e.g. 125 gives 25.
-		bonusPower = (int)((float)power * bonusRatio);
+		bonusPower = (int)(power * bonusRatio);
 	}
 
 	private void OnEnable()

@@ -72,10 +72,10 @@ public class EndBombarding : MonoBehaviour
 			RingCollect.SetActive(true);
 			// Appended after the money and score tweens, so the ring count only starts once those
 			// finish; duration is 0.03 s per ring, e.g. 100 rings take 3 s.
-			mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+			mySequence.Append(DOTween.To(delegate(float x)
 			{
 				txtRing.text = (int)x + string.Empty;
-			}, 0f, (float)PersistentSingleton<GameStatistic>.Instance.ring, (float)PersistentSingleton<GameStatistic>.Instance.ring * 0.03f));
+			}, 0f, PersistentSingleton<GameStatistic>.Instance.ring, PersistentSingleton<GameStatistic>.Instance.ring * 0.03f));
 		}
 		else
 		{
@@ -89,10 +89,10 @@ public class EndBombarding : MonoBehaviour
 		{
 			combatEnergyCollect.SetActive(true);
 			// Duration grows with the amount, 0.03 s per unit, e.g. 50 energy count up in 1.5 s.
-			mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+			mySequence.Append(DOTween.To(delegate(float x)
 			{
 				txtEnergy.text = (int)x + string.Empty;
-			}, 0f, (float)PersistentSingleton<GameStatistic>.Instance.combatEnergy, (float)PersistentSingleton<GameStatistic>.Instance.combatEnergy * 0.03f));
+			}, 0f, PersistentSingleton<GameStatistic>.Instance.combatEnergy, PersistentSingleton<GameStatistic>.Instance.combatEnergy * 0.03f));
 		}
 		else
 		{
@@ -117,14 +117,14 @@ public class EndBombarding : MonoBehaviour
 		imgMoney.SetNativeSize();
 		// 0.03 s per coin, e.g. 200 coins count up over 6 s; with money at 0 the tween has zero
 		// length.
-		mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+		mySequence.Append(DOTween.To(delegate(float x)
 		{
 			txtMoney.text = (int)x + string.Empty;
-		}, 0f, (float)money, (float)money * 0.03f));
-		mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+		}, 0f, money, money * 0.03f));
+		mySequence.Append(DOTween.To(delegate(float x)
 		{
 			txtScore.text = (int)x + string.Empty;
-		}, 0f, (float)Singleton<BombardingLevelManager>.Instance.UpdateScore(), 1f));
+		}, 0f, Singleton<BombardingLevelManager>.Instance.UpdateScore(), 1f));
 		int datumPoint = Singleton<BombardingLevelManager>.Instance.GetDatumPoint();
 		// A negative datum point leaves every tick as set in the scene; otherwise ticks 0 to
 		// datumPoint inclusive are shown and the rest hidden.

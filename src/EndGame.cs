@@ -119,10 +119,10 @@ public class EndGame : MonoBehaviour
 		for (int i = 0, n = PersistentSingleton<GameStatistic>.Instance.listWavePowerInfoFireBase.Count; i < n; i++)
 		{
 			FalconFirebaseLogger.LogEvent("WavePower", new Parameter("WaveName", PersistentSingleton<GameStatistic>.Instance.listWavePowerInfoFireBase[i].Name),
-															new Parameter("HpLost", (long)PersistentSingleton<GameStatistic>.Instance.listWavePowerInfoFireBase[i].Power),
-															new Parameter("DeathBullet", (long)PersistentSingleton<GameStatistic>.Instance.listWavePowerInfoFireBase[i].deathBulletNumber),
-															new Parameter("Plane", (long)AircraftHandler.Instance.GetAircraftInfo(SlotHandler.Instance.GetSlot(0).aircraftHolding.Value).GetLevel()),
-															new Parameter("UserRank", (long)UserInfoDataWrapper.GetUserInfo().pilotRank));
+															new Parameter("HpLost", PersistentSingleton<GameStatistic>.Instance.listWavePowerInfoFireBase[i].Power),
+															new Parameter("DeathBullet", PersistentSingleton<GameStatistic>.Instance.listWavePowerInfoFireBase[i].deathBulletNumber),
+															new Parameter("Plane", AircraftHandler.Instance.GetAircraftInfo(SlotHandler.Instance.GetSlot(0).aircraftHolding.Value).GetLevel()),
+															new Parameter("UserRank", UserInfoDataWrapper.GetUserInfo().pilotRank));
 		}
 	}
 

@@ -73,10 +73,10 @@ public class EndProtect : MonoBehaviour
 		{
 			RingCollect.SetActive(true);
 			// 0.03 s per ring, e.g. 40 rings take 1.2 s, played after the money and score tweens.
-			mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+			mySequence.Append(DOTween.To(delegate(float x)
 			{
 				txtRing.text = (int)x + string.Empty;
-			}, 0f, (float)PersistentSingleton<GameStatistic>.Instance.ring, (float)PersistentSingleton<GameStatistic>.Instance.ring * 0.03f));
+			}, 0f, PersistentSingleton<GameStatistic>.Instance.ring, PersistentSingleton<GameStatistic>.Instance.ring * 0.03f));
 		}
 		else
 		{
@@ -89,10 +89,10 @@ public class EndProtect : MonoBehaviour
 		if (Singleton<CombatEventManager>.Instance.IsInEvent())
 		{
 			combatEnergyCollect.SetActive(true);
-			mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+			mySequence.Append(DOTween.To(delegate(float x)
 			{
 				txtEnergy.text = (int)x + string.Empty;
-			}, 0f, (float)PersistentSingleton<GameStatistic>.Instance.combatEnergy, (float)PersistentSingleton<GameStatistic>.Instance.combatEnergy * 0.03f));
+			}, 0f, PersistentSingleton<GameStatistic>.Instance.combatEnergy, PersistentSingleton<GameStatistic>.Instance.combatEnergy * 0.03f));
 		}
 		else
 		{
@@ -127,14 +127,14 @@ public class EndProtect : MonoBehaviour
 		imgMoney.sprite = PersistentHumbleSingleton<ResourceChapter>.Instance.sprIconNewMoney;
 		imgMoney.SetNativeSize();
 		// 0.03 s per coin, e.g. 300 coins count up in 9 s.
-		mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+		mySequence.Append(DOTween.To(delegate(float x)
 		{
 			txtMoney.text = (int)x + string.Empty;
-		}, 0f, (float)money, (float)money * 0.03f));
-		mySequence.Append((Tween)DOTween.To((DOSetter<float>)delegate(float x)
+		}, 0f, money, money * 0.03f));
+		mySequence.Append(DOTween.To(delegate(float x)
 		{
 			txtScore.text = (int)x + string.Empty;
-		}, 0f, (float)Singleton<ProtectionLevelManager>.Instance.UpdateScore(), 1f));
+		}, 0f, Singleton<ProtectionLevelManager>.Instance.UpdateScore(), 1f));
 		int datumPoint = Singleton<ProtectionLevelManager>.Instance.GetDatumPoint();
 		// Ticks up to and including datumPoint are shown; a negative value leaves them untouched.
 		if (datumPoint >= 0)

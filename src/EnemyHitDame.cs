@@ -39,7 +39,7 @@ public class EnemyHitDame : RendererBlink
             }
             else
             {
-                OnHit((float) enemyBehavior.CurrentHP);
+                OnHit(enemyBehavior.CurrentHP);
             }
         }
     }

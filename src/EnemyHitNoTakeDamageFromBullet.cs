@@ -18,7 +18,7 @@ public class EnemyHitNoTakeDamageFromBullet : EnemyHitDame
             else
             {
                 // Damage equal to the current HP kills it on contact.
-                OnHit((float) enemyBehavior.CurrentHP);
+                OnHit(enemyBehavior.CurrentHP);
             }
         }
     }

@@ -61,7 +61,7 @@ public class ItemChapterWrap : MonoBehaviour
         yield return null;
         if (rectTransform.anchoredPosition3D.x < chapterManager.posXMiddle)
         {
-            int indexChapter = (int)chapterManager.indexChapter - 1;
+            int indexChapter = chapterManager.indexChapter - 1;
             if (indexChapter < 0)
             {
                 indexChapter = chapterManager.maxCountChapter - 1;
@@ -70,7 +70,7 @@ public class ItemChapterWrap : MonoBehaviour
         }
         else if (rectTransform.anchoredPosition3D.x > chapterManager.posXMiddle)
         {
-            int indexChapter = (int)chapterManager.indexChapter + 1;
+            int indexChapter = chapterManager.indexChapter + 1;
             if (indexChapter >= chapterManager.maxCountChapter)
             {
                 indexChapter = 0;

@@ -85,7 +85,7 @@ public class ItemDailyQuest : MonoBehaviour
         }
         else
         {
-            txtProgressQuest.SetText("{0}/{1}", (float)dataQuest.questProgess, (float)dataQuest.TargetQuestAmount);
+            txtProgressQuest.SetText("{0}/{1}", dataQuest.questProgess, dataQuest.TargetQuestAmount);
         }
         
         switch (dataQuest.id)
@@ -182,7 +182,7 @@ public class ItemDailyQuest : MonoBehaviour
         if (dataQuest.ListReward[0].amount > 0)
         {
             txtAmountRewards[0].transform.parent.gameObject.SetActive(true);
-            txtAmountRewards[0].SetText("{0}", (float) dataQuest.ListReward[0].amount);
+            txtAmountRewards[0].SetText("{0}", dataQuest.ListReward[0].amount);
         }
         else
         {
@@ -191,13 +191,13 @@ public class ItemDailyQuest : MonoBehaviour
         if (dataQuest.ListReward[1].amount > 0)
         {
             txtAmountRewards[1].transform.parent.gameObject.SetActive(true);
-            txtAmountRewards[1].SetText("{0}", (float) dataQuest.ListReward[1].amount);
+            txtAmountRewards[1].SetText("{0}", dataQuest.ListReward[1].amount);
         }
         else
         {
             txtAmountRewards[1].transform.parent.gameObject.SetActive(false);
         }
-        txtAmountRewards[2].SetText("{0}", (float) dataQuest.QuestPoint);
+        txtAmountRewards[2].SetText("{0}", dataQuest.QuestPoint);
 
     }
     

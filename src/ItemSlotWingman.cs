@@ -57,7 +57,7 @@ public class ItemSlotWingman : ScrollLoopSubItem
         imgIconSlot.rectTransform.sizeDelta *= 2f;
         SetupStateWingman();
         // The slider shows rank as a number of stars.
-        sliderStar.value = (float)wingmanInfo.GetRank();
+        sliderStar.value = wingmanInfo.GetRank();
         btnOpenDetailWingman.onClick.RemoveAllListeners();
         btnOpenDetailWingman.onClick.AddListener(() =>
         {

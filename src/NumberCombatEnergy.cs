@@ -32,34 +32,34 @@ public class NumberCombatEnergy : MonoBehaviour
 				// even before that.
 				if (Singleton<CampainLevelManager>.Instance.HighestLevel > 3)
 				{
-					((Component)txtNumberCombatEnergy).gameObject.SetActive(true);
-					((Component)imgCombatEnergy).gameObject.SetActive(true);
+					txtNumberCombatEnergy.gameObject.SetActive(true);
+					imgCombatEnergy.gameObject.SetActive(true);
 				}
 				else if (currentDifficult > 0)
 				{
-					((Component)txtNumberCombatEnergy).gameObject.SetActive(true);
-					((Component)imgCombatEnergy).gameObject.SetActive(true);
+					txtNumberCombatEnergy.gameObject.SetActive(true);
+					imgCombatEnergy.gameObject.SetActive(true);
 				}
 				else
 				{
-					((Component)txtNumberCombatEnergy).gameObject.SetActive(false);
-					((Component)imgCombatEnergy).gameObject.SetActive(false);
+					txtNumberCombatEnergy.gameObject.SetActive(false);
+					imgCombatEnergy.gameObject.SetActive(false);
 				}
 			}
 			else
 			{
-				((Component)txtNumberCombatEnergy).gameObject.SetActive(false);
-				((Component)imgCombatEnergy).gameObject.SetActive(false);
+				txtNumberCombatEnergy.gameObject.SetActive(false);
+				imgCombatEnergy.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			((Component)txtNumberCombatEnergy).gameObject.SetActive(false);
-			((Component)imgCombatEnergy).gameObject.SetActive(false);
+			txtNumberCombatEnergy.gameObject.SetActive(false);
+			imgCombatEnergy.gameObject.SetActive(false);
 		}
 		// Only subscribes when the in-game UI state exists, so in other scenes the text never
 		// updates after Start.
-		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		if (SgkSingleton<UIStatePlayInGame>.Instance != null)
 		{
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeCombatEnergy += UpdateNumberCombatEnergy;
 		}
@@ -67,7 +67,7 @@ public class NumberCombatEnergy : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		if (SgkSingleton<UIStatePlayInGame>.Instance != null)
 		{
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeCombatEnergy -= UpdateNumberCombatEnergy;
 		}
@@ -77,6 +77,6 @@ public class NumberCombatEnergy : MonoBehaviour
 	{
 		// The text is only refreshed on the event, so it keeps its scene value until energy first
 		// changes.
-		txtNumberCombatEnergy.SetText("{0}", (float)PersistentSingleton<GameStatistic>.Instance.combatEnergy);
+		txtNumberCombatEnergy.SetText("{0}", PersistentSingleton<GameStatistic>.Instance.combatEnergy);
 	}
 }

@@ -19,7 +19,7 @@ public class NumberMoney : MonoBehaviour
 	{
 		// Skips subscription when no in-game UI state exists; OnDestroy checks the same way before
 		// removing.
-		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		if (SgkSingleton<UIStatePlayInGame>.Instance != null)
 		{
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeMoney += UpdateNumberGold;
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeGem += UpdateNumberGem;
@@ -28,7 +28,7 @@ public class NumberMoney : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		if (SgkSingleton<UIStatePlayInGame>.Instance != null)
 		{
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeMoney -= UpdateNumberGold;
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeGem -= UpdateNumberGem;
@@ -37,20 +37,20 @@ public class NumberMoney : MonoBehaviour
 
 	private void UpdateNumberGold()
 	{
-		txtNumberGold.SetText("{0}", (float)PersistentSingleton<GameStatistic>.Instance.money);
+		txtNumberGold.SetText("{0}", PersistentSingleton<GameStatistic>.Instance.money);
 		// A counter hidden in the scene becomes visible on its first change.
-		if (!((Component)txtNumberGold).gameObject.activeInHierarchy)
+		if (!txtNumberGold.gameObject.activeInHierarchy)
 		{
-			((Component)txtNumberGold).gameObject.SetActive(true);
+			txtNumberGold.gameObject.SetActive(true);
 		}
 	}
 
 	private void UpdateNumberGem()
 	{
-		txtNumberGem.SetText("{0}", (float)PersistentSingleton<GameStatistic>.Instance.gem);
-		if (!((Component)txtNumberGem).gameObject.activeInHierarchy)
+		txtNumberGem.SetText("{0}", PersistentSingleton<GameStatistic>.Instance.gem);
+		if (!txtNumberGem.gameObject.activeInHierarchy)
 		{
-			((Component)txtNumberGem).gameObject.SetActive(true);
+			txtNumberGem.gameObject.SetActive(true);
 		}
 	}
 }

@@ -31,32 +31,32 @@ public class NumberRing : MonoBehaviour
 				// Visible past level 3, or on a difficulty above the first.
 				if (Singleton<CampainLevelManager>.Instance.HighestLevel > 3)
 				{
-					((Component)txtNumberRing).gameObject.SetActive(true);
-					((Component)imgRing).gameObject.SetActive(true);
+					txtNumberRing.gameObject.SetActive(true);
+					imgRing.gameObject.SetActive(true);
 				}
 				else if (currentDifficult > 0)
 				{
-					((Component)txtNumberRing).gameObject.SetActive(true);
-					((Component)imgRing).gameObject.SetActive(true);
+					txtNumberRing.gameObject.SetActive(true);
+					imgRing.gameObject.SetActive(true);
 				}
 				else
 				{
-					((Component)txtNumberRing).gameObject.SetActive(false);
-					((Component)imgRing).gameObject.SetActive(false);
+					txtNumberRing.gameObject.SetActive(false);
+					imgRing.gameObject.SetActive(false);
 				}
 			}
 			else
 			{
-				((Component)txtNumberRing).gameObject.SetActive(false);
-				((Component)imgRing).gameObject.SetActive(false);
+				txtNumberRing.gameObject.SetActive(false);
+				imgRing.gameObject.SetActive(false);
 			}
 		}
 		else
 		{
-			((Component)imgRing).gameObject.SetActive(false);
-			((Component)txtNumberRing).gameObject.SetActive(false);
+			imgRing.gameObject.SetActive(false);
+			txtNumberRing.gameObject.SetActive(false);
 		}
-		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		if (SgkSingleton<UIStatePlayInGame>.Instance != null)
 		{
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeRing += UpdateNumberRing;
 		}
@@ -64,7 +64,7 @@ public class NumberRing : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		if ((Object)SgkSingleton<UIStatePlayInGame>.Instance != (Object)null)
+		if (SgkSingleton<UIStatePlayInGame>.Instance != null)
 		{
 			SgkSingleton<UIStatePlayInGame>.Instance.OnChangeRing -= UpdateNumberRing;
 		}
@@ -73,6 +73,6 @@ public class NumberRing : MonoBehaviour
 	private void UpdateNumberRing()
 	{
 		// Updated only when a ring change event fires, not in Start.
-		txtNumberRing.SetText("{0}", (float)PersistentSingleton<GameStatistic>.Instance.ring);
+		txtNumberRing.SetText("{0}", PersistentSingleton<GameStatistic>.Instance.ring);
 	}
 }

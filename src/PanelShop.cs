@@ -908,7 +908,7 @@ public class PanelShop : MonoBehaviour
             var item = ShopWrapper.GetListItemGemInShop()[id];
             // Gem packs are drawn in sheet order; only the current sale index, if not yet bought
             // today, uses the sale product and shows the sale icon.
-            txtValueShopGemNormals[id].SetText("{0}", (int)item.Gem);
+            txtValueShopGemNormals[id].SetText("{0}", item.Gem);
 
             // check Current Gem Sale Off
             if (!infoGemSaleOff.boughtOnCurrentDate && currentIndexOfGemSaleOff == id)
@@ -944,8 +944,8 @@ public class PanelShop : MonoBehaviour
         {
             var id = i;
             var item = ShopWrapper.GetListItemExchangeGemToGold()[id];
-            txtValueShopGoldNormals[id].SetText("{0}", (int)item.Gold);
-            txtPriceShopGoldNormals[id].SetText("{0} <sprite=3>", (int)item.Gem);
+            txtValueShopGoldNormals[id].SetText("{0}", item.Gold);
+            txtPriceShopGoldNormals[id].SetText("{0} <sprite=3>", item.Gem);
 
             btnBuyGold[id].onClick.RemoveAllListeners();
             btnBuyGold[id].onClick.AddListener(() =>

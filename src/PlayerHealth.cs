@@ -320,7 +320,7 @@ public class PlayerHealth : APlayerHealth
             {
                 // Healing adds 20% of maxHP, capped at maxHP; for example maxHP 120 at HP 110
                 // gives min(120, 134) = 120.
-                CurrentHP = Math.Min(maxHP, CurrentHP + (int)((float)maxHP * 0.2f));
+                CurrentHP = Math.Min(maxHP, CurrentHP + (int)(maxHP * 0.2f));
                 ActiveItem(fxHP);
                 MasterAudio.PlaySound("Sfx_Pickup_items");
             }

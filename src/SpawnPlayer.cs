@@ -106,15 +106,15 @@ public class SpawnPlayer : SgkSingleton<SpawnPlayer>
             switch (PersistentSingleton<GameStatistic>.Instance.equipmentKind)
             {
                 case TryEquipment.TryAircraft:
-                    CreateTryingAircraft((int)PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
+                    CreateTryingAircraft(PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
                     break;
                 case TryEquipment.TryWingman:
                     CreateTryingAircraft(0);
-                    CreateTryingWingman((int)PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
+                    CreateTryingWingman(PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
                     break;
                 case TryEquipment.TryDevice:
                     CreateTryingAircraft(0);
-                    CreateTryingDevice((int)PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
+                    CreateTryingDevice(PersistentSingleton<GameStatistic>.Instance.kindOfModuleToTry);
                     break;
             }
         }

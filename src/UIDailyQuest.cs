@@ -136,7 +136,7 @@ public class UIDailyQuest : Singleton<UIDailyQuest>
         // NaN rather than an exception.
         float percentPoint = (float)QuestHandlerRework.Instance.QuestRework.QuestPointProgess / (float)QuestHandlerRework.Instance.QuestRework.TargetQuestPoint;
 
-        txtProgressQuest.SetText("{0}/{1}", (float)QuestHandlerRework.Instance.QuestRework.QuestPointProgess, QuestHandlerRework.Instance.QuestRework.TargetQuestPoint);
+        txtProgressQuest.SetText("{0}/{1}", QuestHandlerRework.Instance.QuestRework.QuestPointProgess, QuestHandlerRework.Instance.QuestRework.TargetQuestPoint);
         barProgressQuest.fillAmount = percentPoint;
 
         Button btnContainer = spineContainerQuest.GetComponent<Button>();

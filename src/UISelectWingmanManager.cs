@@ -124,8 +124,8 @@ public class UISelectWingmanManager : ScrollLoopManager
     {
         // The module count comes from the event argument, while the golden count is read again
         // from the wrapper each time.
-        txtCountModule.SetText("{0}", (float) arg2);
-        txtCountGoldenModule.SetText("{0}", (float)Singleton<GameUnitWrapper>.Instance.ModuleGoldenWingman);
+        txtCountModule.SetText("{0}", arg2);
+        txtCountGoldenModule.SetText("{0}", Singleton<GameUnitWrapper>.Instance.ModuleGoldenWingman);
     }
 
     private void Update()
