@@ -17,11 +17,11 @@ namespace LanleFen
 		public string purchaseToken;
 
 		/// <summary>
-		/// This must match Events.CS_BUY_IAP, the name the server routes this message by.
+		/// The name the server routes this message by.
 		/// </summary>
 		public override string GetEvent()
 		{
-			return "cs_buy_iap";
+			return Events.CS_BUY_IAP;
 		}
 	}
 	public class Events

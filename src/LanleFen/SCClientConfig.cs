@@ -9,7 +9,7 @@ namespace LanleFen
 
         public override string GetEvent()
         {
-            return "sc_client_config";
+            return Events.SC_CLIENT_CONFIG;
         }
 
         /// <summary>

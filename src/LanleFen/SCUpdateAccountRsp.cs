@@ -10,7 +10,7 @@ namespace LanleFen
 
         public override string GetEvent()
         {
-            return "sc_update_account_rsp";
+            return Events.SC_UPDATE_ACCOUNT_RSP;
         }
 
         public override void OnData()
