@@ -118,7 +118,7 @@ public class ExtraAircraftController : MonoBehaviour
 
             // The gem revive costs 5 the first time and 30 afterwards; a player without enough
             // gems sees the button disabled with no listener.
-            if (Singleton<GameUnitWrapper>.Instance.Gem < 5)
+            if (Singleton<GameUnitWrapper>.Instance.Gem < number_of_gem_use_first_time)
             {
                 btnUseGemWithVideo.interactable = false;
             }
@@ -130,9 +130,9 @@ public class ExtraAircraftController : MonoBehaviour
                 {
                     // MinusGem is checked again on click because the balance may have changed
                     // since the offer opened.
-                    if (Singleton<GameUnitWrapper>.Instance.MinusGem(5))
+                    if (Singleton<GameUnitWrapper>.Instance.MinusGem(number_of_gem_use_first_time))
                     {
-                        PersistentSingleton<GameStatistic>.Instance.logForServer += "Gem -" + 5 + " save aircraft,";
+                        PersistentSingleton<GameStatistic>.Instance.logForServer += "Gem -" + number_of_gem_use_first_time + " save aircraft,";
                         TurnOffExtraLifeWithRepair();
                     }
                 });
@@ -150,7 +150,7 @@ public class ExtraAircraftController : MonoBehaviour
             btnWatchVideo.onClick.RemoveAllListeners();
             btnWatchVideo.onClick.AddListener(WatchVideo);
 
-            if (Singleton<GameUnitWrapper>.Instance.Gem < 5)
+            if (Singleton<GameUnitWrapper>.Instance.Gem < number_of_gem_use_first_time)
             {
                 btnUseGemWithVideo.interactable = false;
             }
@@ -160,9 +160,9 @@ public class ExtraAircraftController : MonoBehaviour
                 btnUseGemWithVideo.onClick.RemoveAllListeners();
                 btnUseGemWithVideo.onClick.AddListener(() =>
                 {
-                    if (Singleton<GameUnitWrapper>.Instance.MinusGem(5))
+                    if (Singleton<GameUnitWrapper>.Instance.MinusGem(number_of_gem_use_first_time))
                     {
-                        PersistentSingleton<GameStatistic>.Instance.logForServer += "Gem -" + 5 + " save aircraft,";
+                        PersistentSingleton<GameStatistic>.Instance.logForServer += "Gem -" + number_of_gem_use_first_time + " save aircraft,";
                         TurnOffExtraLifeWithRepair();
                     }
                 });
