@@ -39,9 +39,11 @@ public class PlayerShotManager : SerializedMonoBehaviour {
 
     /// <summary>
     /// On the first enable this runs before Start sets numberOfWeapon, so the loop does nothing; on
-    /// later enables it returns to gun group 0.
+    /// later enables it returns to gun group 0. A disable stops the power-up coroutine, so its flag
+    /// is cleared here too.
     /// </summary>
     void OnEnable() {
+        isRetainPowerUp = false;
         SwitchWeapon(0);
     }
 

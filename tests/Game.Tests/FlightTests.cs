@@ -228,6 +228,14 @@ public class FlightTests : GameTest
         Assert.Equal(10f, state.box.radius);
         Assert.True(EngineLoop.StepUntil(() => health.playerCanTakeDamage, 200));
         Assert.Equal(2f, state.box.radius);
+
+        // A power-up cut short by the plane's disable switches to its guns again after the re-enable.
+        var shot = plane.GetComponent<PlayerShotManager>();
+        shot.GetPowerUp();
+        plane.SetActive(false);
+        plane.SetActive(true);
+        shot.GetPowerUp();
+        Assert.True(shot.totalGunPlayer[1].activeSelf);
     }
 
     /// <summary>The active bullets of the bullet pool.</summary>
