@@ -101,11 +101,11 @@ public class ExtAccountManager
     /// </summary>
     public void SetAccountData(AccountData accountData)
     {
-        // Only logs: a null extClientData still reaches the money read below and throws
-        // NullReferenceException there.
+        // Data without extClientData is logged and not applied at all.
         if (accountData.clientData.extClientData == null)
         {
             Debug.LogError("accountData.clientData.extClientData == null");
+            return;
         }
         
         

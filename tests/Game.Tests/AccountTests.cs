@@ -120,6 +120,10 @@ public class AccountTests : GameTest
 
         Assert.Equal(before, Newtonsoft.Json.JsonConvert.SerializeObject(ExtAccountManager.Instance.GetExtClientData()));
         Assert.Equal("Ace", UserInfoHandler.Instance.UserInfo.name);
+
+        // Account data without its extended client data is not applied at all.
+        ExtAccountManager.Instance.SetAccountData(new AccountData(new ClientData { language = "English", name = "Bob" }, new ServerData()));
+        Assert.Equal("Ace", UserInfoHandler.Instance.UserInfo.name);
     }
 
     [Fact]
