@@ -205,8 +205,8 @@ public class UINotifyNews : MonoBehaviour
             AddPopupToStack(null, popupNotifySupplyArrived);
             popupNotifySupplyArrived.transform.FindInChildren("txtAmountGold").GetComponent<TextMeshProUGUI>().SetText($"{Singleton<SupplyAdsController>.Instance.GetMoneyReward()}");
             popupNotifySupplyArrived.transform.FindInChildren("txtAmountGem").GetComponent<TextMeshProUGUI>().SetText($"{Singleton<SupplyAdsController>.Instance.GetGemReward()}");
-            // The countdown starts when the notice is queued, not when it opens, so it can run out
-            // while earlier notices are still showing.
+            // The countdown starts when the notice is queued, not when it opens; it closes the
+            // notice only if the notice is still the top popup when it runs out.
             var coroutineCountDownSupplyArrived = StartCoroutine(CoroutineCountDownSupplyArrivedPopUp());
             var btnWatchAdsSupplyArrived =
                 popupNotifySupplyArrived.transform.FindInChildren("btnWatchAds").GetComponent<Button>();
@@ -242,6 +242,7 @@ public class UINotifyNews : MonoBehaviour
             txtCountDownToClosePopUp.SetText($"{i}");
             yield return delayOnesec;
         }
+        if (ZUIManager.Instance.CurActivePopup != popupNotifySupplyArrived) yield break;
         ClosePopupAdsSupply();
         ClosePopup();
     }

@@ -158,6 +158,16 @@ public class AdsTests : GameTest
         var sheet = SupplyAdsMechanimSheet.Get(CampainLevelManager.Instance.CurrentChapter);
         int gem = GameUnitWrapper.Instance.Gem;
 
+        // A notice closed by hand before its countdown ends leaves the popup opened after it alone.
+        news.SetupNotifyNewsToDay();
+        Assert.True(EngineLoop.StepUntil(() => news.popupNotifySupplyArrived.gameObject.activeSelf, 10));
+        news.ClosePopup();
+        ui.OpenPopup(crate);
+        float start = Time.time;
+        EngineLoop.StepUntil(() => Time.time > start + 7f);
+        Assert.True(crate.gameObject.activeSelf);
+        ui.Back();
+
         news.SetupNotifyNewsToDay();
         Assert.True(EngineLoop.StepUntil(() => news.popupNotifySupplyArrived.gameObject.activeSelf, 10));
         watchAds.onClick.Invoke();
