@@ -572,11 +572,25 @@ public class UIStatePlayInGame : SgkSingleton<UIStatePlayInGame>
 
     private void OnBaseDestroyed()
     {
-        // Finishes Bombarding once the last base falls. Unlike the victory path in StateLevel, it
-        // credits no event points.
+        // Finishes Bombarding once the last base falls, crediting event points as the victory
+        // path in StateLevel does.
         if (Singleton<BombardingController>.Instance.IsDestroyAllBase())
         {
-            this.Delay(5f, ActiveUIStateBombarding);
+            this.Delay(5f, () =>
+            {
+                ActiveUIStateBombarding();
+                if (PersistentSingleton<GameStatistic>.Instance.isOpenEventNoel)
+                {
+                    Singleton<XmasEventManager>.Instance.PlusBell(
+                        PersistentSingleton<GameStatistic>.Instance.ring, false);
+                }
+
+                if (PersistentSingleton<GameStatistic>.Instance.isOpenEventCombatEnergy)
+                {
+                    Singleton<CombatEventManager>.Instance.PlusEventEnergy(
+                        PersistentSingleton<GameStatistic>.Instance.combatEnergy, false);
+                }
+            });
             OnFinishLevel();
             Fu.SpawnExplosion(prefabSkillEffect, Vector3.zero, Quaternion.identity);
         }

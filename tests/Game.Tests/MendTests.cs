@@ -86,6 +86,27 @@ public class MendTests : GameTest
     }
 
     [Fact]
+    public void BellsOfABombardingRunAreCreditedWhenItsLastBaseFallsAfterTheVictory()
+    {
+        Boot();
+        Play("Bombarding");
+        Set(ui, "prefabSkillEffect", new GameObject("SkillEffect"));
+        var bases = new GameObject("Bases").AddComponent<BombardingController>();
+        EngineLoop.Step();
+        Set(bases, "totalBase", 1);
+        var stats = PersistentSingleton<GameStatistic>.Instance;
+        stats.isOpenEventNoel = true;
+        stats.ring = 5;
+        int bells = XmasEventManager.Instance.NumberOfBell;
+
+        LevelManager.Instance.State = LevelState.Victory;
+        bases.DestroyOneBase();
+        float start = Time.time;
+        EngineLoop.StepUntil(() => Time.time > start + 6f);
+        Assert.Equal(bells + 5, XmasEventManager.Instance.NumberOfBell);
+    }
+
+    [Fact]
     public void WingmanPowerUpAndXF85LaserStartAfreshWhenTheWingmanIsEnabledAgain()
     {
         Boot();
